@@ -1,0 +1,10 @@
+namespace FenvaDex.Union
+{
+	public class LGFullScreenVideoAdRequestParams : LGBaseAdRequestParams
+	{
+		public LGFullScreenVideoAdRequestParams()
+		{
+			expectedImageSize = new ExpectedImageSize(1080, 1920);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace FenvaDex.Union {
+	public class LGSDKAd {
+		public static LGMediationAdService MediationAdService {
+			get {
+				return Singeton<LGMediationAdService>.Instance;
+			}
+		}
+	}
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using ILRuntime.CLR.Method;
+using ILRuntime.CLR.Utils;
+using ILRuntime.Runtime.Enviorment;
+using ILRuntime.Runtime.Intepreter;
+using ILRuntime.Runtime.Stack;
+using Tiny.Config;
+using AppDomain = ILRuntime.Runtime.Enviorment.AppDomain;
+
+namespace ILRuntime.Runtime.Generated
+{
+    unsafe class System_Collections_Generic_Dictionary_2_Int32_BuildingUpgradeConfig_Binding
+    {
+        public static void Register(AppDomain app)
+        {
+            BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
+            MethodBase method;
+            Type[] parameterTypes;
+            Type type = typeof(Dictionary<int, BuildingUpgradeConfig>);
+            parameterTypes = new Type[] { typeof(int) };
+            method = type.GetMethod("get_Item", flags, null, parameterTypes, null);
+            app.RegisterCLRMethodRedirection(method, get_Item_0);
+        }
+
+        static StackObject* get_Item_0(ILIntepreter __intp, StackObject* __esp, IList<object> __mStack, CLRMethod __method, bool isNewObj)
+        {
+            AppDomain domain = __intp.AppDomain;
+            StackObject* ret = ILIntepreter.Minus(__esp, 2);
+
+            StackObject* ptr = ILIntepreter.Minus(__esp, 1);
+            int key = ptr->Value;
+
+            ptr = ILIntepreter.Minus(__esp, 2);
+            var dictionary = (Dictionary<int, BuildingUpgradeConfig>)typeof(Dictionary<int, BuildingUpgradeConfig>).CheckCLRTypes(StackObject.ToObject(ptr, domain, __mStack));
+            __intp.Free(ptr);
+
+            BuildingUpgradeConfig result = dictionary[key];
+            return ILIntepreter.PushObject(ret, __mStack, result, false);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using ProtoBuf;
+
+namespace ProtoVO
+{
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"C2STechHangUpReward")]
+    public class C2STechHangUpReward : global::ProtoBuf.IExtensible
+    {
+        
+        private int _adTypeId;
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"adTypeId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+        [global::System.ComponentModel.DefaultValue(default(int))]
+        public int adTypeId
+        {
+            get { return _adTypeId; }
+            set { _adTypeId = value; }
+        }
+        
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+    }
+    
+}

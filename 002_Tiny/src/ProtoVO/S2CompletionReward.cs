@@ -1,0 +1,26 @@
+using System;
+using ProtoBuf;
+
+namespace ProtoVO {
+    [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"S2CompletionReward")]
+    public class S2CompletionReward : global::ProtoBuf.IExtensible {
+        private TradePoint _tradePoint;
+        [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name = @"tradePoint", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(null)]
+        public TradePoint tradePoint
+        {
+            get { return _tradePoint; }
+            set { _tradePoint = value; }
+        }
+        private ShowItemInfo _rewardInfo;
+        [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = @"rewardInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
+        [global::System.ComponentModel.DefaultValue(null)]
+        public ShowItemInfo rewardInfo
+        {
+            get { return _rewardInfo; }
+            set { _rewardInfo = value; }
+        }
+        private global::ProtoBuf.IExtension extensionObject;
+        global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing) { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+    }
+}

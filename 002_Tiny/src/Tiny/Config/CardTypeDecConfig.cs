@@ -1,0 +1,11 @@
+using System;
+namespace Tiny.Config
+{
+    [System.Serializable]
+    public class CardTypeDecConfig : ConfigBase
+    {
+        public int TypeId;
+        public string Name;
+        public string Dec;
+    }
+}

@@ -1,0 +1,6 @@
+namespace Tiny.Gamelogic
+{
+    public class CTenantBathtubDown : CState<CTenantBathtubDown>
+    {
+    }
+}

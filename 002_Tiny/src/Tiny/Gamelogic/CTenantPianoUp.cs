@@ -1,0 +1,6 @@
+namespace Tiny.Gamelogic
+{
+    public class CTenantPianoUp : CState<CTenantPianoUp>
+    {
+    }
+}

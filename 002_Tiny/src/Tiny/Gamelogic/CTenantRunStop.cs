@@ -1,0 +1,6 @@
+namespace Tiny.Gamelogic
+{
+    public class CTenantRunStop : CState<CTenantRunStop>
+    {
+    }
+}

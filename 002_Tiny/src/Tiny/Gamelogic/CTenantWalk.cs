@@ -1,0 +1,6 @@
+namespace Tiny.Gamelogic
+{
+    public class CTenantWalk : CWalk<CTenantWalk>
+    {
+    }
+}

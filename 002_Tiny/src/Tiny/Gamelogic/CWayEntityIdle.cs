@@ -1,0 +1,6 @@
+namespace Tiny.Gamelogic
+{
+    public class CWayEntityIdle : CState<CWayEntityIdle>
+    {
+    }
+}

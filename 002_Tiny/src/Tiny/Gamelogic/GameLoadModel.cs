@@ -1,0 +1,15 @@
+using Tiny.UIFrame;
+using UnityEngine;
+using Newtonsoft.Json;
+using Selsavel;
+using Tiny.Config;
+
+namespace Tiny.Gamelogic
+{
+    public class GameLoadModel : ViewModelBase
+    {
+        public GameLoadModel()
+        {
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using Tiny.UIFrame;
+using Tiny.Utility;
+
+namespace Tiny.Gamelogic
+{
+    public class GetVitalityPopupBoxViewModel : ViewModelBase
+    {
+        protected override void OnInitialize()
+        {
+            base.OnInitialize();
+        }
+
+        public override void OnStartReveal()
+        {
+            base.OnStartReveal();
+        }
+
+        public override void OnDestory()
+        {
+            base.OnDestory();
+        }
+
+        public void Close()
+        {
+            MonoSingleton<UIManager>.Instance.Open<PopupBoxContext>().Close<GetVitalityPopupBoxView>();
+        }
+
+        public void PlayAd()
+        {
+            Close();
+            MonoSingleton<AdManager>.Instance.ShowAd(MonoSingleton<AdManager>.Instance.curPopupBoxAdData.typeId);
+        }
+    }
+}

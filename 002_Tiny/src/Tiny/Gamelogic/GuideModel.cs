@@ -1,0 +1,9 @@
+namespace Tiny.Gamelogic
+{
+	using Tiny.UIFrame;
+
+	public class GuideModel : ViewModelBase
+	{
+
+	}
+}

@@ -1,0 +1,8 @@
+namespace Tiny.Gamelogic
+{
+    public class LocalHouseRent
+    {
+        public int Id;
+        public int RentSum;
+    }
+}

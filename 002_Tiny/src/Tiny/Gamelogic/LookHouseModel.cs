@@ -1,0 +1,21 @@
+using Tiny.UIFrame;
+
+
+namespace Tiny.Gamelogic
+{
+    public class LookHouseModel : ViewModelBase
+    {
+
+
+        protected override void OnInitialize()
+        {
+            base.OnInitialize();
+        }
+
+        public override void OnDestory()
+        {
+            base.OnDestory();
+        }
+
+    }
+}

@@ -1,0 +1,28 @@
+using Tiny.UIFrame;
+using Tiny.Utility;
+
+namespace Tiny.Gamelogic
+{
+    public class RecruitConfirmPopupBoxViewModel : ViewModelBase
+    {
+        protected override void OnInitialize()
+        {
+            base.OnInitialize();
+        }
+
+        public override void OnStartReveal()
+        {
+            base.OnStartReveal();
+        }
+
+        public override void OnDestory()
+        {
+            base.OnDestory();
+        }
+
+        public void Close()
+        {
+            MonoSingleton<UIManager>.Instance.Open<PopupBoxContext>().Close<RecruitConfirmPopupBoxView>();
+        }
+    }
+}

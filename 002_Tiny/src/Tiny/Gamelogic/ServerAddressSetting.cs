@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Tiny.Gamelogic
+{
+    /// <summary>
+    /// 代码挂载到场景中
+    /// </summary>
+    public class ServerAddressSetting : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Tiny.Gamelogic
+{
+    public class TenantRecruitModel : ViewModelBase
+    {
+        protected override void OnInitialize()
+        {
+            base.OnInitialize();
+        }
+    }
+}

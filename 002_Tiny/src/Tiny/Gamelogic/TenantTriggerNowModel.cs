@@ -1,0 +1,10 @@
+namespace Tiny.Gamelogic
+{
+    public class TenantTriggerNowModel : ViewModelBase
+    {
+        protected override void OnInitialize()
+        {
+            base.OnInitialize();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+namespace Tiny.MVCS
+{
+    public class ModelBase
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Tiny.SimpleECS
+{
+    public class EntityCom : ComponentData<EntityCom>
+    {
+
+    }
+}
