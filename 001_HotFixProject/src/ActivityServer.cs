@@ -172,7 +172,7 @@ namespace HotFix_Project
 
 		void EnterActivityEvent(int activityId)
 		{
-			MainEntrance.InitView("ActivityView");
+			MainEntrance.InitView("ActivityView", true);
 			var view = MainEntrance.GetContext("ActivityView");
 			view.GetView<ActivityView>().InitView(activityId);
 		}

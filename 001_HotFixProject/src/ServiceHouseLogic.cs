@@ -226,7 +226,7 @@ namespace HotFix_Project
                     }
                 }
 
-                foreach (FurnitureData t in apaData.furnitureList)
+                foreach (ProtoVO.FurnitureData t in apaData.furnitureList)
                 {
                     if (!lForDem.Contains(t.position)) continue;
 
@@ -376,7 +376,7 @@ namespace HotFix_Project
             FitUpItemData cellData = model.houseFitUpDic[tenantId];
             foreach (FitUpItemData data in model.houseFitUpDic.Values)
             {
-                if (data.buildingId.Equals(tenantId)) continue;
+                if (data.tenantId.Equals(tenantId)) continue;
                 if (data.tran.anchoredPosition.y > cellData.tran.anchoredPosition.y) continue;
                 data.tran.anchoredPosition = new Vector2(0f, data.tran.anchoredPosition.y + 175f);
             }

@@ -7,7 +7,6 @@ using Tiny.Config;
 using Tiny.Gamelogic;
 using Tiny.UIFrame;
 using Tiny.Utility;
-using Big = Tiny.Big;
 using DemandState = Tiny.Gamelogic.DemandState;
 
 namespace HotFix_Project

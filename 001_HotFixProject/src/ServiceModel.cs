@@ -4,7 +4,6 @@ using Tiny;
 using Tiny.Battle;
 using Tiny.Config;
 using Tiny.Gamelogic;
-using Tiny.Networking;
 using Tiny.Utility;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -34,7 +34,7 @@ namespace HotFix_Project
             else
             {
                 openBuildingId = buildingId;
-                MainEntrance.InitView("ServiceView");
+                MainEntrance.InitView("ServiceView", true);
             }
         }
 
@@ -42,7 +42,7 @@ namespace HotFix_Project
 		{
 			openBuildingId = buildingId;
 			sltServiceId = serviceId;
-			MainEntrance.InitView("ServiceView");
+			MainEntrance.InitView("ServiceView", true);
 		}
 
 		public static void TenantOperateEvent(int tenantId, int serviceId, int state, int sTime)
@@ -51,10 +51,10 @@ namespace HotFix_Project
 			if (!fitUpFurnDic.ContainsKey(tenantId)) return;
 			//服务结束，存储布置家具数据
 			FitUpFurnData fitUpFurnData = fitUpFurnDic[tenantId];
-			FurnitureData data = new FurnitureData();
+			ProtoVO.FurnitureData data = new ProtoVO.FurnitureData();
 			data.typeId = fitUpFurnData.typeId;
 			data.position = fitUpFurnData.nId;
-			MonoEngine.MonoSingleton<BattleModel>.Instance.SaveFurnitureDataToServer(fitUpFurnData.buildingId, new List<FurnitureData> { data });
+			MonoEngine.MonoSingleton<BattleModel>.Instance.SaveFurnitureDataToServer(fitUpFurnData.buildingId, new List<ProtoVO.FurnitureData> { data });
 		}
 
 		public static void SaveFurnitureCallBackEvent(int buildingId)

@@ -31,7 +31,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using AppDomain = ILRuntime.Runtime.Enviorment.AppDomain;
 
-public class ILRuntimeManager : Singleton<ILRuntimeManager>
+public class ILRuntimeManager : Tiny.Utility.Singleton<ILRuntimeManager>
 {
     /// <summary>
     /// Null until Init runs. A LoadHotFixAssembly call before that fails inside its try and is

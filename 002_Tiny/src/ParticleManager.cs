@@ -5,16 +5,14 @@
  */
 using System.Collections;
 using System.Collections.Generic;
-using DataModel;
 using UnityEngine;
 using UnityEngine.UI;
 using Tiny;
-using Tiny.Audio;
 using DG.Tweening;
 using Tiny.Asset;
 using Tiny.Utility;
 
-public class ParticleManager : Singleton<ParticleManager> {
+public class ParticleManager : Tiny.Utility.Singleton<ParticleManager> {
     ResourceLoader loader = new ResourceLoader();
 
     public void ShowParticle(string str, Transform tran, Vector3 vtr, float desTime = 1f, bool worldPos = true) {

@@ -13,7 +13,7 @@ public class TransitionSceneInit : MonoBehaviour
 {
     private void Awake()
     {
-        GameScene scene=Singleton<GameSceneManager>.Instance.CurrentLoadingScene;
+        SceneObject scene=Singleton<GameSceneManager>.Instance.CurrentLoadingScene;
         // Loading into LoginScene returns early, leaving every bundle in place.
         if (scene.Level == "LoginScene")
         {

@@ -7,7 +7,6 @@ using Tiny.Battle;
 using Tiny.Config;
 using Tiny.Fsm;
 using Tiny.Gamelogic;
-using Tiny.Http;
 using Tiny.SimpleECS;
 using Tiny.UIFrame;
 using Tiny.Utility;

@@ -1,4 +1,3 @@
-using FancyScrollView;
 using Tiny.Battle;
 using Tiny.Fsm;
 using Tiny.Gamelogic;

@@ -3,7 +3,6 @@ using Tiny.Config;
 using Tiny.Battle;
 using Tiny.Gamelogic;
 using ProtoVO;
-using Signal;
 using Tiny.UIFrame;
 using UnityEngine;
 using Tiny.Utility;

@@ -8,6 +8,7 @@ using Tiny.Fsm;
 using Tiny.Gamelogic;
 using Tiny.SimpleECS;
 using Tiny.UIFrame;
+using Tiny.Utility;
 
 namespace Tiny
 {

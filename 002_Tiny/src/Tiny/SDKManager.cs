@@ -6,7 +6,7 @@ using Tiny.Utility;
 
 namespace Tiny
 {
-    public class SDKManager : MonoSingleton<SDKManager>
+    public partial class SDKManager : MonoSingleton<SDKManager>
     {
 
         protected override void Awake()

@@ -27,7 +27,7 @@ namespace Tiny.Asset
         /// <param name="autoIncrease">是否会自动增长，设置true，当池子满的时候会自动实例化一个对象添加到池子里</param>
         /// <param name="async">是否异步加载</param>
         /// <param name="completed">异步加载完成之后的回调</param>
-        public void Create(string key, int poolSize, float delayHideTime, bool autoIncrease, bool async = false, Action<GameObject> completed = null)
+        public void Create(string key, int poolSize, float delayHideTime = 0f, bool autoIncrease = false, bool async = false, Action<GameObject> completed = null)
         {
             PoolObject po = Get(key);
             if (po == null)
@@ -106,7 +106,7 @@ namespace Tiny.Asset
         /// <param name="key"></param>
         /// <param name="active"></param>
         /// <returns></returns>
-        public FreeObject SpawnOut(string key, bool active)
+        public FreeObject SpawnOut(string key, bool active = true)
         {
             PoolObject po = Get(key);
             if (po == null)
@@ -125,14 +125,14 @@ namespace Tiny.Asset
             return fo;
         }
 
-        public FreeObject SpawnOut(string key, Vector3 pos, Quaternion rotation, bool active)
+        public FreeObject SpawnOut(string key, Vector3 pos, Quaternion rotation, bool active = true)
         {
             var fo = SpawnOut(key, active);
             fo.SetPosition(pos, rotation);
             return fo;
         }
 
-        public FreeObject SpawnOut(string key, Transform parent, bool worldPositionStays, bool active)
+        public FreeObject SpawnOut(string key, Transform parent, bool worldPositionStays = false, bool active = true)
         {
             var fo = SpawnOut(key, active);
             fo.SetParent(parent, worldPositionStays);

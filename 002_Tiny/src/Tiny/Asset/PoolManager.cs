@@ -19,7 +19,7 @@ namespace Tiny.Asset
 
         private static readonly List<Pool> m_pools = new List<Pool>();
 
-        public static void Init(float checkHideInterval)
+        public static void Init(float checkHideInterval = 0f)
         {
             if (Initialized) return;
             PoolRoot = new GameObject("PoolRoot");

@@ -186,7 +186,7 @@ namespace Tiny.Asset
             for (int i = 0; i < objects.Count; i++)
             {
                 Addressables.Release(objects[i]);
-                Resources.UnloadAsset(objects[i]);
+                if (!(objects[i] is GameObject)) Resources.UnloadAsset(objects[i]);
             }
             objects.Clear();
 

@@ -33,8 +33,9 @@ namespace Tiny.Battle
         public Transform buildRoot;
 
         public PathFinder pathFinder;
-        private void Awake()
+        protected override void Awake()
         {
+            base.Awake();
             tenantRoot = transform.Find("Tenant");
             buildRoot = transform.Find("House");
 

@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Coffee.UIEffects;
 using MonoEngine;
-using MonoPhysic;
 using ProtoVO;
 using Tiny.Asset;
 using Tiny.Config;
@@ -13,11 +11,10 @@ using Tiny.UIFrame;
 using Tiny.Utility;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 
 namespace Tiny.Battle
 {
-	public class BattleManager : MonoSingleton<BattleManager>
+	public class BattleManager : MonoEngine.MonoSingleton<BattleManager>
 	{
 		public Vector2 unLockEffectOffset =new Vector2 (-70, -40);
 		public ResourceLoader resourceLoader=new ResourceLoader();

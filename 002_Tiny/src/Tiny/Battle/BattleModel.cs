@@ -235,7 +235,7 @@ namespace Tiny.Battle
             SignalManager.Instance.UpdateMainCityViewTenantCount.Dispatch(CountCurTenantsNum(), CountMaxTenantsNum());
         }
 
-        public void SaveFurnitureDataToServer(int buildingId, List<FurnitureData> furnitureDataList)
+        public void SaveFurnitureDataToServer(int buildingId, List<ProtoVO.FurnitureData> furnitureDataList)
         {
             C2SApartmentLayout req = new C2SApartmentLayout();
             req.buildingId = buildingId;
@@ -334,7 +334,7 @@ namespace Tiny.Battle
             }
             BattleServerSignal.ProficiencyUpSignal.Dispatch(resp.serviceData, resp.upLv);
 
-            TaskSignal.UpdateDevelopTaskSignal.Dispatch(DevelopTaskType.proficientByIdService, oldServer.serviceId);
+            TaskSignal.UpdateDevelopTaskSignal.Dispatch(DevelopTaskType.proficientByIdService, resp.serviceData.serviceId);
             Debug.LogWarning("Server 返回熟练度提升 serviceId=" + resp.serviceData.serviceId + " addProficiency=" + resp.serviceData.proficiency);
         }
 

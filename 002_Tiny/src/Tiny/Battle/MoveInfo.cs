@@ -1,12 +1,10 @@
 using MonoEngine;
 using Tiny.Config;
 using QPathFinder;
-using Tiny.Digital;
 using Tiny.Fsm;
 using UnityEngine;
 using DG.Tweening;
 using System;
-using Tiny.Map;
 
 namespace Tiny.Battle
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 using QPathFinder;
 using DG.Tweening;
 using Tiny.Utility;
-using Tiny.Logic;
 using MonoEngine;
 using Tiny.Fsm;
 using Tiny.Config;
@@ -12,7 +11,6 @@ using Tiny.UIFrame;
 using Tiny.Gamelogic;
 using strange.extensions.signal.impl;
 using Tiny.Asset;
-using Tiny.OverallSituation;
 namespace Tiny.Battle
 {
     public class Tenant2D : SpriteBase

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Tiny.Utility;
-using Tiny.Gameplay;
 using System;
 namespace Tiny.Config
 {

@@ -1,5 +1,4 @@
 using Tiny.Utility;
-using Tiny.Gameplay;
 using System.Collections.Generic;
 using System;
 namespace Tiny.Config

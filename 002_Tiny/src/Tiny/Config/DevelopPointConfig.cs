@@ -1,5 +1,4 @@
 using Tiny.Utility;
-using Tiny.Gameplay;
 using UnityEngine;
 using System.Collections.Generic;
 using System;

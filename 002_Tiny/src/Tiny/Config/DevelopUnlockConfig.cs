@@ -26,9 +26,9 @@ namespace Tiny.Config
         }
     }
 
-    public class ConfigEx
+    public static class ConfigEx
     {
-        public static string GetWealthDec(int wealthValue)
+        public static string GetWealthDec(this int wealthValue)
         {
             foreach (var item in ConfigDataList<TenantWealthConfig>.Instance.Datas)
             {

@@ -1,4 +1,3 @@
-using Tiny.Gameplay;
 using Tiny.Utility;
 using UnityEngine;
 using System;

@@ -5,9 +5,7 @@
  * network-type check first. Without Addressables it moves straight to PreloadState.
  */
 using Tiny.Asset;
-using Tiny.Audio;
 using Tiny.Fsm;
-using Tiny.UI;
 using UnityEngine;
 
 namespace Tiny.Demo

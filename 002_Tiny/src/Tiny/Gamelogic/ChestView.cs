@@ -1,10 +1,7 @@
 using DG.Tweening;
-using InitParam;
 using ProtoVO;
 using System.Collections.Generic;
-using Tiny.Audio;
 using Tiny.Config;
-using Tiny.GameData;
 using Tiny.Gamelogic;
 using Tiny.Network;
 using Tiny.UIFrame;

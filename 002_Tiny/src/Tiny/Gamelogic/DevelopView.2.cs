@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using Tiny.Config;
 using System.Collections;
 using System.Collections.Generic;
-using Extension;
 using System;
 using Tiny.Asset;
 using Tiny.UIFrame;

@@ -16,7 +16,7 @@ namespace Tiny.Gamelogic
         public int UnlockSkipId;
     }
 
-    public class DevelopContext : ContextBase<DevelopContext>
+    public class DevelopContext : ContextBase<DevelopContext>, IContext
     {
         protected override string resourceskey => "DevelopBg";
         protected override Type viewType => typeof(DevelopView);

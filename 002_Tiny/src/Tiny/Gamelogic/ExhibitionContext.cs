@@ -5,7 +5,6 @@ using Tiny.Asset;
 using Tiny.UIFrame;
 using strange.extensions.signal.impl;
 using Tiny.Gamelogic;
-using Tiny.NetWork;
 
 
 namespace Tiny.Gamelogic

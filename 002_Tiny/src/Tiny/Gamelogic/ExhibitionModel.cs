@@ -1,12 +1,9 @@
 using System.Collections.Generic;
-using Tiny.Clue;
-using Tiny.Clue.Collection;
 using Tiny.Config;
 using Tiny.Network;
 using Tiny.UIFrame;
 using Tiny.Utility;
 using UnityEngine;
-using Entry = Tiny.Config.Entry;
 namespace Tiny.Gamelogic
 {
     public class ExhibitionModel : ViewModelBase

@@ -11,24 +11,15 @@ using DG.Tweening;
 #region using Header
 
 using System;
-using System.Diagnostics;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using ILRuntime.CLR.Method;
 using Newtonsoft.Json;
-using Tiny.Net;
 using Tiny.UIFrame;
 using Tiny.Utility;
 using Tiny.Timers;
-using Tiny.ILRCode.Adapter;
-using Tiny.ILRCode.Adapter.Type;
-using Tiny.ILRCode.ConfigAdapter;
-using Tiny.ILRCode.Config;
-using Tiny.ILRCode.Gamelogic;
-using Tiny.ILRCode.ProtocolAdapter;
-using Tiny.ILRCode.GlobalInfo;
 
 #endregion
 

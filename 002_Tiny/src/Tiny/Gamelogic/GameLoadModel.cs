@@ -1,7 +1,6 @@
 using Tiny.UIFrame;
 using UnityEngine;
 using Newtonsoft.Json;
-using Selsavel;
 using Tiny.Config;
 
 namespace Tiny.Gamelogic

@@ -146,7 +146,7 @@ namespace Tiny.Gamelogic
         private EventTriggerListenerPlus backBtn;
         private Text backText;
         private int curIndex;
-        private Coroutine StartEvent;
+        private UnityEngine.Coroutine StartEvent;
         public void StarGame()
         {
             foreach (var item in guideConfigDic.Values)

@@ -4,13 +4,11 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Tiny.Battle;
 using Tiny.Config;
-using Tiny.Sound;
 using Tiny.UIFrame;
 using Tiny.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 using ProtoVO;
-using Tiny.EventSystem;
 
 /// <summary>
 /// 开局帮助视图
@@ -53,8 +51,8 @@ namespace Tiny.Gamelogic
         private List<DevelopData> developList; // 培养列表
         private List<int> developOverTaskList; // 达到目标的培养列表
         private Dictionary<int, HelperConfig> helperLinkDevelopDic = new Dictionary<int, HelperConfig>(); // key是培养任务id
-        private Coroutine overCoroutine; // 完成租客协程
-        private Coroutine serviceCoroutine; // 有需求租客协程
+        private UnityEngine.Coroutine overCoroutine; // 完成租客协程
+        private UnityEngine.Coroutine serviceCoroutine; // 有需求租客协程
         private float rentTime; // 租房开始时间
         private float keepTime = 5; // 租房手指保持时间
         private bool renting; // 租房中

@@ -8,7 +8,6 @@ using Tiny.Battle;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using ILRuntime.Runtime.Enviorment;
-using Tiny.HotFix;
 using DG.Tweening;
 
 namespace Tiny.Gamelogic

@@ -1,4 +1,3 @@
-using Tiny.Sound;
 using Tiny.UIFrame;
 using UnityEngine;
 

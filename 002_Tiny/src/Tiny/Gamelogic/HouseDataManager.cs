@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ProtoVO;
-using Tiny.Audio;
 using Tiny.Config;
 using Tiny.Network;
 using Tiny.UIFrame;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ProtoVO;
-using Tiny.Template;
 using UnityEngine;
 using Tiny.UIFrame;
 using Tiny.Utility;

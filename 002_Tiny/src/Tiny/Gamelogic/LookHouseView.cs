@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Tiny.AB;
 using Tiny.Config;
-using Tiny.Tween;
 using Tiny.UIFrame;
 using Tiny.Utility;
 using UnityEngine;

@@ -5,7 +5,7 @@ using Object = System.Object;
 
 namespace Tiny.Gamelogic
 {
-    public class MainCityTopContext : ContextBase<MainCityTopContext>
+    public class MainCityTopContext : ContextBase<MainCityTopContext>, IContext
     {
         protected override string resourceskey => "MainCityUITop";
 

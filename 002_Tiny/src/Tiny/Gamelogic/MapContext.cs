@@ -4,7 +4,7 @@ using Tiny.Utility;
 
 namespace Tiny.Gamelogic
 {
-    public class MapContext : ContextBase<MapContext>
+    public class MapContext : ContextBase<MapContext>, IContext
     {
         protected override string resourceskey => "MapView";
         protected override System.Type viewType => typeof(MapView);

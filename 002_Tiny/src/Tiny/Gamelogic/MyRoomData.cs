@@ -274,9 +274,8 @@ namespace Tiny.Gamelogic
         public Vector3 GetNavRandomPosition()
         {
             NavData = NavMesh.CalculateTriangulation();
-            int t = Random.Range(0, NavData.indices.Length - 3);
-            t = NavData.indices[t];
-            Vector3 point = Vector3.Lerp(Vector3.Lerp(NavData.vertices[t], NavData.vertices[t + 1], Random.value), NavData.vertices[NavData.indices[t + 2]], Random.value);
+            int t = Random.Range(0, NavData.indices.Length / 3) * 3;
+            Vector3 point = Vector3.Lerp(Vector3.Lerp(NavData.vertices[NavData.indices[t]], NavData.vertices[NavData.indices[t + 1]], Random.value), NavData.vertices[NavData.indices[t + 2]], Random.value);
             return point;
         }
         

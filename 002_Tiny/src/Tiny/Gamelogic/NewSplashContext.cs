@@ -1,4 +1,3 @@
-using ILRuntime.Reflection;
 using System;
 using Tiny.UIFrame;
 using UnityEngine;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using Tiny.Config;
-using Static;
 using Tiny.Timers;
 using ProtoVO;
 using Tiny.UIFrame;

@@ -9,7 +9,7 @@ using Tiny.Network;
 using Tiny.UIFrame;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Tiny.Utility.CountDown;
+using static Tiny.Utility.CountDown;
 
 namespace Tiny.Gamelogic
 {

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Tiny.Config;
-using Tiny.Proto;
 using ProtoVO;
 using Tiny.Utility;
 

@@ -1,5 +1,4 @@
 using Tiny.Config;
-using Tiny.Time;
 using Tiny.UIFrame;
 using Tiny.Utility;
 using UnityEngine;

@@ -208,7 +208,7 @@ namespace Tiny.Gamelogic
                 targetData.config = target;
                 taskList.Add(targetData);
             }
-            paintDataDic = Singleton<TaskSysManager>.Instance.SetPaintData(MonoSingleton<BuildManager>.Instance.curRoom.roomId, MonoSingleton<BuildManager>.Instance.curRoom);
+            paintDataDic = Singleton<TaskSysManager>.Instance.SetPaintData(MonoSingleton<BuildManager>.Instance.curRoom.roomId, MonoSingleton<BuildManager>.Instance.curRoom, true);
             SetTaskData();
         }
 

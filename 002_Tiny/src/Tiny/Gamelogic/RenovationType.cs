@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using Tiny.Asset;
 using Tiny.Config;
-using Tiny.EventCenter;
-using Tiny.Gamelogic.UI;
 using Tiny.UIFrame;
 using Tiny.Utility;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Debug = Tiny.Utility.Debug;
 
 namespace Tiny.Gamelogic
 {

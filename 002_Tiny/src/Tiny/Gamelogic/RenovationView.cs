@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using Tiny;
-using Tiny.AudioManager;
 using Tiny.Config;
 using Tiny.UIFrame;
 using Tiny.Utility;

@@ -7,7 +7,6 @@ using Tiny.Config;
 using Tiny.UIFrame;
 using UnityEngine;
 using UnityEngine.UI;
-using DebugUtils = Tiny.Utility.DebugUtils;
 using GameObjectExtensions = Tiny.Utility.GameObjectExtensions;
 using Object = UnityEngine.Object;
 

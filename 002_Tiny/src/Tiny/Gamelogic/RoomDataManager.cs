@@ -74,6 +74,7 @@ namespace Tiny.Gamelogic
 
         public void SetCurRoomData(Room r, RoomData data)
         {
+            UpdateRoomData(data);
             CurRoomData = MyDatas[data.roomId];
 
             //设置检测状态是空闲的

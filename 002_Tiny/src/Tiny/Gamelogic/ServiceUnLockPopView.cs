@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using ProtoVO;
+using Tiny.Battle;
 using Tiny.Config;
 using Tiny.Timers;
 using Tiny.UIFrame;

@@ -1,5 +1,4 @@
 using Tiny.UIFrame;
-using Tiny.Proto;
 using Tiny.Utility;
 using ProtoVO;
 

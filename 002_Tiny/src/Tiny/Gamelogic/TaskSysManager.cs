@@ -905,7 +905,7 @@ namespace Tiny.Gamelogic
                             paintDataDic.Add(fmap.eid, fmap);
                             break;
                         case FurnitureType.Wall:
-                        case FurnitureType.DoorFrame:
+                        case FurnitureType.WallPos:
                             Transform top = fur.transform.GetChild(0);
                             Transform bottom = fur.transform.GetChild(1);
                             fmap.paintIds = new List<int>() { int.Parse(room.GetPaintInfo(top)), int.Parse(room.GetPaintInfo(bottom)) };

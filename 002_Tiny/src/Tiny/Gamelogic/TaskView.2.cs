@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using ProtoVO;
 using Tiny.Config;
-using Tiny.Net;
 using Tiny.UIFrame;
 using Tiny.Utility;
 using UnityEngine;
@@ -11,7 +10,7 @@ using UnityEngine.UI;
 
 namespace Tiny.Gamelogic
 {
-    public class TaskView:UnityGuiView<TaskModel>
+    public partial class TaskView:UnityGuiView<TaskModel>
     {
         private ScrollRect scroll;
         private RectTransform contentTran;
@@ -101,7 +100,7 @@ namespace Tiny.Gamelogic
             {
                 wantCount = taskConfig.TaskTargetData;
             }
-            else if (taskConfig.TaskType == 2 && taskConfig.MainTaskExpandId != 0)
+            else if (taskConfig.TaskType == (int)TaskType.Principal && taskConfig.MainTaskExpandId != 0)
             {
                 wantCount = Singleton<ConfigManager>.Instance.Get<TaskMainConfig>(taskConfig.MainTaskExpandId).Count;
             }
@@ -181,7 +180,7 @@ namespace Tiny.Gamelogic
                     {
                         b2 = false; //成就任务不需要跳转
                     }
-                    else if (taskConfig.TaskType == 2)
+                    else if (taskConfig.TaskType == (int)TaskType.Principal)
                     {
                         b2 = !(taskConfig.MainTaskTarget == 2 || taskConfig.MainTaskTarget == 3);
                     }

@@ -5,7 +5,6 @@ using strange.extensions.signal.impl;
 using System.Collections.Generic;
 using System.IO;
 using Tiny.Config;
-using Tiny.Gamelogic.FlyIconManager;
 using Tiny.Network;
 using Tiny.UIFrame;
 using Tiny.Utility;
@@ -16,7 +15,7 @@ namespace Tiny.Gamelogic
     /// <summary>
     /// 科技界面上下文
     /// </summary>
-    public class TechnologyContext : ContextBase<TechnologyContext>
+    public class TechnologyContext : ContextBase<TechnologyContext>, IContext
     {
 
         public static Signal<int> clickLevelBtnSignal = new Signal<int>();//等级加速按钮

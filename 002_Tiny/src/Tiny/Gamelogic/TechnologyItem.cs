@@ -90,7 +90,7 @@ namespace Tiny.Gamelogic
             this.obj = ui;
             cardConfig = config;
 
-            item = obj.transform.Find("Item").gameObject;
+            this.item = obj.transform.Find("Item").gameObject;
             itemBlue = ContextBase<TechnologyContext>.Instance.GetView<TechnologyView>().itemBlue;
             itemPurple = ContextBase<TechnologyContext>.Instance.GetView<TechnologyView>().itemPurple;
             itemGreen = ContextBase<TechnologyContext>.Instance.GetView<TechnologyView>().itemGreen;

@@ -1,15 +1,13 @@
-using ll.extension;
 using System;
 using System.Collections.Generic;
 using Tiny.Asset;
 using Tiny.Battle;
 using Tiny.Config;
-using Tiny.LOG;
 using Tiny.UIFrame;
 using Tiny.Utility;
 using UnityEngine;
 using UnityEngine.UI;
-using static ProtoVO;
+using ProtoVO;
 
 namespace Tiny.Gamelogic
 {

@@ -1,4 +1,3 @@
-using ll.extension;
 using System;
 using Tiny.Asset;
 using Tiny.UIFrame;

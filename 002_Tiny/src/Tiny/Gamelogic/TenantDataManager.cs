@@ -694,7 +694,7 @@ namespace Tiny.Gamelogic
             t.houseId = data.HouseId;
             t.position = data.BedId;
 
-            RoomDataManager.Instance.CurRoomData.UnRentBed(data.HouseId, data.BedId);
+            RoomDataManager.Instance.GetMyRoomData(data.HouseId).UnRentBed(data.HouseId, data.BedId);
             RemoveMyTenant(data.Id);
             SignalManager.Instance.DelMyTenant.Dispatch(data);
             Debug.Log("TenantDataManage.RequestDelTenant tenantId " + t.tenantId + " houseId " + t.houseId + " bedId " + t.position);

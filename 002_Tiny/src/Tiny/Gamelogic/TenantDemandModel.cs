@@ -1,11 +1,9 @@
-using ll.extension;
 using Tiny.Battle;
 using Tiny.Config;
-using Tiny.LOG;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using static ProtoVO;
+using ProtoVO;
 
 namespace Tiny.Gamelogic
 {

@@ -1,16 +1,14 @@
 using DG.Tweening;
-using ll.extension;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Tiny.Battle;
 using Tiny.Config;
-using Tiny.LOG;
 using Tiny.UIFrame;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using static ProtoVO;
+using ProtoVO;
 
 namespace Tiny.Gamelogic
 {

@@ -61,6 +61,7 @@ namespace Tiny.Gamelogic
                 if (data.FoucsFo != null)
                 {
                     m_pool.SpawnIn(data.FoucsFo);
+                    data.FoucsFo = null;
                 }
                 data.IsHide = true;
             }

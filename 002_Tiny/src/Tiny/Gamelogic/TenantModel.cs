@@ -2,12 +2,10 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Tiny.Utility;
 using UnityEngine.UI;
-using Tiny.LOG;
 using Tiny.Asset;
-using ll.extension;
 using Tiny.UIFrame;
 using Tiny.Config;
-using static ProtoVO;
+using ProtoVO;
 
 namespace Tiny.Gamelogic
 {

@@ -1,3 +1,4 @@
+using Tiny.UIFrame;
 using UnityEngine;
 
 namespace Tiny.Gamelogic

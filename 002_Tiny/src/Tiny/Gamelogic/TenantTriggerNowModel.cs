@@ -1,3 +1,5 @@
+using Tiny.UIFrame;
+
 namespace Tiny.Gamelogic
 {
     public class TenantTriggerNowModel : ViewModelBase

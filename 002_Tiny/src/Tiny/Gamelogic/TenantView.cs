@@ -125,7 +125,7 @@ namespace Tiny.Gamelogic
             {
                 housData = houseItem.Value;
 
-                housItemFo = m_pool.SpawnOut("HouseListItem", m_houseContent);
+                housItemFo = m_pool.SpawnOut("HouseListItem", m_houseContent, false, true);
                 housItemFo.ActiveObject.name = housData.Id.ToString();
                 m_foHouseItes.Add(housItemFo);
 
@@ -161,7 +161,7 @@ namespace Tiny.Gamelogic
             {
                 tenantData = tenantItem.Value;
 
-                tenantItemFo = m_pool.SpawnOut("TenantListItem", m_tenantContent);
+                tenantItemFo = m_pool.SpawnOut("TenantListItem", m_tenantContent, false, true);
                 tenantItemFo.ActiveTransform.name = tenantData.Id.ToString();
                 m_foTenantItems.Add(tenantItemFo);
 
@@ -394,7 +394,7 @@ namespace Tiny.Gamelogic
                     var tenantData = kv.Value;
                     if (tenantData.HouseId == m_selectedHouseId)
                     {
-                        var detalFo = m_pool.SpawnOut("HouseDetail", m_houseDetalBg.ActiveTransform);
+                        var detalFo = m_pool.SpawnOut("HouseDetail", m_houseDetalBg.ActiveTransform, false, true);
                         var detailRect = detalFo.ActiveObject.GetComponent<RectTransform>();
 
                         detailRect.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, jishu, detailRect.rect.size.y);

@@ -7,7 +7,6 @@ using strange.extensions.context.api;
 using strange.extensions.context.impl;
 using strange.extensions.signal.impl;
 using Tiny.Config;
-using UniRx;
 using DG.Tweening;
 
 namespace Tiny.Gamelogic

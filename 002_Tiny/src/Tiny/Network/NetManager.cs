@@ -8,7 +8,6 @@ using System. Collections;
 using System.Collections.Generic;
 using cocosocket4unity;
 using System;
-using Google.Protobuf;
 using ProtoVO;
 
 namespace Tiny.Network

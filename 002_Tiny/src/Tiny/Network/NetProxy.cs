@@ -1,5 +1,4 @@
 using cocosocket4unity;
-using Mux;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -26,6 +25,10 @@ namespace Tiny.Network
         /// 运行中
         /// </summary>
         Runing,
+        /// <summary>
+        /// 等待重连确认
+        /// </summary>
+        WaitConfirm,
         /// <summary>
         /// 退出
         /// </summary>

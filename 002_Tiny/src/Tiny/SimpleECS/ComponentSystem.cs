@@ -20,7 +20,7 @@ namespace Tiny.SimpleECS
             for (int i = 0; i < size; i++)
             {
                 C com = stackArray[i];
-                if (com.Holder.Enable && com.Holder.LifeState == ComponentLifeStateType.None)
+                if (com.Holder.Enable && com.Holder.LifeState == ComponentLifeStateType.Waiting)
                 {
                     com.Holder.LifeState = ComponentLifeStateType.Start;
                 }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Tiny.UIFrame
 {
-    public abstract class ContextBase : MonoBehaviour
+    public abstract class ContextBase : MonoBehaviour, IContext
     {
         protected readonly Dictionary<Type, GameObject> viewDic = new Dictionary<Type, GameObject>();
 

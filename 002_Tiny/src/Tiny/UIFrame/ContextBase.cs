@@ -9,7 +9,6 @@
 using System;
 using System.Collections.Generic;
 using Tiny.Asset;
-using Tiny.Base;
 using Tiny.Utility;
 using UnityEngine;
 

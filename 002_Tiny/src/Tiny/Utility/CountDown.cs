@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using Tiny.Battle;
 
 using UnityEngine;
-using Tiny.Battle.UI;
 using strange.extensions.signal.impl;
 using ProtoVO;
 using System.Linq;

@@ -31,7 +31,7 @@ namespace Tiny.Utility
         /// <summary>
 		/// 单例实例
 		/// </summary>
-		public static T Instance { get; private set; }
+		public static T Instance { get; protected set; }
 
         protected virtual void Awake()
         {

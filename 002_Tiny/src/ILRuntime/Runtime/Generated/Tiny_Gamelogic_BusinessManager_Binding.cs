@@ -4,7 +4,6 @@ using ILRuntime.CLR.Utils;
 using ILRuntime.Runtime.Enviorment;
 using ILRuntime.Runtime.Intepreter;
 using System.Reflection;
-using ILRuntime.Reflection;
 using ILRuntime.CLR.TypeSystem;
 using ILRuntime.Runtime.Stack;
 using System.Collections.Generic;

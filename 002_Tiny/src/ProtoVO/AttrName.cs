@@ -1,0 +1,7 @@
+namespace ProtoVO
+{
+    public enum AttrName
+    {
+        vitality
+    }
+}

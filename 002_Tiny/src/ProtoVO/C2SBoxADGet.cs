@@ -1,0 +1,34 @@
+using System;
+using System.ComponentModel;
+using ProtoBuf;
+
+namespace ProtoVO
+{
+    [ProtoContract(Name = "C2SBoxADGet")]
+    [Serializable]
+    public class C2SBoxADGet : IExtensible
+    {
+        private int _adTypeId;
+
+        private IExtension extensionObject;
+
+        [ProtoMember(1, IsRequired = false, Name = "adTypeId", DataFormat = DataFormat.TwosComplement)]
+        [DefaultValue(0)]
+        public int adTypeId
+        {
+            get
+            {
+                return _adTypeId;
+            }
+            set
+            {
+                _adTypeId = value;
+            }
+        }
+
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        }
+    }
+}

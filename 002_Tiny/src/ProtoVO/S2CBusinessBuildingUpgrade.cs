@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using ProtoBuf;
+
+namespace ProtoVO
+{
+    [ProtoContract(Name = "S2CBusinessBuildingUpgrade")]
+    [Serializable]
+    public class S2CBusinessBuildingUpgrade : IExtensible
+    {
+        private ResultData _resultData = null;
+
+        private BusinessBuildingData _building = null;
+
+        private readonly List<ServiceData> _newServiceList = new List<ServiceData>();
+
+        private int _action;
+
+        private IExtension extensionObject;
+
+        [ProtoMember(1, IsRequired = false, Name = "resultData", DataFormat = DataFormat.Default)]
+        public ResultData resultData
+        {
+            get
+            {
+                return _resultData;
+            }
+            set
+            {
+                _resultData = value;
+            }
+        }
+
+        [ProtoMember(2, IsRequired = false, Name = "building", DataFormat = DataFormat.Default)]
+        public BusinessBuildingData building
+        {
+            get
+            {
+                return _building;
+            }
+            set
+            {
+                _building = value;
+            }
+        }
+
+        [ProtoMember(3, Name = "newServiceList", DataFormat = DataFormat.Default)]
+        public List<ServiceData> newServiceList
+        {
+            get
+            {
+                return _newServiceList;
+            }
+        }
+
+        [ProtoMember(4, IsRequired = false, Name = "action", DataFormat = DataFormat.TwosComplement)]
+        [DefaultValue(0)]
+        public int action
+        {
+            get
+            {
+                return _action;
+            }
+            set
+            {
+                _action = value;
+            }
+        }
+
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Tiny.Config
+{
+    [System.Serializable]
+    public class ExpConfig : ConfigBase
+    {
+        public int TypeId;
+        public int Exp;
+        public int RewardPer;
+    }
+}

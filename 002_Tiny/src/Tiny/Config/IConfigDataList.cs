@@ -1,0 +1,7 @@
+namespace Tiny.Config
+{
+    public interface IConfigDataList
+    {
+        void ParseJsonConfigData(string jsonContent);
+    }
+}

@@ -1,0 +1,11 @@
+namespace Tiny.Config
+{
+    public enum ThreadIndex
+    {
+        None,
+        First,
+        Second,
+        Third,
+        Fourth
+    }
+}

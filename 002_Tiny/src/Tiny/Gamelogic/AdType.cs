@@ -1,0 +1,10 @@
+namespace Tiny.Gamelogic
+{
+    /// <summary>
+    /// AdConfig.TypeId
+    /// </summary>
+    public enum AdType
+    {
+        QuestAD = 8001
+    }
+}

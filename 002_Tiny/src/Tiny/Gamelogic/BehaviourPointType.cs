@@ -1,0 +1,8 @@
+namespace Tiny.Gamelogic
+{
+    public enum BehaviourPointType
+    {
+        GoodsPoint,
+        RandomPoint
+    }
+}

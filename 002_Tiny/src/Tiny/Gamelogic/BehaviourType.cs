@@ -1,0 +1,33 @@
+namespace Tiny.Gamelogic
+{
+    public enum BehaviourType
+    {
+        Idle,
+        Wander,
+        Looking,
+        SitDown,
+        Sitting,
+        StandUp,
+        SitDownEat,
+        IceboxFood,
+        SleepGotoBed,
+        Sleeping,
+        SleepGetup,
+        WCDown,
+        WCing,
+        WCUp,
+        BathtupDown,
+        Bathtuping,
+        BathtupUp,
+        PianoDown,
+        Pianoing,
+        PianoUp,
+        PhoneTake,
+        PhoneCalling,
+        PhonePlaying,
+        PhoneStop,
+        RunMachine,
+        Runing,
+        RunStop
+    }
+}

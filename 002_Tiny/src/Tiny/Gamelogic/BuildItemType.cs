@@ -1,0 +1,10 @@
+namespace Tiny.Gamelogic
+{
+    /// <summary>
+    /// ItemConfig.TypeId
+    /// </summary>
+    public enum BuildItemType
+    {
+        Coin = 98000
+    }
+}

@@ -1,0 +1,9 @@
+namespace Tiny.Gamelogic
+{
+    using Tiny.Asset;
+
+    public class CTenantFoodWalk : CWalk<CTenantFoodWalk>
+    {
+        public FreeObject Food;
+    }
+}

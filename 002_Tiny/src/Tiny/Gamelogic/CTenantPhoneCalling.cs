@@ -1,0 +1,9 @@
+namespace Tiny.Gamelogic
+{
+    using Tiny.Asset;
+
+    public class CTenantPhoneCalling : CState<CTenantPhoneCalling>
+    {
+        public FreeObject Phone;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Tiny.Gamelogic
+{
+    using Tiny.Asset;
+
+    public class CTenantPhoneStop : CState<CTenantPhoneStop>
+    {
+        public FreeObject Phone;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Tiny.Gamelogic
+{
+    using Tiny.SimpleECS;
+
+    public class CTenantRent : ComponentData<CTenantRent>
+    {
+    }
+}

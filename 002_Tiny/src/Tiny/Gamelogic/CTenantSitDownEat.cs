@@ -1,0 +1,9 @@
+namespace Tiny.Gamelogic
+{
+    using Tiny.Asset;
+
+    public class CTenantSitDownEat : CState<CTenantSitDownEat>
+    {
+        public FreeObject Food;
+    }
+}

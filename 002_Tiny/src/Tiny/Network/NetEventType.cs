@@ -1,0 +1,9 @@
+namespace Tiny.Network
+{
+    public enum NetEventType
+    {
+        None,
+        Connected,
+        ConnectTimeOut
+    }
+}

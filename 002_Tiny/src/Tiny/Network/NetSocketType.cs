@@ -1,0 +1,8 @@
+namespace Tiny.Network
+{
+    public enum NetSocketType
+    {
+        Tcp,
+        Udp
+    }
+}

@@ -1,0 +1,14 @@
+namespace Tiny.Network
+{
+    public enum NetState
+    {
+        Default,
+        Connect,
+        Connecting,
+        Runing,
+        Disconnect,
+        Reconnect,
+        Reconnecting,
+        Stop
+    }
+}

@@ -1,0 +1,373 @@
+// Stands in for the game's server: tenants and their demands (list, recruit, operate, complete, rent).
+using System;
+using System.Collections.Generic;
+using ProtoVO;
+using Tiny.Config;
+
+namespace GameServer
+{
+    internal sealed partial class Handlers
+    {
+        private void RegisterTenants()
+        {
+            On<C2STenantDemands>(Game.DEMAND_TENANTS_LIST, OnTenantList);
+            On<C2SRecruitTenants>(Game.DEMAND_RECRUIT_TENANT, OnRecruitTenant);
+            On<C2SOperateDemand>(Game.DEMAND_OPERATE_DEMAND, OnOperateDemand);
+            On<C2SCompleteTenantDemands>(Game.DEMAND_COMPLETE_TENANT_DEMANDS, OnCompleteTenant);
+        }
+
+        private void OnTenantList(Request req, C2STenantDemands msg)
+        {
+            S2CTenantDemands reply = new S2CTenantDemands();
+            reply.tenantDemand.AddRange(req.Player.Tenants);
+            req.Reply(Game.DEMAND_TENANTS_LIST, reply);
+        }
+
+        /// <summary>
+        /// Tenants counted against the beds: every RentType but 3 (special) and 4.
+        /// </summary>
+        private int CountTenants(Player p)
+        {
+            int n = 0;
+            foreach (TenantDemand t in p.Tenants)
+            {
+                RentTenantConfig cfg = m_tables.Get<RentTenantConfig>(t.tenantConfId);
+                if (cfg != null && cfg.RentType != 3 && cfg.RentType != 4)
+                {
+                    n++;
+                }
+            }
+            return n;
+        }
+
+        private int CountBeds(Player p)
+        {
+            int n = 0;
+            foreach (ApartmentData a in p.Apartments.Values)
+            {
+                BuildingUpgradeConfig row = m_tables.Get<BuildingUpgradeConfig>(a.lvId);
+                if (row != null)
+                {
+                    n += row.UnlockBed;
+                }
+            }
+            return n;
+        }
+
+        /// <summary>
+        /// Recruiting costs one vitality point and needs a free bed. The tenant is a RentTenantConfig
+        /// the player's level allows; its demands are its FixRequire services, or one to three drawn
+        /// from what the player can serve: unlocked services (in their business buildings) and the
+        /// decorations of its apartment.
+        /// </summary>
+        private void OnRecruitTenant(Request req, C2SRecruitTenants msg)
+        {
+            Player p = req.Player;
+            S2CRecruitTenants reply = new S2CRecruitTenants();
+            TenantDemand tenant = null;
+            if (CountTenants(p) < CountBeds(p) && p.Apartments.Count > 0)
+            {
+                tenant = NewTenant(p);
+            }
+            if (tenant == null || !SpendVitality(p))
+            {
+                req.Reply(Game.DEMAND_RECRUIT_TENANT, reply, -1);
+                return;
+            }
+            p.Tenants.Add(tenant);
+            reply.tenantDemand.Add(tenant);
+            req.Reply(Game.DEMAND_RECRUIT_TENANT, reply);
+        }
+
+        private TenantDemand NewTenant(Player p)
+        {
+            List<RentTenantConfig> kinds = new List<RentTenantConfig>();
+            foreach (RentTenantConfig cfg in m_tables.Rows<RentTenantConfig>())
+            {
+                if (cfg.RentType != 3 && cfg.RentType != 4 && cfg.UnlockLevel <= p.Level)
+                {
+                    kinds.Add(cfg);
+                }
+            }
+            if (kinds.Count == 0)
+            {
+                return null;
+            }
+            RentTenantConfig kind = kinds[p.Random.Next(kinds.Count)];
+            List<int> apartments = new List<int>(p.Apartments.Keys);
+            int apartmentId = apartments[p.Random.Next(apartments.Count)];
+
+            TenantDemand tenant = new TenantDemand();
+            tenant.tenantId = p.NextTenantId++;
+            tenant.tenantConfId = kind.TypeId;
+            tenant.belongsBuilding = apartmentId;
+            tenant.star = kind.FixStar > 0 ? kind.FixStar : 1;
+
+            //what this player can serve now: (require id, building, decoration or 0)
+            List<int[]> choices = new List<int[]>();
+            foreach (ServiceData s in p.Services.Values)
+            {
+                RentRequireConfig require = m_tables.Get<RentRequireConfig>(s.serviceId);
+                if (require != null && p.Buildings.ContainsKey(require.BelongBuilding))
+                {
+                    choices.Add(new[] { require.TypeId, require.BelongBuilding, 0 });
+                }
+            }
+            foreach (BuildingDecorationConfig deco in m_tables.Rows<BuildingDecorationConfig>())
+            {
+                if (deco.BuildingId == apartmentId && m_tables.Get<RentRequireConfig>(deco.RequireId) != null)
+                {
+                    choices.Add(new[] { deco.RequireId, apartmentId, deco.TypeId });
+                }
+            }
+            List<int> fixedIds = Tables.Ints(kind.FixRequire);
+            List<int[]> picked = new List<int[]>();
+            if (fixedIds.Count > 0)
+            {
+                foreach (int id in fixedIds)
+                {
+                    int[] c = choices.Find(x => x[0] == id);
+                    if (c != null)
+                    {
+                        picked.Add(c);
+                    }
+                }
+            }
+            else
+            {
+                int want = 1 + p.Random.Next(3);
+                while (picked.Count < want && choices.Count > 0)
+                {
+                    int i = p.Random.Next(choices.Count);
+                    picked.Add(choices[i]);
+                    choices.RemoveAt(i);
+                }
+            }
+            if (picked.Count == 0)
+            {
+                return null;
+            }
+            foreach (int[] c in picked)
+            {
+                RentRequireConfig require = m_tables.Get<RentRequireConfig>(c[0]);
+                DemandDetail d = new DemandDetail();
+                d.demandId = p.NextDemandId++;
+                d.demandConfId = require.TypeId;
+                d.demandType = c[2] != 0 ? Ids.DemandBuild : Ids.DemandPro;
+                d.buildingId = c[1];
+                d.decorationId = c[2];
+                d.state = 0;
+                d.startTime = 0;
+                d.totalCount = RequireCount(p, require);
+                d.demandCount = d.totalCount;
+                d.extraDemand = false;
+                tenant.demands.Add(d);
+            }
+            return tenant;
+        }
+
+        /// <summary>
+        /// RequireCount "min_max" (or one number); 1 when empty.
+        /// </summary>
+        private static int RequireCount(Player p, RentRequireConfig require)
+        {
+            List<int> range = Tables.Ints(require.RequireCount);
+            if (range.Count == 0)
+            {
+                return 1;
+            }
+            int min = Math.Max(1, range[0]);
+            int max = range.Count > 1 ? Math.Max(min, range[1]) : min;
+            return p.Random.Next(min, max + 1);
+        }
+
+        /// <summary>
+        /// A demand's reward for one unit: the first entry of RequireReward (SpecialReward for a
+        /// special tenant, RentType 3) "type_value_add", coin being value × ExpConfig(level).RewardPer
+        /// + add, with the SERVICE coin card buffs on that service.
+        /// </summary>
+        private int[] DemandReward(Player p, TenantDemand tenant, int demandConfId)
+        {
+            RentRequireConfig require = m_tables.Get<RentRequireConfig>(demandConfId);
+            RentTenantConfig kind = m_tables.Get<RentTenantConfig>(tenant.tenantConfId);
+            string text = require == null ? null : (kind != null && kind.RentType == 3 ? require.SpecialReward : require.RequireReward);
+            ShowItemInfo reward = LevelReward(p, text);
+            if (reward == null)
+            {
+                return null;
+            }
+            return new[] { reward.itemConfigId, WithBuff(p, reward.count, BuffTargetService, BuffCoinAddition, demandConfId) };
+        }
+
+        /// <summary>
+        /// In-service demands of a business building are limited by its level row's UnlockSeat.
+        /// </summary>
+        private bool SeatFree(Player p, int buildingId)
+        {
+            BusinessBuildingData building;
+            if (!p.Buildings.TryGetValue(buildingId, out building))
+            {
+                return false;
+            }
+            BuildingUpgradeConfig row = m_tables.Get<BuildingUpgradeConfig>(building.lvId);
+            if (row == null || row.UnlockSeat <= 0)
+            {
+                return true;
+            }
+            int busy = 0;
+            foreach (TenantDemand t in p.Tenants)
+            {
+                foreach (DemandDetail d in t.demands)
+                {
+                    if (d.state == 1 && d.demandType == Ids.DemandPro && d.buildingId == buildingId)
+                    {
+                        busy++;
+                    }
+                }
+            }
+            return busy < row.UnlockSeat;
+        }
+
+        /// <summary>
+        /// state 1 starts a demand: a service needs its service unlocked and a free seat, the
+        /// RequireConsume items are taken and the demand's reward for the units served (count) is
+        /// paid. state 2 ends a round: while demandCount remains another unit starts (and is paid),
+        /// else the demand is done. state 3 resets it to waiting; state 4 marks it failed.
+        /// </summary>
+        private void OnOperateDemand(Request req, C2SOperateDemand msg)
+        {
+            Player p = req.Player;
+            TenantDemand tenant = p.Tenants.Find(x => x.tenantId == msg.tenantId);
+            DemandDetail d = tenant != null ? tenant.demands.Find(x => x.demandId == msg.demandId) : null;
+            S2COperateDemand reply = new S2COperateDemand { tenantId = msg.tenantId, demandId = msg.demandId };
+            bool ok = d != null;
+            int units = Math.Max(1, msg.count);
+            if (ok)
+            {
+                switch (msg.state)
+                {
+                    case 1:
+                        ok = d.state == 0;
+                        if (ok && d.demandType == Ids.DemandPro)
+                        {
+                            ok = p.Services.ContainsKey(d.demandConfId) && SeatFree(p, d.buildingId);
+                        }
+                        if (ok)
+                        {
+                            RentRequireConfig require = m_tables.Get<RentRequireConfig>(d.demandConfId);
+                            ok = require == null || Pay(p, require.RequireConsume);
+                        }
+                        if (ok)
+                        {
+                            d.state = 1;
+                            d.startTime = Now;
+                            d.demandCount = Math.Max(0, d.totalCount - units);
+                            PayDemand(p, tenant, d, Math.Min(units, d.totalCount));
+                        }
+                        break;
+                    case 2:
+                        ok = d.state == 0 || d.state == 1;
+                        if (ok)
+                        {
+                            if (d.state == 1 && d.demandCount > 0)
+                            {
+                                int next = Math.Min(d.demandCount, units);
+                                d.demandCount -= next;
+                                d.startTime = Now;
+                                PayDemand(p, tenant, d, next);
+                            }
+                            else
+                            {
+                                d.state = 2;
+                                d.demandCount = 0;
+                            }
+                        }
+                        break;
+                    case 3:
+                        d.state = 0;
+                        d.startTime = 0;
+                        d.demandCount = d.totalCount;
+                        break;
+                    case 4:
+                        d.state = 4;
+                        break;
+                    default:
+                        ok = false;
+                        break;
+                }
+            }
+            if (d != null)
+            {
+                reply.state = d.state;
+                reply.startTime = d.startTime;
+                reply.count = d.demandCount;
+            }
+            req.Reply(Game.DEMAND_OPERATE_DEMAND, reply, (sbyte)(ok ? 0 : -1));
+        }
+
+        private void PayDemand(Player p, TenantDemand tenant, DemandDetail d, int units)
+        {
+            int[] reward = DemandReward(p, tenant, d.demandConfId);
+            if (reward != null)
+            {
+                Give(p, reward[0], (long)reward[1] * units);
+            }
+        }
+
+        /// <summary>
+        /// Collects a tenant's rent once every demand is done, and lets it leave. Rent: the special
+        /// tenant's NowMoney, else its apartment's Rent, × ExpConfig(level).RewardPer + Constant, with
+        /// the APARTMENT coin card buffs. The rent ad adds the demands' rewards × totalCount × the ad's
+        /// Reward.
+        /// </summary>
+        private void OnCompleteTenant(Request req, C2SCompleteTenantDemands msg)
+        {
+            Player p = req.Player;
+            TenantDemand tenant = p.Tenants.Find(x => x.tenantId == msg.tenantId);
+            S2CCompleteTenantDemands reply = new S2CCompleteTenantDemands { tenantId = msg.tenantId };
+            if (tenant == null || !tenant.demands.TrueForAll(x => x.state == 2))
+            {
+                req.Reply(Game.DEMAND_COMPLETE_TENANT_DEMANDS, reply, -1);
+                return;
+            }
+            RentTenantConfig kind = m_tables.Get<RentTenantConfig>(tenant.tenantConfId);
+            BuildingBaseConfig apartment = m_tables.Get<BuildingBaseConfig>(tenant.belongsBuilding);
+            ExpConfig exp = ExpRow(p.Level);
+            int rewardPer = exp != null ? exp.RewardPer : 1;
+            int rent;
+            if (kind != null && kind.RentType == 3)
+            {
+                rent = kind.NowMoney * rewardPer + kind.Constant;
+            }
+            else
+            {
+                rent = apartment != null ? apartment.Rent * rewardPer + apartment.Constant : 0;
+            }
+            float x, y;
+            Buff(p, (int)Tiny.Gamelogic.BuffTarget.APARTMENT, BuffCoinAddition, tenant.belongsBuilding, out x, out y);
+            long coins = (int)(rent * (1 + y) + x);
+            if (msg.adTypeId > 0 && WatchedAd(p, msg.adTypeId))
+            {
+                long count = 0;
+                foreach (DemandDetail d in tenant.demands)
+                {
+                    int[] reward = DemandReward(p, tenant, d.demandConfId);
+                    if (reward != null)
+                    {
+                        count += (long)reward[1] * d.totalCount;
+                    }
+                }
+                AdConfig ad = m_tables.Get<AdConfig>(msg.adTypeId);
+                float times;
+                if (float.TryParse(ad.Reward, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out times))
+                {
+                    coins += (long)(count * times);
+                }
+            }
+            Give(p, Ids.Coin, coins);
+            reply.rewardItems.Add(new ShowItemInfo { itemConfigId = Ids.Coin, count = (int)coins });
+            p.Tenants.Remove(tenant);
+            req.Reply(Game.DEMAND_COMPLETE_TENANT_DEMANDS, reply);
+        }
+    }
+}

@@ -1,0 +1,220 @@
+// Stands in for the Unity player's screen and touch input: the commands a script or a person
+// gives the running game.
+//   screen                                   print every active object's path, its Text, which objects take taps
+//   tap <path>                               click the object
+//   type <path> <text>                       fill the InputField
+//   call <path> <Component>.<Method> [args]  call a public method, as a prefab's button wiring would
+//   wait <seconds>                           let the game run
+//   quit
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public sealed partial class Game
+    {
+        /// <summary>Runs one command line; false when it is "quit".</summary>
+        public bool Run(string line)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#"))
+            {
+                return true;
+            }
+            int space = line.IndexOf(' ');
+            string command = space < 0 ? line : line.Substring(0, space);
+            string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
+            Console.WriteLine("> " + line);
+            try
+            {
+                switch (command)
+                {
+                    case "screen":
+                        Console.Write(Screen());
+                        break;
+                    case "tap":
+                        PointerInput.Click(FindOrSay(rest));
+                        break;
+                    case "type":
+                        TypeText(rest);
+                        break;
+                    case "call":
+                        Call(rest);
+                        break;
+                    case "wait":
+                        Wait(float.Parse(rest, CultureInfo.InvariantCulture));
+                        break;
+                    case "quit":
+                        return false;
+                    default:
+                        Console.WriteLine("unknown command: " + command);
+                        break;
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(command + " failed: " + e);
+            }
+            return true;
+        }
+
+        /// <summary>Each active object's path, its Text contents, [tap] where it takes taps, [input] for input fields.</summary>
+        public string Screen()
+        {
+            StringBuilder screen = new StringBuilder();
+            foreach (GameObject root in Engine.RootObjects.ToList())
+            {
+                Describe(root.transform, root.name, screen);
+            }
+            return screen.ToString();
+        }
+
+        private static void Describe(Transform transform, string path, StringBuilder screen)
+        {
+            if (!transform.gameObject.activeSelf)
+            {
+                return;
+            }
+            screen.Append(path);
+            Component[] components = transform.gameObject.GetComponents<Component>();
+            if (components.Any(c => c is IPointerClickHandler || c is IPointerDownHandler || c is IPointerUpHandler
+                || c is EventTrigger || c is Button || c is Toggle))
+            {
+                screen.Append(" [tap]");
+            }
+            foreach (Component component in components)
+            {
+                if (component is InputField input)
+                {
+                    screen.Append(" [input] \"" + input.text + "\"");
+                }
+                else if (component is Text text && !string.IsNullOrEmpty(text.text))
+                {
+                    screen.Append(" \"" + text.text.Replace("\n", "\\n") + "\"");
+                }
+            }
+            screen.AppendLine();
+            for (int i = 0; i < transform.childCount; i++)
+            {
+                Transform child = transform.GetChild(i);
+                Describe(child, path + "/" + child.name, screen);
+            }
+        }
+
+        /// <summary>The object at a path as `screen` prints it ("root/child/..."), active ones first.</summary>
+        public static GameObject Find(string path)
+        {
+            string[] names = path.Split('/');
+            Transform found = null;
+            foreach (GameObject root in Engine.RootObjects.Where(r => r.name == names[0]).OrderBy(r => !r.activeSelf))
+            {
+                found = Descend(root.transform, names, 1);
+                if (found != null)
+                {
+                    break;
+                }
+            }
+            return found == null ? null : found.gameObject;
+        }
+
+        private static Transform Descend(Transform transform, string[] names, int index)
+        {
+            if (index == names.Length)
+            {
+                return transform;
+            }
+            Transform inactive = null;
+            for (int i = 0; i < transform.childCount; i++)
+            {
+                Transform child = transform.GetChild(i);
+                if (child.name != names[index])
+                {
+                    continue;
+                }
+                Transform found = Descend(child, names, index + 1);
+                if (found != null && found.gameObject.activeInHierarchy)
+                {
+                    return found;
+                }
+                inactive = inactive ?? found;
+            }
+            return inactive;
+        }
+
+        private static GameObject FindOrSay(string path)
+        {
+            GameObject go = Find(path);
+            if (go == null)
+            {
+                throw new ArgumentException("no object at " + path);
+            }
+            return go;
+        }
+
+        // "<path> <text>": the path is the shortest leading part that names an object (paths may hold spaces).
+        private static void TypeText(string rest)
+        {
+            string path = rest;
+            string text = "";
+            for (int i = rest.IndexOf(' '); i >= 0; i = rest.IndexOf(' ', i + 1))
+            {
+                if (Find(rest.Substring(0, i)) != null)
+                {
+                    path = rest.Substring(0, i);
+                    text = rest.Substring(i + 1);
+                    break;
+                }
+            }
+            FindOrSay(path).GetComponents<Component>().OfType<InputField>().First().text = text;
+        }
+
+        // "<path> <Component>.<Method> [args]": args are converted to the method's parameter types.
+        private static void Call(string rest)
+        {
+            string[] words = rest.Split(' ');
+            for (int i = 1; i < words.Length; i++)
+            {
+                string path = string.Join(" ", words.Take(i));
+                int dot = words[i].IndexOf('.');
+                GameObject go = dot > 0 ? Find(path) : null;
+                if (go == null)
+                {
+                    continue;
+                }
+                string componentName = words[i].Substring(0, dot);
+                string methodName = words[i].Substring(dot + 1);
+                string[] args = words.Skip(i + 1).ToArray();
+                Component component = go.GetComponents<Component>().First(c => c.GetType().Name == componentName);
+                MethodInfo method = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                    .First(m => m.Name == methodName && m.GetParameters().Length == args.Length);
+                object[] values = method.GetParameters().Select((p, n) => ToValue(args[n], p.ParameterType)).ToArray();
+                object result = method.Invoke(component, values);
+                if (method.ReturnType != typeof(void))
+                {
+                    Console.WriteLine(result);
+                }
+                return;
+            }
+            throw new ArgumentException("expected <path> <Component>.<Method> [args]: " + rest);
+        }
+
+        private static object ToValue(string value, System.Type type)
+        {
+            if (type.IsEnum)
+            {
+                return Enum.Parse(type, value);
+            }
+            if (type == typeof(GameObject))
+            {
+                return FindOrSay(value);
+            }
+            return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        }
+    }
+}

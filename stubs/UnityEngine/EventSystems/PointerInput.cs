@@ -1,0 +1,91 @@
+// Stands in for the pointer side of Unity's input module: the Player's taps. Click sends pointer
+// down, up and click as the EventSystem does for a touch: down to the nearest object at or above
+// the target with an active, enabled down handler (else the nearest click handler's object), up to
+// that object, click when that object is also the nearest click handler. It marks the coming frame's
+// Input as a tap at the target's screen point. A disabled EventSystem lets no tap through.
+using System.Linq;
+
+namespace UnityEngine.EventSystems
+{
+    public static class PointerInput
+    {
+        private static GameObject overUI;
+        private static int overUIFrame = -1;
+
+        public static void Click(GameObject target)
+        {
+            var system = EventSystem.current;
+            if (target == null || (system != null && !system.isActiveAndEnabled))
+            {
+                return;
+            }
+            var canvas = target.GetComponentInParent<Canvas>();
+            Vector2 screen = ScreenPoint(target, canvas);
+            var eventData = new PointerEventData(system);
+            overUI = canvas != null ? target : null;
+            overUIFrame = Time.frameCount + 2;
+            Input.Tap(screen);
+
+            var down = Handler<IPointerDownHandler>(target);
+            var clickHandler = Handler<IPointerClickHandler>(target);
+            var pressed = down ?? clickHandler;
+            if (pressed == null)
+            {
+                return;
+            }
+            Send<IPointerDownHandler>(down, h => h.OnPointerDown(eventData));
+            Send<IPointerUpHandler>(pressed, h => h.OnPointerUp(eventData));
+            if (pressed == clickHandler)
+            {
+                Send<IPointerClickHandler>(pressed, h => h.OnPointerClick(eventData));
+            }
+        }
+
+        internal static bool IsOverUI()
+        {
+            return overUI != null && Time.frameCount <= overUIFrame;
+        }
+
+        private static Vector2 ScreenPoint(GameObject target, Canvas canvas)
+        {
+            Vector3 world = target.transform.position;
+            Camera camera = canvas != null ? canvas.worldCamera : Camera.main;
+            if (canvas != null && canvas.renderMode == RenderMode.ScreenSpaceOverlay)
+            {
+                camera = null;
+            }
+            return camera != null ? (Vector2)camera.WorldToScreenPoint(world) : new Vector2(world.x, world.y);
+        }
+
+        private static GameObject Handler<T>(GameObject target) where T : class, IEventSystemHandler
+        {
+            for (var t = target.transform; t != null; t = t.parent)
+            {
+                if (t.gameObject.activeInHierarchy && Handlers<T>(t.gameObject).Any())
+                {
+                    return t.gameObject;
+                }
+            }
+            return null;
+        }
+
+        private static T[] Handlers<T>(GameObject go) where T : class, IEventSystemHandler
+        {
+            return go.GetComponents<Component>()
+                .Where(c => c is T && (!(c is Behaviour b) || b.isActiveAndEnabled))
+                .Cast<T>().ToArray();
+        }
+
+        private static void Send<T>(GameObject go, System.Action<T> send) where T : class, IEventSystemHandler
+        {
+            if (go == null)
+            {
+                return;
+            }
+            foreach (var handler in Handlers<T>(go))
+            {
+                send(handler);
+            }
+        }
+    }
+}

@@ -1,0 +1,156 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Tiny.Config;
+using UnityEngine;
+using Xunit;
+
+namespace Tiny.Tests
+{
+    // The engine stand-in's asset loading is not thread-safe: run alone, not beside the game tests.
+    [CollectionDefinition("Config tables", DisableParallelization = true)]
+    public class ConfigTablesCollection
+    {
+    }
+
+    [Collection("Config tables")]
+    public class ConfigTests
+    {
+        public ConfigTests()
+        {
+            foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory(), SourceFolder() })
+            {
+                for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+                {
+                    if (Directory.Exists(Path.Combine(dir.FullName, "002_Tiny", "Assets")))
+                    {
+                        Engine.AssetsFolder = Path.Combine(dir.FullName, "002_Tiny", "Assets");
+                        return;
+                    }
+                }
+            }
+        }
+
+        private static string SourceFolder([CallerFilePath] string path = "")
+        {
+            return Path.GetDirectoryName(path);
+        }
+
+        private static IList Rows(Type type)
+        {
+            MethodInfo getDataList = typeof(ConfigManager).GetMethod("GetDataList").MakeGenericMethod(type);
+            return (IList)getDataList.Invoke(Singleton<ConfigManager>.Instance, null);
+        }
+
+        // Every table the preloader finds loads from its asset and is indexed by TypeId.
+        [Fact]
+        public void EveryTableLoadsAndIndexesByTypeId()
+        {
+            Type[] types = Tools.GetChildTypes(typeof(ConfigBase));
+            Assert.Contains(typeof(BuildingBaseConfig), types);
+            foreach (Type type in types)
+            {
+                Singleton<ConfigDataLoader>.Instance.LoadConfig(type);
+                Assert.True(Singleton<ConfigManager>.Instance.HasLoadConfig(type), type.Name);
+                IList rows = Rows(type);
+                FieldInfo typeId = type.GetField("TypeId");
+                if (typeId == null)
+                {
+                    Assert.Empty(rows);
+                    continue;
+                }
+                Assert.True(rows.Count > 0, type.Name + " has no rows");
+                MethodInfo get = typeof(ConfigManager).GetMethod("Get").MakeGenericMethod(type);
+                foreach (object row in rows)
+                {
+                    Assert.Same(row, get.Invoke(Singleton<ConfigManager>.Instance, new object[] { typeId.GetValue(row) }));
+                }
+            }
+        }
+
+        // InitConfig rows fill the static values the game reads directly.
+        [Fact]
+        public void InitConfigFillsItsStaticValues()
+        {
+            Assert.False(string.IsNullOrEmpty(Singleton<ConfigManager>.Instance.Get<InitConfig>(999).Value));
+            Assert.Equal(50, InitConfig.vitality_max);
+            Assert.Equal(3, InitConfig.player_taskRefreshLimit);
+            Assert.Equal(10f, InitConfig.formula_par41);
+            Assert.Equal(0.4f, InitConfig.FurnitureFair_Bargain_Scale3_scale);
+            Assert.Equal(2, int.Parse(Singleton<ConfigManager>.Instance.Get<InitConfig>(19).Value) / 60);
+        }
+
+        // The ids one table names are rows of the table they point at.
+        [Fact]
+        public void TablesReferToEachOther()
+        {
+            ConfigManager config = Singleton<ConfigManager>.Instance;
+            foreach (BuildingBaseConfig building in config.GetDataList<BuildingBaseConfig>())
+            {
+                Assert.NotEmpty(building.buildUpgradeCfgDic);
+                Assert.NotNull(config.Get<ItemConfig>(int.Parse(building.BuildCost.Split('_')[0])));
+                foreach (int service in building.ServiceId)
+                {
+                    Assert.Equal(building.TypeId, config.Get<RentRequireConfig>(service).BelongBuilding);
+                    Assert.Contains(config.GetDataList<BuildingServiceLevelUpConfig>(), x => x.ServiceID == service && x.Level == 1);
+                }
+            }
+            foreach (BuildingUpgradeConfig level in config.GetDataList<BuildingUpgradeConfig>())
+            {
+                BuildingBaseConfig building = config.Get<BuildingBaseConfig>(level.BuildingId);
+                Assert.Same(level, building.buildUpgradeCfgDic[level.Level]);
+                if (level.LevelId != 0)
+                {
+                    Assert.Equal(level.Level + 1, config.Get<BuildingUpgradeConfig>(level.LevelId).Level);
+                }
+                if (building.Type == 1)
+                {
+                    foreach (string service in level.UnlockServiceId.Split(','))
+                    {
+                        Assert.Contains(int.Parse(service), building.ServiceId);
+                    }
+                }
+                Assert.Contains(config.GetDataList<BuildingUpgradeDecConfig>(), x => x.BuildingId == level.BuildingId);
+            }
+            foreach (BuildingDecorationConfig decoration in config.GetDataList<BuildingDecorationConfig>())
+            {
+                Assert.Equal(2, config.Get<BuildingBaseConfig>(decoration.BuildingId).Type);
+                Assert.NotNull(config.Get<RentRequireConfig>(decoration.RequireId));
+            }
+            foreach (CardConfig card in config.GetDataList<CardConfig>())
+            {
+                Assert.NotNull(config.Get<ItemConfig>(card.ItemId));
+                Assert.Equal(1, card.cardUpgradeCfgDic[1].Level);
+                Assert.NotNull(config.Get<BUFFConfig>(card.cardUpgradeCfgDic[1].BuffId));
+            }
+            foreach (DevelopPointConfig point in config.GetDataList<DevelopPointConfig>())
+            {
+                Assert.Contains(point.TypeId, config.Get<DevelopStageConfig>(point.StageID).PointList);
+                Assert.All(point.UnlockID, id => Assert.NotNull(config.Get<DevelopUnlockConfig>(id)));
+            }
+            foreach (ModuleType module in Enum.GetValues(typeof(ModuleType)))
+            {
+                Assert.NotNull(config.Get<ModuleUnlockConfig>((int)module));
+            }
+            foreach (int guide in new[] { 30001, 40001, 50001 })
+            {
+                string[] per = config.Get<GuideConfig>(guide).Per.Split('_');
+                if (per[0] == "1")
+                {
+                    Assert.NotNull(config.Get<DevelopPointConfig>(int.Parse(per[1])));
+                }
+                else
+                {
+                    Assert.NotNull(config.Get<DevelopStageConfig>(int.Parse(per[1])));
+                }
+            }
+            foreach (BoxConfig box in config.GetDataList<BoxConfig>())
+            {
+                Assert.NotNull(box.itemConfig);
+                Assert.All(box.rewardList, reward => Assert.NotNull(config.Get<ItemConfig>(int.Parse(reward[0]))));
+            }
+        }
+    }
+}
