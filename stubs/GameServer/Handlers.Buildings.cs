@@ -131,7 +131,7 @@ namespace GameServer
 
         /// <summary>
         /// Unlock (action 1): BuildCost, UnlockLevel, the SkipID develop gate, and for type 3 the
-        /// home pavilion entered. Upgrade (action 0): the current row's UnlockLevel, the next
+        /// home pavilion entered (3), which building it finishes. Upgrade (action 0): the current row's UnlockLevel, the next
         /// row's SkipID gate and Cost. Returns the new level row, or null when refused.
         /// </summary>
         private BuildingUpgradeConfig Upgrade(Player p, int buildingId, int action, int currentLvId, List<ServiceData> newServices)
@@ -147,7 +147,7 @@ namespace GameServer
                 {
                     return null;
                 }
-                if ((cfg.Type == 3 && HomePavilionState(p) < 3) || LevelRow(buildingId, 1) == null)
+                if ((cfg.Type == 3 && HomePavilionState(p) != 3) || LevelRow(buildingId, 1) == null)
                 {
                     return null;
                 }
@@ -156,6 +156,10 @@ namespace GameServer
                     return null;
                 }
                 UnlockBuilding(p, cfg, newServices);
+                if (cfg.Type == 3)
+                {
+                    HomeBuilt(p);
+                }
                 return LevelRow(buildingId, 1);
             }
             BuildingUpgradeConfig current = m_tables.Get<BuildingUpgradeConfig>(currentLvId);

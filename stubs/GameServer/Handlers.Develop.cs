@@ -36,7 +36,8 @@ namespace GameServer
 
         /// <summary>
         /// Every DevelopPointConfig node starts locked (1); stages with IFUnlock 1 (else the first
-        /// by Order) start active.
+        /// by Order) start active, and their root nodes (no FPointList) with them: the tree opens
+        /// focused on the highest active node, so one is active from the start.
         /// </summary>
         private void InitDevelop(Player p)
         {
@@ -59,6 +60,13 @@ namespace GameServer
             if (p.DevelopStages.Count == 0 && first != null)
             {
                 p.DevelopStages.Add(first.TypeId);
+            }
+            foreach (DevelopPointConfig point in m_tables.Rows<DevelopPointConfig>())
+            {
+                if ((point.FPointList == null || point.FPointList.Count == 0) && p.DevelopStages.Contains(point.StageID))
+                {
+                    p.Develops[point.TypeId].state = 4;
+                }
             }
             RefreshDevelop(p);
         }

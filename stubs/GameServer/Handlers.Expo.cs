@@ -45,8 +45,11 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 2 → 3 once the unlock condition holds (UnlockType 1: player level ≥ UnlockCond; otherwise
-        /// the develop point UnlockCond active, 0 = none); entering adds the LinkTask quest.
+        /// 2 → 3 once the unlock condition holds (UnlockType 1: player level ≥ UnlockCond; the home
+        /// pavilion: the pavilion UnlockCond finished, as the client names it; otherwise the develop
+        /// point UnlockCond active, 0 = none); entering adds the LinkTask quest. Without a LinkTask
+        /// the reward is ready at once, except for the home pavilion: it stays entered (3) until its
+        /// building (BuildingBaseConfig Type 3) is built, which finishes it (see HomeBuilt).
         /// </summary>
         private void UpdatePavilions(Player p)
         {
@@ -61,6 +64,11 @@ namespace GameServer
                 {
                     open = p.Level >= cfg.UnlockCond;
                 }
+                else if (cfg.ChallengeType == 2)
+                {
+                    int state;
+                    open = p.Pavilions.TryGetValue(cfg.UnlockCond, out state) && state == 5;
+                }
                 else
                 {
                     DevelopData d;
@@ -74,7 +82,7 @@ namespace GameServer
                     {
                         AddQuest(p, cfg.LinkTask);
                     }
-                    else
+                    else if (cfg.ChallengeType != 2)
                     {
                         p.Pavilions[cfg.TypeId] = 4;
                     }
@@ -92,6 +100,22 @@ namespace GameServer
                 if (cfg.LinkTask == taskConfigId && p.Pavilions[cfg.TypeId] == 3)
                 {
                     p.Pavilions[cfg.TypeId] = 4;
+                    p.PavilionsChanged = true;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The home pavilion's building is built: the home is finished (5), as the client's
+        /// exhibition shows it (its comfort and income).
+        /// </summary>
+        private void HomeBuilt(Player p)
+        {
+            foreach (PavilionConfig cfg in m_tables.Rows<PavilionConfig>())
+            {
+                if (cfg.ChallengeType == 2 && p.Pavilions[cfg.TypeId] == 3)
+                {
+                    p.Pavilions[cfg.TypeId] = 5;
                     p.PavilionsChanged = true;
                 }
             }
@@ -271,7 +295,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Buys the goods in a grid for its Price × discount / 1000 fair coins; a genuine piece
+        /// Buys the goods in a grid for its sale price (Discount when above 0, else Price) less the
+        /// bargained cut (discount / 1000 of it, 0 = none) in fair coins; a genuine piece
         /// (Identify 1) is gained as an item.
         /// </summary>
         private void OnBuyGoods(Request req, C2SBuyGoods msg)
@@ -281,8 +306,9 @@ namespace GameServer
             GoodsGrid grid = stall != null && msg.gridIndex >= 0 && msg.gridIndex < stall.grids.Count ? stall.grids[msg.gridIndex] : null;
             FurnitureFairConfig goods = grid != null && grid.furnitureGoodsId == msg.furnitureGoodsId ? m_tables.Get<FurnitureFairConfig>(msg.furnitureGoodsId) : null;
             S2CBuyGoods reply = new S2CBuyGoods { stallId = msg.stallId, gridIndex = msg.gridIndex };
-            int price = goods != null ? (int)((long)goods.Price * Math.Max(0, msg.discount) / 1000) : 0;
-            if (goods == null || grid.state != 0 || msg.discount <= 0 || msg.discount > 1000 || !p.Take(Ids.FairCoin, price))
+            int basePrice = goods != null ? (goods.Discount > 0 ? goods.Discount : goods.Price) : 0;
+            int price = basePrice - (int)((long)basePrice * Math.Max(0, msg.discount) / 1000);
+            if (goods == null || grid.state != 0 || msg.discount < 0 || msg.discount > 1000 || !p.Take(Ids.FairCoin, price))
             {
                 reply.state = grid != null ? grid.state : 0;
                 req.Reply(Game.STALL_BUY_GOODS, reply, -1);

@@ -115,7 +115,8 @@ namespace GameServer
             }
             foreach (BuildingDecorationConfig deco in m_tables.Rows<BuildingDecorationConfig>())
             {
-                if (deco.BuildingId == apartmentId && m_tables.Get<RentRequireConfig>(deco.RequireId) != null)
+                if (deco.BuildingId == apartmentId && m_tables.Get<RentRequireConfig>(deco.RequireId) != null
+                    && (deco.RequireId != (int)Tiny.Gamelogic.DecorationType.Exchange || HasFurnitureToExchange(p.Apartments[apartmentId], deco)))
                 {
                     choices.Add(new[] { deco.RequireId, apartmentId, deco.TypeId });
                 }
@@ -164,6 +165,28 @@ namespace GameServer
                 tenant.demands.Add(d);
             }
             return tenant;
+        }
+
+        /// <summary>
+        /// An exchange decoration replaces a furniture at one of the positions of the apartment's
+        /// decoration rows sharing its first position, as the client looks for one; without such a
+        /// furniture there is nothing to exchange.
+        /// </summary>
+        private bool HasFurnitureToExchange(ApartmentData apartment, BuildingDecorationConfig deco)
+        {
+            if (deco.PositionId == null || deco.PositionId.Count == 0)
+            {
+                return false;
+            }
+            List<int> positions = new List<int>();
+            foreach (BuildingDecorationConfig row in m_tables.Rows<BuildingDecorationConfig>())
+            {
+                if (row.BuildingId == deco.BuildingId && row.PositionId != null && row.PositionId.Contains(deco.PositionId[0]))
+                {
+                    positions.AddRange(row.PositionId);
+                }
+            }
+            return apartment.furnitureList.Exists(f => positions.Contains(f.position));
         }
 
         /// <summary>

@@ -121,7 +121,7 @@ namespace GameServer
 
         /// <summary>
         /// operation 0 recruits (UnlockLevel, Cost "id_n", "-1" free); 1 levels up with the level
-        /// row's Cost (empty: top level).
+        /// row's Cost ("-1" at the top level, which has no next row).
         /// </summary>
         private void OnConvenePersonnel(Request req, C2SConvenePersonnel msg)
         {
@@ -144,7 +144,7 @@ namespace GameServer
                 return;
             }
             PersonnelLevelConfig row = owned ? PersonLevel(person.personnelId, person.level) : null;
-            if (row == null || string.IsNullOrEmpty(row.Cost) || PersonLevel(person.personnelId, person.level + 1) == null || !Pay(p, row.Cost))
+            if (row == null || row.Cost == "-1" || PersonLevel(person.personnelId, person.level + 1) == null || !Pay(p, row.Cost))
             {
                 if (owned)
                 {
@@ -205,6 +205,8 @@ namespace GameServer
                 ok = tp.personnels.Remove(msg.personnelId);
                 if (ok && tp.personnels.Count == 0)
                 {
+                    //the last person called back stops the talk: what it earned is paid out
+                    PayTrade(req, p, tp, cfg, true);
                     tp.startTime = 0;
                 }
             }
@@ -213,8 +215,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Gives what the point has earned: the NegotiateReward items ("progress_itemId") reached and
-        /// its currentOutput of Resource, shown through PLAYER_SHOW_ITEMS; the point starts over.
+        /// Claims what the point has earned. While it runs (progress below 100) only its currentOutput
+        /// of Resource is taken and the talk goes on; at 100 the talk stops (the client asks through
+        /// its stop-talk box): the NegotiateReward items too, the staff come back, the point starts over.
         /// </summary>
         private void OnCompletionReward(Request req, C2SCompletionReward msg)
         {
@@ -225,17 +228,36 @@ namespace GameServer
             {
                 return;
             }
-            int now = Now;
-            Advance(p, tp, now);
-            ShowItemInfo rewardInfo = new ShowItemInfo { itemConfigId = cfg.Resource, count = tp.currentOutput };
-            foreach (string entry in cfg.NegotiateReward ?? new List<string>())
+            Advance(p, tp, Now);
+            bool stop = tp.progress >= 100;
+            ShowItemInfo rewardInfo = PayTrade(req, p, tp, cfg, stop);
+            if (stop)
             {
-                List<int> a = Tables.Ints(entry);
-                if (a.Count >= 2 && a[0] <= tp.progress)
+                tp.personnels.Clear();
+                tp.startTime = 0;
+            }
+            req.Reply(Game.TRADE_COMPLETION_REWARD, new S2CompletionReward { tradePoint = tp, rewardInfo = rewardInfo });
+        }
+
+        /// <summary>
+        /// Gives the point's currentOutput of Resource and, when the talk stops, the NegotiateReward
+        /// items ("progress_itemId") reached (progress then starts over), shown through PLAYER_SHOW_ITEMS.
+        /// </summary>
+        private ShowItemInfo PayTrade(Request req, Player p, TradePoint tp, TradingPointConfig cfg, bool stop)
+        {
+            ShowItemInfo rewardInfo = new ShowItemInfo { itemConfigId = cfg.Resource, count = tp.currentOutput };
+            if (stop)
+            {
+                foreach (string entry in cfg.NegotiateReward ?? new List<string>())
                 {
-                    Give(p, a[1], 1);
-                    rewardInfo.showItems.Add(new ShowItemInfo { itemConfigId = a[1], count = 1 });
+                    List<int> a = Tables.Ints(entry);
+                    if (a.Count >= 2 && a[0] <= tp.progress)
+                    {
+                        Give(p, a[1], 1);
+                        rewardInfo.showItems.Add(new ShowItemInfo { itemConfigId = a[1], count = 1 });
+                    }
                 }
+                tp.progress = 0;
             }
             if (tp.currentOutput > 0)
             {
@@ -248,10 +270,8 @@ namespace GameServer
                 show.showItems.AddRange(rewardInfo.showItems);
                 req.Push(Game.PLAYER_SHOW_ITEMS, show);
             }
-            tp.progress = 0;
             tp.currentOutput = 0;
-            tp.startTime = tp.personnels.Count > 0 ? now : 0;
-            req.Reply(Game.TRADE_COMPLETION_REWARD, new S2CompletionReward { tradePoint = tp, rewardInfo = rewardInfo });
+            return rewardInfo;
         }
 
         /// <summary>

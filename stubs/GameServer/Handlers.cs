@@ -13,6 +13,7 @@ namespace GameServer
         public const int Coin = 98000;
         public const int Diamond = 99000;
         public const int FairCoin = 96000;
+        public const int Vitality = 95000;
 
         public const int DemandBuild = 1000;
         public const int DemandPro = 2000;
@@ -83,6 +84,7 @@ namespace GameServer
             RegisterTrade();
             RegisterExpo();
             RegisterQuests();
+            RegisterRooms();
         }
 
         private void On<T>(Game id, Action<Request, T> handler)
@@ -290,7 +292,7 @@ namespace GameServer
         #region rewards
 
         /// <summary>
-        /// Gives one reward: money, exp (with level-ups), a tech card's pieces, a chest, or an item.
+        /// Gives one reward: money, exp (with level-ups), vitality, a tech card's pieces, a chest, or an item.
         /// </summary>
         private void Give(Player p, int itemId, long count)
         {
@@ -307,6 +309,18 @@ namespace GameServer
             if (itemId == Ids.Coin || itemId == Ids.Diamond || itemId == Ids.FairCoin)
             {
                 p.Add(itemId, count);
+                return;
+            }
+            if (itemId == Ids.Vitality)
+            {
+                //recovered points first, then the gift on top (it may pass vitality_max)
+                RecoverVitality(p);
+                p.Vitality += (int)count;
+                if (p.Vitality >= VitalityMax)
+                {
+                    p.LastRecoveryTime = Now;
+                }
+                p.ChangedAttrs.Add("vitality");
                 return;
             }
             CardConfig card = FindCardByItem(itemId);
@@ -361,6 +375,10 @@ namespace GameServer
             return list;
         }
 
+        /// <summary>
+        /// Exp is a running total, as the client reads it: ExpConfig(level).Exp is the total at which
+        /// that level ends, so the player goes up while exp reaches it; the last row is the top level.
+        /// </summary>
         private void LevelUp(Player p)
         {
             while (true)
@@ -371,7 +389,6 @@ namespace GameServer
                 {
                     break;
                 }
-                p.Exp -= row.Exp;
                 p.Level++;
                 p.ChangedAttrs.Add("level");
                 p.ChangedAttrs.Add("exp");

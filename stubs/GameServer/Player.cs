@@ -72,6 +72,10 @@ namespace GameServer
         public int RefreshNum;
         public int RefreshDay = -1;
 
+        //renovation rooms: roomId -> room as last saved; items unlocked with coin
+        public readonly Dictionary<int, RoomInfo> Rooms = new Dictionary<int, RoomInfo>();
+        public readonly List<int> UnlockFurnitures = new List<int>();
+
         //activity config id -> start time (0 = not started)
         public readonly Dictionary<int, int> Activities = new Dictionary<int, int>();
         public bool ActivitiesSent;

@@ -10,7 +10,8 @@ namespace GameServer
     /// <summary>
     /// Reads &lt;configFolder&gt;/&lt;ConfigClass&gt;.json (a JSON array of rows) into the client's
     /// Tiny.Config classes, rows keyed by their TypeId. A missing file gives an empty table.
-    /// Rows are read as stored; the client's ParseField is not run.
+    /// Each row then runs its ParseField, as the client's ConfigDataList does, so derived fields
+    /// (e.g. RentTenantConfig.NowMoney) hold the client's values.
     /// </summary>
     internal sealed class Tables
     {
@@ -71,8 +72,16 @@ namespace GameServer
                 Console.WriteLine("[GameServer] no config table " + path);
                 return new List<T>();
             }
-            List<T> rows = JsonConvert.DeserializeObject<List<T>>(File.ReadAllText(path));
-            return rows ?? new List<T>();
+            List<T> rows = JsonConvert.DeserializeObject<List<T>>(File.ReadAllText(path)) ?? new List<T>();
+            foreach (T row in rows)
+            {
+                Tiny.Config.ConfigBase config = row as Tiny.Config.ConfigBase;
+                if (config != null)
+                {
+                    config.ParseField();
+                }
+            }
+            return rows;
         }
 
         /// <summary>

@@ -57,6 +57,10 @@ namespace Player
                         break;
                 }
             }
+            catch (ArgumentException e)
+            {
+                Console.WriteLine(command + " failed: " + e.Message);
+            }
             catch (Exception e)
             {
                 Console.WriteLine(command + " failed: " + e);

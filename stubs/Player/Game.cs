@@ -1,11 +1,12 @@
 // Stands in for the Unity player: lays out the run folders, starts the game server stand-in on
-// this machine, binds the publisher SDK's Java side stand-in, creates the objects the boot scene held (with the settings the scene set, the
-// server address pointing at this machine) and, when BattleScene loads, the objects that scene
-// held; then ticks the engine 30 frames a second.
+// this machine, binds the publisher SDK's Java side stand-in, creates the objects the boot scene
+// held (with the settings the scene set, the server address pointing at this machine) and, when
+// BattleScene loads, the objects that scene held; then ticks the engine 30 frames a second.
 using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using Tiny;
 using Tiny.Battle;
@@ -31,7 +32,7 @@ namespace Player
             Engine.AssetsFolder = assets;
             Application.dataPath = assets;
             Application.persistentDataPath = Path.Combine(runFolder, "PersistentData");
-            Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+            Application.streamingAssetsPath = Path.Combine(assets, "StreamingAssets");
             Directory.CreateDirectory(Application.persistentDataPath);
             Directory.CreateDirectory(Application.streamingAssetsPath);
 
@@ -148,10 +149,10 @@ namespace Player
                 .Max();
         }
 
-        // The checkout: above the Player's output, or above the working folder.
+        // The checkout: above the Player's output, the working folder or the Player's sources.
         private static string FindRoot()
         {
-            foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+            foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory(), SourceFolder() })
             {
                 for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
                 {
@@ -162,6 +163,11 @@ namespace Player
                 }
             }
             throw new DirectoryNotFoundException("Tiny.sln not found above " + AppContext.BaseDirectory);
+        }
+
+        private static string SourceFolder([CallerFilePath] string path = "")
+        {
+            return Path.GetDirectoryName(path);
         }
     }
 }

@@ -11,27 +11,25 @@ using Xunit;
 
 namespace Tiny.Tests
 {
-    // The renovation of an own house, from the main city's house box, with the server stand-in.
+    // The renovation of an own house entered as the main city's house box does, through the renovation screen's taps.
     public class RoomTests
     {
         private static readonly string[] majorTabs = { "Wall", "Kitchen", "Bath", "Bedroom", "Common", "Rare" };
 
-        private static Player.Game StartInHouse(out RenovationView view)
+        // The game on its login screen with a player of 1000 coins (the renovation reads only the player's coin and level,
+        // and saves go nowhere), then the main city's house box: its house is picked (roof opened), then "Build".
+        private static Player.Game StartInHouse(out RenovationView view, Func<BuildItemConfig, bool> bought = null)
         {
             string runFolder = Path.Combine(Path.GetTempPath(), "tiny-rooms-" + Guid.NewGuid().ToString("N"));
             Player.Game game = new Player.Game(runFolder);
             game.Wait(1);
-            LoginView loginView = UnityEngine.Object.FindObjectOfType<LoginView>();
-            game.Wait(3);
-            loginView.accountInput.text = "rooms-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            PointerInput.Click(loginView.loginBtn);
-            for (int i = 0; i < 600 && MonoSingleton<GameManager>.Instance.curGameState != GameState.MainGame; i++)
+            GameData.Instance.playerInfo = new ProtoVO.PlayerInfo { coin = 1000, level = 1 };
+            // Items free to use or bought are unlocked, as BuildModel marks them on the room list reply.
+            foreach (BuildItemConfig config in ConfigManager.Instance.GetDataList<BuildItemConfig>())
             {
-                game.Tick();
+                config.unlock = config.Unlock == "0" || (bought != null && bought(config));
             }
-            Assert.Equal(GameState.MainGame, MonoSingleton<GameManager>.Instance.curGameState);
 
-            // The house box: its house is picked (roof opened), then "Build".
             TaskListConfig task = ConfigManager.Instance.GetDataList<TaskListConfig>().First(t => t.TaskType == 1 && t.LinkHouse != 0);
             MonoSingleton<MainCityManager>.Instance.OpenHouseRoof(task.LinkHouse);
             MonoSingleton<MainCityManager>.Instance.Enter(MainCityStateEnum.Build);
@@ -92,12 +90,14 @@ namespace Tiny.Tests
             using (Player.Game game = StartInHouse(out RenovationView view))
             {
                 BuildItemConfig bed = Item(c => c.ItemType == ItemType.Bed && c.Unlock == "0");
-                long coin = GameData.Instance.playerInfo.coin;
+                Room room = MonoSingleton<BuildManager>.Instance.curRoom;
+                RoomData data = MonoSingleton<BuildModel>.Instance.GetRoomData(room.roomId);
+                int roomCost = data.cost;
 
                 Furniture placed = Place(game, view, bed);
-                Room room = MonoSingleton<BuildManager>.Instance.curRoom;
                 Assert.Contains(placed, room.furnitureCtrlList);
-                Assert.Equal(coin - bed.UseCost, GameData.Instance.playerInfo.coin);
+                Assert.Equal(1, room.limitFurnitureDic[bed.TypeId]);
+                Assert.Equal(bed.UseCost, room.totalCost);
 
                 PointerInput.Click(placed.gameObject);
                 PointerInput.Click(view.transform.Find("SltFrame/Sell").gameObject);
@@ -105,16 +105,19 @@ namespace Tiny.Tests
 
                 Assert.DoesNotContain(placed, room.furnitureCtrlList);
                 Assert.Equal(0, room.limitFurnitureDic[bed.TypeId]);
-                Assert.Equal(coin - bed.UseCost + bed.SellCost, GameData.Instance.playerInfo.coin);
-                Assert.Equal(0, room.totalCost);
+                Assert.Equal(bed.UseCost - bed.SellCost, room.totalCost);
+                Assert.Equal(roomCost + bed.UseCost - bed.SellCost, data.cost);
+                Assert.DoesNotContain(data.furnitureDataList, f => f.eId == placed.eId);
             }
         }
 
         [Fact]
         public void BedLimitAndUseLimitAndCoinBlockAnItem()
         {
-            using (Player.Game game = StartInHouse(out RenovationView view))
+            Func<BuildItemConfig, bool> isLimited = c => c.UseLimit > 0 && c.RuleType == 2;
+            using (Player.Game game = StartInHouse(out RenovationView view, isLimited))
             {
+                BuildItemConfig limited = Item(isLimited);
                 BuildManager build = MonoSingleton<BuildManager>.Instance;
                 BuildItemConfig bed = Item(c => c.ItemType == ItemType.Bed && c.Unlock == "0");
                 for (int i = 0; i < build.taskListConfig.BedLimit; i++)
@@ -125,13 +128,6 @@ namespace Tiny.Tests
                 Assert.Null(build.curFurniture);
                 Assert.Contains(ConfigManager.Instance.Get<TipsConfigData>(LanguageText.UseLimit).Dec, game.Screen());
 
-                BuildItemConfig limited = Item(c => c.UseLimit > 0 && c.RuleType == 2);
-                if (!limited.unlock)
-                {
-                    TapItem(game, view, limited);
-                    game.Wait(0.5f);
-                    Assert.True(limited.unlock);
-                }
                 for (int i = 0; i < limited.UseLimit; i++)
                 {
                     Place(game, view, limited);
@@ -140,9 +136,12 @@ namespace Tiny.Tests
                 Assert.Null(build.curFurniture);
 
                 BuildItemConfig sofa = Item(c => c.ItemType != ItemType.Bed && c.UseLimit == 0 && c.RuleType == 2 && c.Unlock == "0");
-                GameData.Instance.playerInfo.coin = sofa.UseCost - 1;
+                GameData.Instance.playerInfo.coin = build.curRoom.totalCost + sofa.UseCost - 1;
                 TapItem(game, view, sofa);
                 Assert.Null(build.curFurniture);
+                GameData.Instance.playerInfo.coin = build.curRoom.totalCost + sofa.UseCost;
+                TapItem(game, view, sofa);
+                Assert.NotNull(build.curFurniture);
             }
         }
 
@@ -167,6 +166,46 @@ namespace Tiny.Tests
 
                 Assert.DoesNotContain(wall, build.curRoom.furnitureWallList);
                 Assert.Same(build.curRoom.GetOutDoor(), build.curRoom.furnitureWallList.Single(f => f.itemConfig.TypeId == door.TypeId));
+            }
+        }
+
+        // Logged in: the rooms come from the server (InitGameState waits for them), and each save settles the coin there.
+        [Fact]
+        public void SavedRoomSettlesBuyingAndSellingOnTheServer()
+        {
+            string runFolder = Path.Combine(Path.GetTempPath(), "tiny-rooms-" + Guid.NewGuid().ToString("N"));
+            using (Player.Game game = new Player.Game(runFolder))
+            {
+                game.Wait(1);
+                LoginView loginView = UnityEngine.Object.FindObjectOfType<LoginView>();
+                game.Wait(3);
+                loginView.accountInput.text = "rooms-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                PointerInput.Click(loginView.loginBtn);
+                for (int i = 0; i < 600 && MonoSingleton<GameManager>.Instance.curGameState != GameState.MainGame; i++)
+                {
+                    game.Tick();
+                }
+                Assert.True(MonoSingleton<BuildModel>.Instance.hasLoadAllRoom);
+                game.Wait(1);
+                long coin = GameData.Instance.playerInfo.coin;
+
+                TaskListConfig task = ConfigManager.Instance.GetDataList<TaskListConfig>().First(t => t.TaskType == 1 && t.LinkHouse != 0);
+                MonoSingleton<MainCityManager>.Instance.OpenHouseRoof(task.LinkHouse);
+                MonoSingleton<MainCityManager>.Instance.Enter(MainCityStateEnum.Build);
+                game.Wait(1);
+                RenovationView view = UnityEngine.Object.FindObjectOfType<RenovationView>();
+                BuildItemConfig bed = Item(c => c.ItemType == ItemType.Bed && c.Unlock == "0");
+                Furniture placed = Place(game, view, bed);
+                game.Wait(0.5f);
+                Room room = MonoSingleton<BuildManager>.Instance.curRoom;
+                Assert.Equal(coin - bed.UseCost, GameData.Instance.playerInfo.coin);
+                Assert.Equal(0, room.totalCost);
+
+                PointerInput.Click(placed.gameObject);
+                PointerInput.Click(view.transform.Find("SltFrame/Sell").gameObject);
+                game.Wait(1);
+                Assert.Equal(coin - bed.UseCost + bed.SellCost, GameData.Instance.playerInfo.coin);
+                Assert.Equal(0, room.totalCost);
             }
         }
     }

@@ -197,7 +197,6 @@ namespace Tiny
         /// </summary>
         public void ReqSaveRoom(RoomData data)
         {
-            RoomDic[data.roomId] = data;
             C2SRoomSave req = new C2SRoomSave();
             RoomInfo info = new RoomInfo();
             info.roomId = data.roomId;

@@ -312,9 +312,9 @@ namespace Tiny
         /// </summary>
         public void SaveFurnitureData()
         {
-            RoomData data = new RoomData();
-            data.roomId = roomId;
-            data.cost = MonoSingleton<BuildModel>.Instance.GetRoomData(roomId).cost;
+            RoomData data = MonoSingleton<BuildModel>.Instance.GetRoomData(roomId);
+            data.furnitureDataList.Clear();
+            data.paintDataList.Clear();
             List<Furniture> list = new List<Furniture>(furnitureCtrlList);
             list.AddRange(furnitureWallList);
             foreach (Furniture f in list)

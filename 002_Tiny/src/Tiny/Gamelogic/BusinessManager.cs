@@ -292,13 +292,13 @@ namespace Tiny.Gamelogic
             {
                 foreach (var item in configList)
                 {
-                    if (tradePointDic.ContainsKey(item.TypeId) && tradePointDic[item.TypeId].personnels.Count > 0)
+                    if (!tradePointDic.ContainsKey(item.TypeId) || tradePointDic[item.TypeId].personnels.Count == 0)
                     {
                         unlockPointNotSent = true;
                         break;
                     }
                 }
-                if (!unlockPointNotSent)
+                if (unlockPointNotSent)
                 {
                     hasComplete = true;
                 }
@@ -347,11 +347,11 @@ namespace Tiny.Gamelogic
                 Debug.LogFormat("[BusinessManager] 关卡结束时间 tradePointId = {0}, endTime = {1}", tpData.tradePointId, tpData.endTime);
 
                 //计算每秒进度，百分比
-                int minTime = afterAcceleration / 60;
+                float minTime = afterAcceleration / 60f;
                 float leftProgress = 100 - tpData.progress;
                 float thisDiSec = minTime * leftProgress / 100; //每次流动需要的秒数
 
-                float progressDifPerMin = leftProgress /  thisDiSec; //每分钟进度绝对差值
+                float progressDifPerMin = 100 / minTime; //每分钟进度绝对差值
                 tpData.progressPerSec = progressDifPerMin / 60; //每秒进度绝对差值
 
                 if(isSyncProgress)

@@ -476,7 +476,7 @@ namespace Tiny.Gamelogic
                             {
                                 redTip.SetActive(true);
 
-                                SignalManager.Instance.updateChestTabRedTip.Dispatch(ChestManager.Instance.CheckChestTabRedTip());
+                                SignalManager.Instance.updateTradeRedTip.Dispatch(BusinessManager.Instance.CheckRedTip());
                             }
                             else
                             {

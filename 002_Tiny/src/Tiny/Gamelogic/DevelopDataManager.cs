@@ -453,6 +453,7 @@ namespace Tiny.Gamelogic
 
         public void CloseView()
         {
+            IsLearning = false;
             ClearFoucs();
             ClearIconFo();
             ContextBase<DevelopContext>.Instance.CloseView<DevelopView>();

@@ -158,7 +158,7 @@ namespace Tiny.Gamelogic
 
             float showPer = float.Parse(ConfigManager.Instance.Get<InitConfig>(18).Value);
             int maxTime = int.Parse(ConfigManager.Instance.Get<InitConfig>(19).Value);
-            if (Singleton<GameData>.Instance.LocalTime - lastChargeTime > (maxTime*60 * 0.7f))
+            if (Singleton<GameData>.Instance.LocalTime - lastChargeTime > (maxTime*60 * showPer))
             {
                 return true;
             }

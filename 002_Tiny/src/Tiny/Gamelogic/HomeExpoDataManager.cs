@@ -182,8 +182,6 @@ namespace Tiny.Gamelogic
                 SetRedPointFlag(0);
                 RequestGoodsList();
                 SetRefreshGoodsTime(Singleton<GameData>.Instance.GameServerTime2, hour);
-
-                Singleton<SignalManager>.Instance.ReflashHomeExpoStalllist.Dispatch();
             }
         }
 
@@ -265,6 +263,7 @@ namespace Tiny.Gamelogic
 
             int state = GetRedPointFlag();
             IsRefreshGoods = state == 0 ? true : false;
+            Singleton<SignalManager>.Instance.ReflashHomeExpoStalllist.Dispatch();
             Debug.Log("HomeExpoDataManager.ResponseGoodsList ");
         }
 

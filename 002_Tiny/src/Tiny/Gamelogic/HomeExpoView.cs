@@ -699,7 +699,7 @@ namespace Tiny.Gamelogic
             centerAreaStart = imgCenterArea.anchoredPosition.x;
             centerAreaEnd = centerAreaStart + scale3Line;
 
-            var start3Pos = startLeftPos + start2Pos + imgCenterArea.sizeDelta.x + randomSpace3;
+            var start3Pos = start2Pos + imgCenterArea.sizeDelta.x + randomSpace3;
             var randomRight = Random.Range(start3Pos, start3Pos + randomSpace2);
             imgRightArea.anchoredPosition = new Vector2(randomRight, imgRightArea.anchoredPosition.y);
 
@@ -804,7 +804,7 @@ namespace Tiny.Gamelogic
             var index = int.Parse(strName[1]);
             m_buyData = Singleton<HomeExpoDataManager>.Instance.Get(id);
             m_buyGoods = m_buyData.GetGoods(index);
-            m_goodsMoney = m_buyGoods.ConfigData.Discount < 0 ? m_buyGoods.ConfigData.Price : m_buyGoods.ConfigData.Discount;
+            m_goodsMoney = m_buyGoods.ConfigData.Discount <= 0 ? m_buyGoods.ConfigData.Price : m_buyGoods.ConfigData.Discount;
             m_buyGo = trans;
 
             if (Singleton<HomeExpoDataManager>.Instance.IsTriggerBargaining())

@@ -151,6 +151,7 @@ namespace Tiny.Gamelogic
         protected override void OnInitialize()
         {
             base.OnInitialize();
+            Binder.Add<House>("CurBuyHouse", (oldValue, newValue) => { curBuyHouse = newValue; ShowBuyHouseTip(); });
         }
 
         private void OnClickGoldInfo(GameObject go)

@@ -73,6 +73,7 @@ namespace Tiny.Gamelogic
 
         protected override void OnDestroy()
         {
+            base.OnDestroy();
             NetManager.Instance.RemoveMsgEvent(ProtoVO.Game.TECH_CARDS_LIST);
             NetManager.Instance.RemoveMsgEvent(ProtoVO.Game.TECH_CARDS_UPDATE);
             SignalManager.Instance.loginServerEnd.RemoveListener(OnLoginEnd);

@@ -363,10 +363,7 @@ namespace Tiny.Gamelogic
                         return;
                     }
                 }
-                else
-                {
-                    ContextBase<TechnologyContext>.Instance.GetModel<TechnologyModel>().ReqCardLevel(cardConfig.TypeId);
-                }
+                ContextBase<TechnologyContext>.Instance.GetModel<TechnologyModel>().ReqCardLevel(cardConfig.TypeId);
               
                 TechnologyContext.clickLevelBtnSignal.Dispatch(cardConfig.TypeId);
             }

@@ -164,7 +164,7 @@ namespace Tiny.Gamelogic
                 {
                      if (ContextBase<TechnologyContext>.Instance.GetNetCardInfo(allCfg[i].TypeId) !=null)
                     {
-                        ContextBase<TechnologyContext>.Instance.SetCardInfoRecord(item.cardConfig.TypeId);
+                        ContextBase<TechnologyContext>.Instance.SetCardInfoRecord(allCfg[i].TypeId);
                     }
                 }
             }

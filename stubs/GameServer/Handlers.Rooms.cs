@@ -1,0 +1,139 @@
+// Stands in for the game's server: renovation rooms (furniture, paint) and furniture unlocked with coin.
+using System.Collections.Generic;
+using ProtoVO;
+using Tiny.Config;
+
+namespace GameServer
+{
+    internal sealed partial class Handlers
+    {
+        private const int DealAdd = 1;
+        private const int DealDelete = 2;
+        private const string UnlockByCoin = "2";
+
+        private void RegisterRooms()
+        {
+            On<C2SRoomList>(Game.BUILD_ROOM_LIST, OnRoomList);
+            On<C2SRoomSave>(Game.BUILD_ROOM_SAVE, OnRoomSave);
+            On<C2SUnlock2UseFurniture>(Game.BUILD_UNLOCK_FURNITURE, OnUnlockFurniture);
+        }
+
+        /// <summary>
+        /// The player's room: as last saved, or empty (no furniture, no paint, cost 0).
+        /// </summary>
+        private static RoomInfo Room(Player p, int roomId)
+        {
+            RoomInfo room;
+            if (!p.Rooms.TryGetValue(roomId, out room))
+            {
+                room = new RoomInfo { roomId = roomId };
+            }
+            return room;
+        }
+
+        /// <summary>
+        /// roomId -1: every room (one per CityBuildingConfig row, plus any other room saved);
+        /// else that room. unlockFurnitures: the items unlocked with coin.
+        /// </summary>
+        private void OnRoomList(Request req, C2SRoomList msg)
+        {
+            Player p = req.Player;
+            S2CRoomList reply = new S2CRoomList();
+            if (msg.roomId == -1)
+            {
+                List<int> ids = new List<int>();
+                foreach (CityBuildingConfig cfg in m_tables.Rows<CityBuildingConfig>())
+                {
+                    ids.Add(cfg.TypeId);
+                }
+                foreach (int id in p.Rooms.Keys)
+                {
+                    if (!ids.Contains(id))
+                    {
+                        ids.Add(id);
+                    }
+                }
+                foreach (int id in ids)
+                {
+                    reply.rooms.Add(Room(p, id));
+                }
+            }
+            else
+            {
+                reply.rooms.Add(Room(p, msg.roomId));
+            }
+            reply.unlockFurnitures.AddRange(p.UnlockFurnitures);
+            req.Reply(Game.BUILD_ROOM_LIST, reply);
+        }
+
+        /// <summary>
+        /// Settles the items bought (UseCost each) and sold (SellCost each) since the last save,
+        /// then stores the room as sent. Result 1 (nothing stored, the stored room returned) when
+        /// the coin is short or an item is unknown.
+        /// </summary>
+        private void OnRoomSave(Request req, C2SRoomSave msg)
+        {
+            Player p = req.Player;
+            S2CRoomSave reply = new S2CRoomSave();
+            RoomInfo room = msg.room ?? new RoomInfo();
+            long cost = 0;
+            foreach (RoomItemInfo item in msg.items)
+            {
+                BuildItemConfig cfg = m_tables.Get<BuildItemConfig>(item.itemTypeId);
+                if (cfg == null || item.count < 0 || (item.dealType != DealAdd && item.dealType != DealDelete))
+                {
+                    cost = long.MaxValue;
+                    break;
+                }
+                cost += item.dealType == DealAdd ? (long)cfg.UseCost * item.count : -(long)cfg.SellCost * item.count;
+            }
+            if (cost == long.MaxValue || (cost > 0 && !p.Has(Ids.Coin, cost)))
+            {
+                reply.resultData = Fail(1);
+                reply.room = Room(p, room.roomId);
+                req.Reply(Game.BUILD_ROOM_SAVE, reply);
+                return;
+            }
+            if (cost != 0)
+            {
+                p.Add(Ids.Coin, -cost);
+            }
+            p.Rooms[room.roomId] = room;
+            reply.resultData = Ok();
+            reply.room = room;
+            req.Reply(Game.BUILD_ROOM_SAVE, reply);
+        }
+
+        /// <summary>
+        /// An item whose Unlock is "2_&lt;coin&gt;" is unlocked for that coin; result 1 for any other
+        /// item or when the coin is short. An item already unlocked costs nothing.
+        /// </summary>
+        private void OnUnlockFurniture(Request req, C2SUnlock2UseFurniture msg)
+        {
+            Player p = req.Player;
+            S2CUnlock2UseFurniture reply = new S2CUnlock2UseFurniture();
+            reply.furnitureId = msg.furnitureId;
+            BuildItemConfig cfg = m_tables.Get<BuildItemConfig>(msg.furnitureId);
+            string[] unlock = cfg != null && cfg.Unlock != null ? cfg.Unlock.Split('_') : new string[0];
+            int price;
+            if (unlock.Length < 2 || unlock[0] != UnlockByCoin || !int.TryParse(unlock[1], out price))
+            {
+                reply.resultData = Fail(1);
+            }
+            else if (p.UnlockFurnitures.Contains(msg.furnitureId))
+            {
+                reply.resultData = Ok();
+            }
+            else if (!p.Take(Ids.Coin, price))
+            {
+                reply.resultData = Fail(1);
+            }
+            else
+            {
+                p.UnlockFurnitures.Add(msg.furnitureId);
+                reply.resultData = Ok();
+            }
+            req.Reply(Game.BUILD_UNLOCK_FURNITURE, reply);
+        }
+    }
+}

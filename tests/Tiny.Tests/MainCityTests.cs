@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using ProtoVO;
+using Tiny.Config;
+using Tiny.Gamelogic;
+using Tiny.Utility;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Tiny.Tests
+{
+    // Trade: the negotiation timing and the claims, in the game's classes and the running game.
+    public class MainCityTests
+    {
+        private static void FindAssets([CallerFilePath] string path = "")
+        {
+            for (DirectoryInfo dir = new DirectoryInfo(Path.GetDirectoryName(path)); dir != null; dir = dir.Parent)
+            {
+                if (Directory.Exists(Path.Combine(dir.FullName, "002_Tiny", "Assets")))
+                {
+                    Engine.AssetsFolder = Path.Combine(dir.FullName, "002_Tiny", "Assets");
+                    return;
+                }
+            }
+        }
+
+        private static Player.Game StartInMainGame(string name)
+        {
+            string runFolder = Path.Combine(Path.GetTempPath(), "tiny-" + name + "-" + Guid.NewGuid().ToString("N"));
+            Player.Game game = new Player.Game(runFolder);
+            game.Wait(1);
+            LoginView loginView = UnityEngine.Object.FindObjectOfType<LoginView>();
+            game.Wait(3);
+            loginView.accountInput.text = name + "-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            PointerInput.Click(loginView.loginBtn);
+            for (int i = 0; i < 600 && MonoSingleton<GameManager>.Instance.curGameState != GameState.MainGame; i++)
+            {
+                game.Tick();
+            }
+            Assert.Equal(GameState.MainGame, MonoSingleton<GameManager>.Instance.curGameState);
+            return game;
+        }
+
+        // A staffed point's bar runs to 100 over NegotiateTime minutes less Accelerate[n-1] percent,
+        // also when that is not whole minutes (2 staff at point 1: 108 s), and stays a number at 100.
+        [Fact]
+        public void TradeProgressRunsOverTheAcceleratedDuration()
+        {
+            FindAssets();
+            TradingPointConfig cfg = ConfigManager.Instance.Get<TradingPointConfig>(1);
+            TradePoint tp = new TradePoint { tradePointId = 1, progress = 40, startTime = Tools.GetSyncServerTime() };
+            tp.personnels.Add(1);
+            tp.personnels.Add(2);
+
+            BusinessManager.Instance.UpdateTradePointData(tp, true);
+            int seconds = (int)((100 - cfg.Accelerate[1]) / 100.0f * cfg.NegotiateTime * 60);
+            Assert.Equal(seconds, tp.totalTime);
+            Assert.Equal(100f / seconds, tp.progressPerSec, 3);
+            Assert.Equal(40f, tp.clientProgress);
+
+            tp.progress = 100;
+            BusinessManager.Instance.UpdateTradePointData(tp, false);
+            Assert.False(float.IsNaN(tp.progressPerSec));
+        }
+
+        // Claiming while a talk runs takes only its output and the talk goes on; claiming at 100%
+        // stops it: the staff come back and the point starts over.
+        [Fact]
+        public void TradeClaimWhileRunningKeepsTheTalkAndAtFullStopsIt()
+        {
+            using (Player.Game game = StartInMainGame("trade"))
+            {
+                BusinessManager trade = BusinessManager.Instance;
+                trade.Req_C2SAssignPersonnel(1, 1, 1);
+                game.Wait(1);
+                Assert.Equal(new[] { 1 }, trade.tradePointDic[1].personnels.ToArray());
+
+                trade.Req_C2SProgressSpeedUp(1, GameConst.AD_TRADE_SPEED_UP);
+                game.Wait(1);
+                TradePoint tp = trade.tradePointDic[1];
+                Assert.True(tp.progress > 0 && tp.progress < 100);
+                Assert.True(tp.currentOutput > 0);
+                int progress = tp.progress;
+                long coin = GameData.Instance.playerInfo.coin;
+
+                trade.Req_C2SCompletionReward(1);
+                game.Wait(1);
+                tp = trade.tradePointDic[1];
+                Assert.True(tp.progress >= progress);
+                Assert.Equal(0, tp.currentOutput);
+                Assert.Single(tp.personnels);
+                Assert.True(GameData.Instance.playerInfo.coin > coin);
+
+                trade.Req_C2SProgressSpeedUp(1, GameConst.AD_TRADE_SPEED_UP);
+                trade.Req_C2SProgressSpeedUp(1, GameConst.AD_TRADE_SPEED_UP);
+                game.Wait(1);
+                Assert.Equal(100, trade.tradePointDic[1].progress);
+
+                trade.Req_C2SCompletionReward(1);
+                game.Wait(1);
+                tp = trade.tradePointDic[1];
+                Assert.Equal(0, tp.progress);
+                Assert.Empty(tp.personnels);
+                Assert.Equal(0, BusinessManager.Instance.GetTradePointId(1));
+            }
+        }
+    }
+}
