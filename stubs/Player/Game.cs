@@ -101,7 +101,7 @@ namespace Player
             return go.AddComponent<T>();
         }
 
-        // BattleScene: the tagged 2D camera and the AI manager with its roots (one house slot per
+        // BattleScene: the tagged 2D camera, the main camera and the AI manager with its roots (one house slot per
         // building position) and its path finder.
         private static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
         {
@@ -114,6 +114,10 @@ namespace Player
             Camera camera = cameraObject.AddComponent<Camera>();
             camera.orthographic = true;
             cameraObject.AddComponent<TouchMoveCamera2D>().eyeCamera = camera;
+            // The scene's main camera, which MainCityView reads as Camera.main.
+            GameObject mainCamera = new GameObject("Main Camera");
+            mainCamera.tag = "MainCamera";
+            mainCamera.AddComponent<Camera>().orthographic = true;
 
             GameObject ai = new GameObject("AIManager");
             ai.SetActive(false);

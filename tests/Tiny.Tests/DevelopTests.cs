@@ -12,23 +12,14 @@ using Xunit;
 namespace Tiny.Tests
 {
     // The research tree, in the running game with the server stand-in.
+    [Collection("Game")]
     public class DevelopTests
     {
-        private static Player.Game StartInMainGame(string name)
+        private readonly GameFixture fixture;
+
+        public DevelopTests(GameFixture fixture)
         {
-            string runFolder = Path.Combine(Path.GetTempPath(), "tiny-" + name + "-" + Guid.NewGuid().ToString("N"));
-            Player.Game game = new Player.Game(runFolder);
-            game.Wait(1);
-            LoginView loginView = UnityEngine.Object.FindObjectOfType<LoginView>();
-            game.Wait(3);
-            loginView.accountInput.text = name + "-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            PointerInput.Click(loginView.loginBtn);
-            for (int i = 0; i < 300 && MonoSingleton<GameManager>.Instance.curGameState != GameState.MainGame; i++)
-            {
-                game.Tick();
-            }
-            //TEMP Assert.Equal(GameState.MainGame, MonoSingleton<GameManager>.Instance.curGameState);
-            return game;
+            this.fixture = fixture;
         }
 
         // Taps a ready node of the open tree, then the detail's "Activate".
@@ -48,46 +39,45 @@ namespace Tiny.Tests
         [Fact]
         public void ActivatingANodeInTheTreeOpensTheModuleItGates()
         {
-            using (Player.Game game = StartInMainGame("develop"))
-            {
-                DevelopDataManager develop = DevelopDataManager.Instance;
-                BattleModel battle = MonoEngine.MonoSingleton<BattleModel>.Instance;
-                Assert.False(ModuleUnlockManager.Instance.IsModuleUnlock(ModuleType.technology, false));
-                develop.OpenViewFromMainUI();
-                game.Wait(0.5f);
-                Assert.True(develop.Nodes[101].Actived);
-                Assert.True(develop.Nodes[102].CanActive);
-                Assert.False(develop.Nodes[103].CanActive);
+            Player.Game game = fixture.Game;
+            DevelopDataManager develop = DevelopDataManager.Instance;
+            BattleModel battle = MonoEngine.MonoSingleton<BattleModel>.Instance;
+            Assert.False(ModuleUnlockManager.Instance.IsModuleUnlock(ModuleType.technology, false));
+            develop.OpenViewFromMainUI();
+            game.Wait(0.5f);
+            Assert.True(develop.Nodes[101].Actived);
+            Assert.True(develop.Nodes[102].CanActive);
+            Assert.False(develop.Nodes[103].CanActive);
 
-                ActivateFromTree(game, develop.Nodes[102]);
-                Assert.True(battle.DevelopIsActive(102));
-                Assert.True(develop.Nodes[103].CanActive);
-                Assert.True(ModuleUnlockManager.Instance.IsModuleUnlock(ModuleType.technology, false));
-            }
+            ActivateFromTree(game, develop.Nodes[102]);
+            Assert.True(battle.DevelopIsActive(102));
+            Assert.True(develop.Nodes[103].CanActive);
+            Assert.True(ModuleUnlockManager.Instance.IsModuleUnlock(ModuleType.technology, false));
         }
 
-        // A card with enough pieces and a coin cost: its level-up button asks the server, which takes
-        // the coins and raises the level.
+        // A card with enough pieces and a coin cost (the ad income of 2022 gives three card items: the
+        // card at level 1 and the 2 pieces its level needs): its level-up button asks the server, which
+        // takes the 50 coins and raises the level.
         [Fact]
         public void PaidCardLevelUpSpendsCoinsAndRaisesTheLevel()
         {
-            using (Player.Game game = StartInMainGame("techcard"))
-            {
-                TechnologyContext tech = ContextBase<TechnologyContext>.Instance;
-                Singleton<GlobalServer>.Instance.Req_C2SAdvertisingIncome(2022, 401001, 3);
-                game.Wait(1);
-                Assert.Equal(1, tech.GetNetCardInfo(1001).level);
-                long coins = Singleton<GameData>.Instance.playerInfo.coin;
-                TechnologyView view = tech.OpenView<TechnologyView>();
-                game.Wait(1);
-                TechnologyItem item = view.GetTechnologyItem(1001);
-                Assert.True(item.levelBtn.gameObject.activeSelf);
+            Player.Game game = fixture.Game;
+            game.Wait(2);
+            TechnologyContext tech = ContextBase<TechnologyContext>.Instance;
+            Singleton<GlobalServer>.Instance.Req_C2SAdvertisingIncome(2022, 401001, 3);
+            game.Wait(1);
+            Assert.Equal(1, tech.GetNetCardInfo(1001).level);
+            long coins = Singleton<GameData>.Instance.playerInfo.coin;
+            TechnologyView view = tech.GetView<TechnologyView>();
+            view.Reveal(true, null);
+            game.Wait(1);
+            TechnologyItem item = view.GetTechnologyItem(1001);
+            Assert.True(item.levelBtn.gameObject.activeSelf);
 
-                PointerInput.Click(item.levelBtn.gameObject);
-                game.Wait(1);
-                Assert.Equal(2, tech.GetNetCardInfo(1001).level);
-                Assert.Equal(coins - 50, Singleton<GameData>.Instance.playerInfo.coin);
-            }
+            PointerInput.Click(item.levelBtn.gameObject);
+            game.Wait(1);
+            Assert.Equal(2, tech.GetNetCardInfo(1001).level);
+            Assert.Equal(coins - 50, Singleton<GameData>.Instance.playerInfo.coin);
         }
     }
 }

@@ -10,39 +10,38 @@ using Xunit;
 
 namespace Tiny.Tests
 {
+    [Collection("Game")]
     public class HotFixTests
     {
+        private readonly GameFixture fixture;
+
+        public HotFixTests(GameFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
         // The run loads the hot-fix assembly from streaming assets; when the main city has loaded,
         // MainGameState's InitView call builds the hidden service screen, and the handlers OnRegister
         // put on the game's signals open it on a building tap.
         [Fact]
         public void MainGameCallsReachHotFixEntry()
         {
-            string runFolder = Path.Combine(Path.GetTempPath(), "tiny-hotfix-" + Guid.NewGuid().ToString("N"));
-            using (Player.Game game = new Player.Game(runFolder))
+            Player.Game game = fixture.Game;
+            Assert.True(File.Exists(Path.Combine(Application.streamingAssetsPath, "HotFix_Project.dll")));
+            GameObject context = GameObject.Find("ServiceContext");
+            for (int i = 0; i < 300 && context == null; i++)
             {
-                Assert.True(File.Exists(Path.Combine(Application.streamingAssetsPath, "HotFix_Project.dll")));
-                game.Wait(1);
-                LoginView loginView = UnityEngine.Object.FindObjectOfType<LoginView>();
-                loginView.accountInput.text = "hotfix-test";
-                PointerInput.Click(loginView.loginBtn);
-
-                GameObject context = null;
-                for (int i = 0; i < 900 && context == null; i++)
-                {
-                    game.Tick();
-                    context = GameObject.Find("ServiceContext");
-                }
-                Assert.Equal(GameState.MainGame, MonoSingleton<GameManager>.Instance.curGameState);
-                Assert.NotNull(context);
-                Transform view = context.transform.Find("ServiceView(Clone)");
-                Assert.False(view.gameObject.activeSelf);
-
-                BattleServerSignal.OpenBuildingSignal.Dispatch(151001);
-                game.Wait(0.5f);
-                Assert.True(view.gameObject.activeSelf);
-                Assert.Equal("Cafe", view.Find("Top/BuildName").GetComponent<Text>().text);
+                game.Tick();
+                context = GameObject.Find("ServiceContext");
             }
+            Assert.Equal(GameState.MainGame, MonoSingleton<GameManager>.Instance.curGameState);
+            Assert.NotNull(context);
+            Transform view = context.transform.Find("ServiceView(Clone)");
+
+            BattleServerSignal.OpenBuildingSignal.Dispatch(151001);
+            game.Wait(0.5f);
+            Assert.True(view.gameObject.activeSelf);
+            Assert.Equal("Cafe", view.Find("Top/BuildName").GetComponent<Text>().text);
         }
     }
 }

@@ -12,8 +12,16 @@ using Xunit;
 namespace Tiny.Tests
 {
     // Trade: the negotiation timing and the claims, in the game's classes and the running game.
+    [Collection("Game")]
     public class MainCityTests
     {
+        private readonly GameFixture fixture;
+
+        public MainCityTests(GameFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
         private static void FindAssets([CallerFilePath] string path = "")
         {
             for (DirectoryInfo dir = new DirectoryInfo(Path.GetDirectoryName(path)); dir != null; dir = dir.Parent)
@@ -24,23 +32,6 @@ namespace Tiny.Tests
                     return;
                 }
             }
-        }
-
-        private static Player.Game StartInMainGame(string name)
-        {
-            string runFolder = Path.Combine(Path.GetTempPath(), "tiny-" + name + "-" + Guid.NewGuid().ToString("N"));
-            Player.Game game = new Player.Game(runFolder);
-            game.Wait(1);
-            LoginView loginView = UnityEngine.Object.FindObjectOfType<LoginView>();
-            game.Wait(3);
-            loginView.accountInput.text = name + "-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            PointerInput.Click(loginView.loginBtn);
-            for (int i = 0; i < 600 && MonoSingleton<GameManager>.Instance.curGameState != GameState.MainGame; i++)
-            {
-                game.Tick();
-            }
-            Assert.Equal(GameState.MainGame, MonoSingleton<GameManager>.Instance.curGameState);
-            return game;
         }
 
         // A staffed point's bar runs to 100 over NegotiateTime minutes less Accelerate[n-1] percent,
@@ -70,41 +61,39 @@ namespace Tiny.Tests
         [Fact]
         public void TradeClaimWhileRunningKeepsTheTalkAndAtFullStopsIt()
         {
-            using (Player.Game game = StartInMainGame("trade"))
-            {
-                BusinessManager trade = BusinessManager.Instance;
-                trade.Req_C2SAssignPersonnel(1, 1, 1);
-                game.Wait(1);
-                Assert.Equal(new[] { 1 }, trade.tradePointDic[1].personnels.ToArray());
+            Player.Game game = fixture.Game;
+            BusinessManager trade = BusinessManager.Instance;
+            trade.Req_C2SAssignPersonnel(1, 1, 1);
+            game.Wait(1);
+            Assert.Equal(new[] { 1 }, trade.tradePointDic[1].personnels.ToArray());
 
-                trade.Req_C2SProgressSpeedUp(1, GameConst.AD_TRADE_SPEED_UP);
-                game.Wait(1);
-                TradePoint tp = trade.tradePointDic[1];
-                Assert.True(tp.progress > 0 && tp.progress < 100);
-                Assert.True(tp.currentOutput > 0);
-                int progress = tp.progress;
-                long coin = GameData.Instance.playerInfo.coin;
+            trade.Req_C2SProgressSpeedUp(1, GameConst.AD_TRADE_SPEED_UP);
+            game.Wait(1);
+            TradePoint tp = trade.tradePointDic[1];
+            Assert.True(tp.progress > 0 && tp.progress < 100);
+            Assert.True(tp.currentOutput > 0);
+            int progress = tp.progress;
+            long coin = GameData.Instance.playerInfo.coin;
 
-                trade.Req_C2SCompletionReward(1);
-                game.Wait(1);
-                tp = trade.tradePointDic[1];
-                Assert.True(tp.progress >= progress);
-                Assert.Equal(0, tp.currentOutput);
-                Assert.Single(tp.personnels);
-                Assert.True(GameData.Instance.playerInfo.coin > coin);
+            trade.Req_C2SCompletionReward(1);
+            game.Wait(1);
+            tp = trade.tradePointDic[1];
+            Assert.True(tp.progress >= progress);
+            Assert.Equal(0, tp.currentOutput);
+            Assert.Single(tp.personnels);
+            Assert.True(GameData.Instance.playerInfo.coin > coin);
 
-                trade.Req_C2SProgressSpeedUp(1, GameConst.AD_TRADE_SPEED_UP);
-                trade.Req_C2SProgressSpeedUp(1, GameConst.AD_TRADE_SPEED_UP);
-                game.Wait(1);
-                Assert.Equal(100, trade.tradePointDic[1].progress);
+            trade.Req_C2SProgressSpeedUp(1, GameConst.AD_TRADE_SPEED_UP);
+            trade.Req_C2SProgressSpeedUp(1, GameConst.AD_TRADE_SPEED_UP);
+            game.Wait(1);
+            Assert.Equal(100, trade.tradePointDic[1].progress);
 
-                trade.Req_C2SCompletionReward(1);
-                game.Wait(1);
-                tp = trade.tradePointDic[1];
-                Assert.Equal(0, tp.progress);
-                Assert.Empty(tp.personnels);
-                Assert.Equal(0, BusinessManager.Instance.GetTradePointId(1));
-            }
+            trade.Req_C2SCompletionReward(1);
+            game.Wait(1);
+            tp = trade.tradePointDic[1];
+            Assert.Equal(0, tp.progress);
+            Assert.Empty(tp.personnels);
+            Assert.Equal(0, BusinessManager.Instance.GetTradePointId(1));
         }
     }
 }

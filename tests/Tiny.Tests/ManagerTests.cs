@@ -11,23 +11,14 @@ using Xunit;
 namespace Tiny.Tests
 {
     // The ad, guide and message managers, in the running game with the server stand-in.
+    [Collection("Game")]
     public class ManagerTests
     {
-        private static Player.Game StartInMainGame(string name)
+        private readonly GameFixture fixture;
+
+        public ManagerTests(GameFixture fixture)
         {
-            string runFolder = Path.Combine(Path.GetTempPath(), "tiny-" + name + "-" + Guid.NewGuid().ToString("N"));
-            Player.Game game = new Player.Game(runFolder);
-            game.Wait(1);
-            LoginView loginView = UnityEngine.Object.FindObjectOfType<LoginView>();
-            game.Wait(3);
-            loginView.accountInput.text = name + "-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            PointerInput.Click(loginView.loginBtn);
-            for (int i = 0; i < 600 && MonoSingleton<GameManager>.Instance.curGameState != GameState.MainGame; i++)
-            {
-                game.Tick();
-            }
-            Assert.Equal(GameState.MainGame, MonoSingleton<GameManager>.Instance.curGameState);
-            return game;
+            this.fixture = fixture;
         }
 
         // The "get chest" ad: its chest and the views' ad result come only once the SDK has closed the
@@ -35,45 +26,41 @@ namespace Tiny.Tests
         [Fact]
         public void AdRewardComesOnlyAfterTheAdClosesWatched()
         {
-            using (Player.Game game = StartInMainGame("ads"))
-            {
-                AdManager ads = MonoSingleton<AdManager>.Instance;
-                List<int> closed = new List<int>();
-                Action<AdData> onClose = data => closed.Add(data.typeId);
-                ads.adCloseCallback += onClose;
-                AdData chestAd = ads.CreateAdData(3001);
-                int watched = chestAd.curShowCount;
-                int chests = Singleton<ChestManager>.Instance.bagBoxDic.Count;
+            Player.Game game = fixture.Game;
+            AdManager ads = MonoSingleton<AdManager>.Instance;
+            List<int> closed = new List<int>();
+            Action<AdData> onClose = data => closed.Add(data.typeId);
+            ads.adCloseCallback += onClose;
+            AdData chestAd = ads.CreateAdData(3001);
+            int watched = chestAd.curShowCount;
+            int chests = Singleton<ChestManager>.Instance.bagBoxDic.Count;
 
-                ads.ShowAd(3001);
-                Assert.Empty(closed);
-                Assert.Equal(watched, chestAd.curShowCount);
-                Assert.Equal(chests, Singleton<ChestManager>.Instance.bagBoxDic.Count);
+            ads.ShowAd(3001);
+            Assert.Empty(closed);
+            Assert.Equal(watched, chestAd.curShowCount);
+            Assert.Equal(chests, Singleton<ChestManager>.Instance.bagBoxDic.Count);
 
-                game.Wait(1);
-                Assert.Equal(new[] { 3001 }, closed);
-                Assert.Equal(watched + 1, chestAd.curShowCount);
-                Assert.Equal(chests + 1, Singleton<ChestManager>.Instance.bagBoxDic.Count);
-                ads.adCloseCallback -= onClose;
-            }
+            game.Wait(1);
+            Assert.Equal(new[] { 3001 }, closed);
+            Assert.Equal(watched + 1, chestAd.curShowCount);
+            Assert.Equal(chests + 1, Singleton<ChestManager>.Instance.bagBoxDic.Count);
+            ads.adCloseCallback -= onClose;
         }
 
         // Intro step 20001 (dialog, tap anywhere) moves to 20002 (finger on the vitality button) on a tap.
         [Fact]
         public void GuideStepAdvancesOnItsSignal()
         {
-            using (Player.Game game = StartInMainGame("guide"))
-            {
-                GuideSignal.guideStepSignal.Dispatch(20001);
-                game.Wait(0.5f);
-                Assert.True(Singleton<GuideManager>.Instance.guiding);
-                GameObject finger = UnityEngine.Object.FindObjectOfType<GuideView>().transform.Find("Finger").gameObject;
-                Assert.False(finger.activeSelf);
+            Player.Game game = fixture.Game;
+            GuideSignal.guideStepSignal.Dispatch(20001);
+            game.Wait(0.5f);
+            Assert.True(Singleton<GuideManager>.Instance.guiding);
+            GameObject finger = UnityEngine.Object.FindObjectOfType<GuideView>().transform.Find("Finger").gameObject;
+            Assert.False(finger.activeSelf);
 
-                PointerInput.Click(UnityEngine.Object.FindObjectOfType<GuideHighlightMask>().gameObject);
-                game.Wait(0.5f);
-                Assert.True(finger.activeSelf);
-            }
+            PointerInput.Click(UnityEngine.Object.FindObjectOfType<GuideHighlightMask>().gameObject);
+            game.Wait(0.5f);
+            Assert.True(finger.activeSelf);
         }
 
         // The quiz: the host's opening line offers the answers; a reply adds the player's line and the
@@ -81,27 +68,25 @@ namespace Tiny.Tests
         [Fact]
         public void ReplyMovesConversationToItsNextMessage()
         {
-            using (Player.Game game = StartInMainGame("messages"))
-            {
-                MessageManager messages = MonoSingleton<MessageManager>.Instance;
-                List<int> ends = new List<int>();
-                Action<int> onEnd = id => ends.Add(id);
-                messages.onMillionaireEndSignal.AddListener(onEnd);
+            Player.Game game = fixture.Game;
+            MessageManager messages = MonoSingleton<MessageManager>.Instance;
+            List<int> ends = new List<int>();
+            Action<int> onEnd = id => ends.Add(id);
+            messages.onMillionaireEndSignal.AddListener(onEnd);
 
-                messages.MillionaireMessage();
-                game.Wait(3);
-                MessageInfo quiz = messages.messageInfoList.Find(x => x.tenantId == 1109999);
-                Assert.Equal(new[] { 710001 }, quiz.messageInfoList.Select(x => x.configId));
-                ChatView chat = UnityEngine.Object.FindObjectOfType<MessageView>().chatView;
-                Assert.Equal(new[] { 710002, 710003 }, chat.optionList.Select(x => x.messageConfig.TypeId));
+            messages.MillionaireMessage();
+            game.Wait(3);
+            MessageInfo quiz = messages.messageInfoList.Find(x => x.tenantId == 1109999);
+            Assert.Equal(new[] { 710001 }, quiz.messageInfoList.Select(x => x.configId));
+            ChatView chat = UnityEngine.Object.FindObjectOfType<MessageView>().chatView;
+            Assert.Equal(new[] { 710002, 710003 }, chat.optionList.Select(x => x.messageConfig.TypeId));
 
-                PointerInput.Click(chat.optionList[0].obj);
-                game.Wait(3);
-                Assert.Equal(new[] { 710001, 710002, 710004 }, quiz.messageInfoList.Select(x => x.configId));
-                Assert.False(quiz.messageInfoList[1].isTenant);
-                Assert.Equal(new[] { 710004 }, ends);
-                messages.onMillionaireEndSignal.RemoveListener(onEnd);
-            }
+            PointerInput.Click(chat.optionList[0].obj);
+            game.Wait(3);
+            Assert.Equal(new[] { 710001, 710002, 710004 }, quiz.messageInfoList.Select(x => x.configId));
+            Assert.False(quiz.messageInfoList[1].isTenant);
+            Assert.Equal(new[] { 710004 }, ends);
+            messages.onMillionaireEndSignal.RemoveListener(onEnd);
         }
     }
 }

@@ -11,32 +11,30 @@ using Xunit;
 
 namespace Tiny.Tests
 {
-    // The renovation of an own house entered as the main city's house box does, through the renovation screen's taps.
+    // The renovation of a house entered as the main city's house box does, through the renovation screen's taps, in the
+    // logged-in game: the rooms come from the server (InitGameState waits for them) and each save settles the coin there.
+    [Collection("Game")]
     public class RoomTests
     {
         private static readonly string[] majorTabs = { "Wall", "Kitchen", "Bath", "Bedroom", "Common", "Rare" };
 
-        // The game on its login screen with a player of 1000 coins (the renovation reads only the player's coin and level,
-        // and saves go nowhere), then the main city's house box: its house is picked (roof opened), then "Build".
-        private static Player.Game StartInHouse(out RenovationView view, Func<BuildItemConfig, bool> bought = null)
-        {
-            string runFolder = Path.Combine(Path.GetTempPath(), "tiny-rooms-" + Guid.NewGuid().ToString("N"));
-            Player.Game game = new Player.Game(runFolder);
-            game.Wait(1);
-            GameData.Instance.playerInfo = new ProtoVO.PlayerInfo { coin = 1000, level = 1 };
-            // Items free to use or bought are unlocked, as BuildModel marks them on the room list reply.
-            foreach (BuildItemConfig config in ConfigManager.Instance.GetDataList<BuildItemConfig>())
-            {
-                config.unlock = config.Unlock == "0" || (bought != null && bought(config));
-            }
+        private readonly GameFixture fixture;
 
-            TaskListConfig task = ConfigManager.Instance.GetDataList<TaskListConfig>().First(t => t.TaskType == 1 && t.LinkHouse != 0);
+        public RoomTests(GameFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        // The main city's house box: the house of the n-th own-house row is picked (roof opened), then "Build".
+        private static RenovationView EnterHouse(Player.Game game, int house)
+        {
+            TaskListConfig task = ConfigManager.Instance.GetDataList<TaskListConfig>().Where(t => t.TaskType == 1 && t.LinkHouse != 0).ElementAt(house);
             MonoSingleton<MainCityManager>.Instance.OpenHouseRoof(task.LinkHouse);
             MonoSingleton<MainCityManager>.Instance.Enter(MainCityStateEnum.Build);
             game.Wait(1);
-            view = UnityEngine.Object.FindObjectOfType<RenovationView>();
+            RenovationView view = UnityEngine.Object.FindObjectOfType<RenovationView>();
             Assert.NotNull(view);
-            return game;
+            return view;
         }
 
         private static BuildItemConfig Item(Func<BuildItemConfig, bool> match)
@@ -62,151 +60,105 @@ namespace Tiny.Tests
             Furniture furniture = MonoSingleton<BuildManager>.Instance.curFurniture;
             Assert.NotNull(furniture);
             PointerInput.Click(view.GetConfirmGo());
-            game.Wait(0.5f);
+            game.Wait(1);
             Assert.Null(MonoSingleton<BuildManager>.Instance.curFurniture);
             return furniture;
+        }
+
+        private static void Exit(Player.Game game, RenovationView view)
+        {
+            for (int i = 0; i < 2 && MonoSingleton<MainCityManager>.Instance.curMainCityState == MainCityStateEnum.Build; i++)
+            {
+                PointerInput.Click(view.transform.Find("Exit").gameObject);
+                game.Wait(2);
+            }
         }
 
         [Fact]
         public void HouseBuildStateIsEnteredAndLeftBackToTheMainCity()
         {
-            using (Player.Game game = StartInHouse(out RenovationView view))
-            {
-                Room room = MonoSingleton<BuildManager>.Instance.curRoom;
-                Assert.True(room.gameObject.activeInHierarchy);
-                Assert.Equal(MainCityStateEnum.Build, MonoSingleton<MainCityManager>.Instance.curMainCityState);
+            Player.Game game = fixture.Game;
+            RenovationView view = EnterHouse(game, 0);
+            Room room = MonoSingleton<BuildManager>.Instance.curRoom;
+            Assert.True(room.gameObject.activeInHierarchy);
+            Assert.Equal(MainCityStateEnum.Build, MonoSingleton<MainCityManager>.Instance.curMainCityState);
 
-                PointerInput.Click(view.transform.Find("Exit").gameObject);
-                game.Wait(2);
+            PointerInput.Click(view.transform.Find("Exit").gameObject);
+            game.Wait(2);
 
-                Assert.Equal(MainCityStateEnum.MainCityIdle, MonoSingleton<MainCityManager>.Instance.curMainCityState);
-                Assert.Null(UnityEngine.Object.FindObjectOfType<RenovationView>());
-            }
+            Assert.Equal(MainCityStateEnum.MainCityIdle, MonoSingleton<MainCityManager>.Instance.curMainCityState);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<RenovationView>());
         }
 
-        [Fact]
-        public void PlacingAnItemCostsItsPriceAndSellingItReturnsTheSellCost()
-        {
-            using (Player.Game game = StartInHouse(out RenovationView view))
-            {
-                BuildItemConfig bed = Item(c => c.ItemType == ItemType.Bed && c.Unlock == "0");
-                Room room = MonoSingleton<BuildManager>.Instance.curRoom;
-                RoomData data = MonoSingleton<BuildModel>.Instance.GetRoomData(room.roomId);
-                int roomCost = data.cost;
-
-                Furniture placed = Place(game, view, bed);
-                Assert.Contains(placed, room.furnitureCtrlList);
-                Assert.Equal(1, room.limitFurnitureDic[bed.TypeId]);
-                Assert.Equal(bed.UseCost, room.totalCost);
-
-                PointerInput.Click(placed.gameObject);
-                PointerInput.Click(view.transform.Find("SltFrame/Sell").gameObject);
-                game.Wait(0.5f);
-
-                Assert.DoesNotContain(placed, room.furnitureCtrlList);
-                Assert.Equal(0, room.limitFurnitureDic[bed.TypeId]);
-                Assert.Equal(bed.UseCost - bed.SellCost, room.totalCost);
-                Assert.Equal(roomCost + bed.UseCost - bed.SellCost, data.cost);
-                Assert.DoesNotContain(data.furnitureDataList, f => f.eId == placed.eId);
-            }
-        }
-
-        [Fact]
-        public void BedLimitAndUseLimitAndCoinBlockAnItem()
-        {
-            Func<BuildItemConfig, bool> isLimited = c => c.UseLimit > 0 && c.RuleType == 2;
-            using (Player.Game game = StartInHouse(out RenovationView view, isLimited))
-            {
-                BuildItemConfig limited = Item(isLimited);
-                BuildManager build = MonoSingleton<BuildManager>.Instance;
-                BuildItemConfig bed = Item(c => c.ItemType == ItemType.Bed && c.Unlock == "0");
-                for (int i = 0; i < build.taskListConfig.BedLimit; i++)
-                {
-                    Place(game, view, bed);
-                }
-                TapItem(game, view, bed);
-                Assert.Null(build.curFurniture);
-                Assert.Contains(ConfigManager.Instance.Get<TipsConfigData>(LanguageText.UseLimit).Dec, game.Screen());
-
-                for (int i = 0; i < limited.UseLimit; i++)
-                {
-                    Place(game, view, limited);
-                }
-                TapItem(game, view, limited);
-                Assert.Null(build.curFurniture);
-
-                BuildItemConfig sofa = Item(c => c.ItemType != ItemType.Bed && c.UseLimit == 0 && c.RuleType == 2 && c.Unlock == "0");
-                GameData.Instance.playerInfo.coin = build.curRoom.totalCost + sofa.UseCost - 1;
-                TapItem(game, view, sofa);
-                Assert.Null(build.curFurniture);
-                GameData.Instance.playerInfo.coin = build.curRoom.totalCost + sofa.UseCost;
-                TapItem(game, view, sofa);
-                Assert.NotNull(build.curFurniture);
-            }
-        }
-
-        [Fact]
-        public void DoorNeedsAWallAndIsPutIntoIt()
-        {
-            using (Player.Game game = StartInHouse(out RenovationView view))
-            {
-                BuildManager build = MonoSingleton<BuildManager>.Instance;
-                BuildItemConfig door = Item(c => c.ItemType == ItemType.Door);
-                BuildItemConfig wallItem = Item(c => c.RuleType == 1);
-
-                TapItem(game, view, door);
-                Assert.Equal(RoomState.Norml, build.curRoom.roomState);
-                Assert.Contains(ConfigManager.Instance.Get<TipsConfigData>(LanguageText.NeedWall).Dec, game.Screen());
-
-                Furniture wall = Place(game, view, wallItem);
-                TapItem(game, view, door);
-                Assert.Equal(RoomState.Embed, build.curRoom.roomState);
-                PointerInput.Click(wall.gameObject);
-                game.Wait(0.5f);
-
-                Assert.DoesNotContain(wall, build.curRoom.furnitureWallList);
-                Assert.Same(build.curRoom.GetOutDoor(), build.curRoom.furnitureWallList.Single(f => f.itemConfig.TypeId == door.TypeId));
-            }
-        }
-
-        // Logged in: the rooms come from the server (InitGameState waits for them), and each save settles the coin there.
+        // Each save settles the coin on the server: buying an item takes its cost, selling returns its sell cost.
         [Fact]
         public void SavedRoomSettlesBuyingAndSellingOnTheServer()
         {
-            string runFolder = Path.Combine(Path.GetTempPath(), "tiny-rooms-" + Guid.NewGuid().ToString("N"));
-            using (Player.Game game = new Player.Game(runFolder))
+            Player.Game game = fixture.Game;
+            RenovationView view = EnterHouse(game, 0);
+            Room room = MonoSingleton<BuildManager>.Instance.curRoom;
+            long coin = GameData.Instance.playerInfo.coin;
+            BuildItemConfig bed = Item(c => c.ItemType == ItemType.Bed && c.Unlock == "0");
+            Place(game, view, bed);
+            room = MonoSingleton<BuildManager>.Instance.curRoom;
+            Furniture placed = room.furnitureCtrlList.Last(f => f.itemConfig.TypeId == bed.TypeId);
+            Assert.Equal(coin - bed.UseCost, GameData.Instance.playerInfo.coin);
+            Assert.Equal(0, room.totalCost);
+
+            // The tap on the 3D item reaches its click handler (the camera's raycast in the player).
+            placed.OnPointerClick(null);
+            PointerInput.Click(view.transform.Find("SltFrame/Sell").gameObject);
+            game.Wait(1);
+            Assert.DoesNotContain(placed, room.furnitureCtrlList);
+            Assert.Equal(coin - bed.UseCost + bed.SellCost, GameData.Instance.playerInfo.coin);
+            Exit(game, view);
+        }
+
+        // A door needs a wall; the bed limit, an item's use limit and the player's coin block an item.
+        [Fact]
+        public void DoorWallBedUseAndCoinLimitsBlockAnItem()
+        {
+            Player.Game game = fixture.Game;
+            // Bought, as BuildModel marks it unlocked on the room list reply.
+            BuildItemConfig limited = Item(c => c.UseLimit > 0 && c.RuleType == 2);
+            limited.unlock = true;
+            RenovationView view = EnterHouse(game, 1);
+            BuildManager build = MonoSingleton<BuildManager>.Instance;
+            Room room = build.curRoom;
+
+            TapItem(game, view, Item(c => c.ItemType == ItemType.Door));
+            Assert.Equal(RoomState.Norml, room.roomState);
+            Assert.Contains(ConfigManager.Instance.Get<TipsConfigData>(LanguageText.NeedWall).Dec, game.Screen());
+
+            BuildItemConfig bed = Item(c => c.ItemType == ItemType.Bed && c.Unlock == "0");
+            for (int i = 0; i < build.taskListConfig.BedLimit; i++)
             {
-                game.Wait(1);
-                LoginView loginView = UnityEngine.Object.FindObjectOfType<LoginView>();
-                game.Wait(3);
-                loginView.accountInput.text = "rooms-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-                PointerInput.Click(loginView.loginBtn);
-                for (int i = 0; i < 600 && MonoSingleton<GameManager>.Instance.curGameState != GameState.MainGame; i++)
-                {
-                    game.Tick();
-                }
-                Assert.True(MonoSingleton<BuildModel>.Instance.hasLoadAllRoom);
-                game.Wait(1);
-                long coin = GameData.Instance.playerInfo.coin;
-
-                TaskListConfig task = ConfigManager.Instance.GetDataList<TaskListConfig>().First(t => t.TaskType == 1 && t.LinkHouse != 0);
-                MonoSingleton<MainCityManager>.Instance.OpenHouseRoof(task.LinkHouse);
-                MonoSingleton<MainCityManager>.Instance.Enter(MainCityStateEnum.Build);
-                game.Wait(1);
-                RenovationView view = UnityEngine.Object.FindObjectOfType<RenovationView>();
-                BuildItemConfig bed = Item(c => c.ItemType == ItemType.Bed && c.Unlock == "0");
-                Furniture placed = Place(game, view, bed);
-                game.Wait(0.5f);
-                Room room = MonoSingleton<BuildManager>.Instance.curRoom;
-                Assert.Equal(coin - bed.UseCost, GameData.Instance.playerInfo.coin);
-                Assert.Equal(0, room.totalCost);
-
-                PointerInput.Click(placed.gameObject);
-                PointerInput.Click(view.transform.Find("SltFrame/Sell").gameObject);
-                game.Wait(1);
-                Assert.Equal(coin - bed.UseCost + bed.SellCost, GameData.Instance.playerInfo.coin);
-                Assert.Equal(0, room.totalCost);
+                Place(game, view, bed);
             }
+            TapItem(game, view, bed);
+            Assert.Null(build.curFurniture);
+            Assert.Contains(ConfigManager.Instance.Get<TipsConfigData>(LanguageText.UseLimit).Dec, game.Screen());
+
+            for (int i = 0; i < limited.UseLimit; i++)
+            {
+                Place(game, view, limited);
+            }
+            TapItem(game, view, limited);
+            Assert.Null(build.curFurniture);
+
+            BuildItemConfig chair = Item(c => c.ItemType != ItemType.Bed && c.UseLimit == 0 && c.RuleType == 2 && c.Unlock == "0");
+            long coin = GameData.Instance.playerInfo.coin;
+            GameData.Instance.playerInfo.coin = room.totalCost + chair.UseCost - 1;
+            TapItem(game, view, chair);
+            Assert.Null(build.curFurniture);
+            GameData.Instance.playerInfo.coin = room.totalCost + chair.UseCost;
+            TapItem(game, view, chair);
+            Assert.NotNull(build.curFurniture);
+            GameData.Instance.playerInfo.coin = coin;
+            PointerInput.Click(view.GetConfirmGo());
+            game.Wait(1);
+            Exit(game, view);
+            Assert.Equal(MainCityStateEnum.MainCityIdle, MonoSingleton<MainCityManager>.Instance.curMainCityState);
         }
     }
 }

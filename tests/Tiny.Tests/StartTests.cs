@@ -1,41 +1,27 @@
-using System;
-using System.IO;
-using Tiny.Gamelogic;
 using Tiny.Utility;
-using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Tiny.Tests
 {
+    [Collection("Game")]
     public class StartTests
     {
-        // From the boot objects through the login screen into the main city, with the server stand-in.
+        private readonly GameFixture fixture;
+
+        public StartTests(GameFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        // From the boot objects through the login screen into the main city, with the server stand-in:
+        // an empty account gets the game's prompt and stays on the login screen, a typed one logs in.
         [Fact]
         public void TypedAccountLogsInAndReachesMainGame()
         {
-            string runFolder = Path.Combine(Path.GetTempPath(), "tiny-start-" + Guid.NewGuid().ToString("N"));
-            using (Player.Game game = new Player.Game(runFolder))
-            {
-                game.Wait(1);
-                Assert.Equal(GameState.Login, MonoSingleton<GameManager>.Instance.curGameState);
-                LoginView loginView = UnityEngine.Object.FindObjectOfType<LoginView>();
-
-                loginView.accountInput.text = "";
-                PointerInput.Click(loginView.loginBtn);
-                game.Wait(1);
-                Assert.Contains("请输入账号", game.Screen());
-                Assert.Equal(GameState.Login, MonoSingleton<GameManager>.Instance.curGameState);
-
-                game.Wait(3);
-                loginView.accountInput.text = "start-test";
-                PointerInput.Click(loginView.loginBtn);
-                for (int i = 0; i < 600 && MonoSingleton<GameManager>.Instance.curGameState != GameState.MainGame; i++)
-                {
-                    game.Tick();
-                }
-                Assert.Equal(GameState.MainGame, MonoSingleton<GameManager>.Instance.curGameState);
-            }
+            Assert.Equal(GameState.Login, fixture.StateOnLoginScreen);
+            Assert.Contains("请输入账号", fixture.ScreenAfterEmptyAccount);
+            Assert.Equal(GameState.Login, fixture.StateAfterEmptyAccount);
+            Assert.Equal(GameState.MainGame, MonoSingleton<GameManager>.Instance.curGameState);
         }
     }
 }

@@ -19,7 +19,12 @@ namespace UnityEngine
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
+        // A placeholder (missing prefab art) makes the children an index asks for, as Find does by name.
+        public Transform GetChild(int index)
+        {
+            while (gameObject.placeholder && index >= children.Count) Find(children.Count.ToString(), true);
+            return children[index];
+        }
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public Vector3 localPosition { get => localPos; set { localPos = value; hasChanged = true; } }
