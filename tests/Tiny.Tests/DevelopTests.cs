@@ -35,7 +35,7 @@ namespace Tiny.Tests
 
         // The tree opens on the active root node; activating the ready node below it in the tree makes
         // the server activate it, readies its child, and opens the module gated on it (technology:
-        // DevelopPointUnlock 102).
+        // DevelopPointUnlock 102) and the module under it (cards: FID technology).
         [Fact]
         public void ActivatingANodeInTheTreeOpensTheModuleItGates()
         {
@@ -43,6 +43,7 @@ namespace Tiny.Tests
             DevelopDataManager develop = DevelopDataManager.Instance;
             BattleModel battle = MonoEngine.MonoSingleton<BattleModel>.Instance;
             Assert.False(ModuleUnlockManager.Instance.IsModuleUnlock(ModuleType.technology, false));
+            Assert.False(ModuleUnlockManager.Instance.IsModuleUnlock(ModuleType.technology_technology, false));
             develop.OpenViewFromMainUI();
             game.Wait(0.5f);
             Assert.True(develop.Nodes[101].Actived);
@@ -53,6 +54,7 @@ namespace Tiny.Tests
             Assert.True(battle.DevelopIsActive(102));
             Assert.True(develop.Nodes[103].CanActive);
             Assert.True(ModuleUnlockManager.Instance.IsModuleUnlock(ModuleType.technology, false));
+            Assert.True(ModuleUnlockManager.Instance.IsModuleUnlock(ModuleType.technology_technology, false));
         }
 
         // A card with enough pieces and a coin cost (the ad income of 2022 gives three card items: the

@@ -27,30 +27,30 @@ namespace Tiny
             if (targetConfig.Type == 1)
             {
                 bool flag = true;
-                if (config.LevelUnlock > 0 && Singleton<GameData>.Instance.playerInfo.level < config.LevelUnlock)
+                if (targetConfig.LevelUnlock > 0 && Singleton<GameData>.Instance.playerInfo.level < targetConfig.LevelUnlock)
                 {
                     flag = false;
                     if (isShowTip)
                     {
-                        PopupBoxManager.ShowFlutterPopupBox(string.Format(Singleton<ConfigManager>.Instance.Get<TipsConfigData>(1200001).Dec, config.LevelUnlock));
+                        PopupBoxManager.ShowFlutterPopupBox(string.Format(Singleton<ConfigManager>.Instance.Get<TipsConfigData>(1200001).Dec, targetConfig.LevelUnlock));
                     }
                 }
                 return flag;
             }
             if (targetConfig.Type == 2)
             {
-                if (config.DevelopPointUnlock != -1)
+                if (targetConfig.DevelopPointUnlock != -1)
                 {
-                    bool flag = MonoEngine.MonoSingleton<BattleModel>.Instance.DevelopIsActive(config.DevelopPointUnlock);
+                    bool flag = MonoEngine.MonoSingleton<BattleModel>.Instance.DevelopIsActive(targetConfig.DevelopPointUnlock);
                     if (!flag && isShowTip)
                     {
                         MonoSingleton<UIManager>.Instance.Open<PopupBoxContext>().Show<JumpDevelopPopupBoxView>().UpdateSelf(targetConfig);
                     }
                     return flag;
                 }
-                if (config.DevelopStageUnlock != -1)
+                if (targetConfig.DevelopStageUnlock != -1)
                 {
-                    bool flag = MonoEngine.MonoSingleton<BattleModel>.Instance.DevelopStageIsActive(config.DevelopStageUnlock);
+                    bool flag = MonoEngine.MonoSingleton<BattleModel>.Instance.DevelopStageIsActive(targetConfig.DevelopStageUnlock);
                     if (!flag && isShowTip)
                     {
                         MonoSingleton<UIManager>.Instance.Open<PopupBoxContext>().Show<JumpDevelopPopupBoxView>().UpdateSelf(targetConfig);

@@ -142,7 +142,7 @@ namespace Tiny.Gamelogic
         public void UpdateChestRedTip()
         {
             bool showRed = false;
-            if (Singleton<ModuleUnlockManager>.Instance.IsModuleUnlock(ModuleType.technology))
+            if (Singleton<ModuleUnlockManager>.Instance.IsModuleUnlock(ModuleType.technology, false))
             {
                 bool showRed1 = Singleton<ChestManager>.Instance.CheckChestTabRedTip();
 
@@ -164,7 +164,7 @@ namespace Tiny.Gamelogic
         private void UpdateDevelopRedTip()
         {
             bool showRed = false;
-            if (Singleton<ModuleUnlockManager>.Instance.IsModuleUnlock(ModuleType.develop))
+            if (Singleton<ModuleUnlockManager>.Instance.IsModuleUnlock(ModuleType.develop, false))
             {
                 showRed = Singleton<DevelopDataManager>.Instance.HasRedPoint();
             }
@@ -175,7 +175,7 @@ namespace Tiny.Gamelogic
         private void UpdateTradeRedTip()
         {
             bool showRed = false;
-            if (Singleton<ModuleUnlockManager>.Instance.IsModuleUnlock(ModuleType.purchase))
+            if (Singleton<ModuleUnlockManager>.Instance.IsModuleUnlock(ModuleType.purchase, false))
             {
                 showRed = Singleton<BusinessManager>.Instance.CheckRedTip();
             }
@@ -186,7 +186,7 @@ namespace Tiny.Gamelogic
         private void UpdateExhibitionRedTip()
         {
             bool showRed = false;
-            if (Singleton<ModuleUnlockManager>.Instance.IsModuleUnlock(ModuleType.decorationHall))
+            if (Singleton<ModuleUnlockManager>.Instance.IsModuleUnlock(ModuleType.decorationHall, false))
             {
                 showRed = ContextBase<ExhibitionContext>.Instance.IsShowRed();
             }
