@@ -152,5 +152,56 @@ namespace Tiny.Tests
                 Assert.All(box.rewardList, reward => Assert.NotNull(config.Get<ItemConfig>(int.Parse(reward[0]))));
             }
         }
+
+        // The rows the game's jobs look up through other rows, in the form the reading code splits them.
+        [Fact]
+        public void JobsFindTheRowsTheyLookUp()
+        {
+            ConfigManager config = Singleton<ConfigManager>.Instance;
+            // Demands, tasks and research pay exp (item 97000) besides the demand's first entry, coin.
+            foreach (RentRequireConfig require in config.GetDataList<RentRequireConfig>())
+            {
+                Assert.StartsWith("98000_", require.RequireReward);
+                Assert.Contains(",97000_", require.RequireReward);
+                Assert.InRange(require.ExtraRequireRandom, 0, 100);
+            }
+            Assert.Contains(config.GetDataList<RentRequireConfig>(), r => r.ExtraRequireRandom > 0 && config.Get<BuildingBaseConfig>(r.ExtraBuildingId) != null);
+            Assert.All(config.GetDataList<TaskListConfig>(), t => Assert.StartsWith("97000_", t.ItemReward));
+            Assert.All(config.GetDataList<DevelopPointConfig>(), p => Assert.Contains(97000, p.UnlockRewardId));
+            // A research node's detail names what it unlocks (the third '#' part).
+            Assert.All(config.GetDataList<DevelopUnlockConfig>(), u => Assert.False(string.IsNullOrWhiteSpace(u.Desc2) || string.IsNullOrWhiteSpace(u.Desc4)));
+            // Fit-ups name two furniture positions of the house their apartment shows.
+            foreach (BuildingDecorationConfig decoration in config.GetDataList<BuildingDecorationConfig>())
+            {
+                Assert.NotNull(config.Get<CityBuildingConfig>(int.Parse(config.Get<BuildingBaseConfig>(decoration.BuildingId).Prefabs)));
+                Assert.Equal(2, decoration.PositionId.Count);
+            }
+            // Renovation, principal and exhibition tasks open their house; develop nodes give develop tasks.
+            foreach (TaskListConfig task in config.GetDataList<TaskListConfig>().FindAll(t => t.TaskType == 1 || t.TaskType == 3 || t.TaskType == 6))
+            {
+                Assert.NotNull(config.Get<CityBuildingConfig>(task.LinkHouse));
+                Assert.NotEmpty(task.BuildItemLimit);
+            }
+            foreach (DevelopPointConfig point in config.GetDataList<DevelopPointConfig>())
+            {
+                Assert.Equal(point.UnlockTask.Count, point.TaskSkipID.Count);
+                Assert.All(point.UnlockTask, id => Assert.Equal(5, config.Get<TaskListConfig>(id).TaskType));
+                Assert.All(point.TaskSkipID, id => Assert.NotNull(config.Get<SkipConfigData>(id)));
+            }
+            Assert.Contains(config.GetDataList<DevelopPointConfig>(), p => p.UnlockTask.Count > 0);
+            // Pavilions: the guide's first hall 1001, the home's condition and skip, the chain and the tasks.
+            Assert.Equal(1, config.Get<PavilionConfig>(1001).ChallengeType);
+            foreach (PavilionConfig pavilion in config.GetDataList<PavilionConfig>())
+            {
+                if (pavilion.ChallengeType == 2)
+                {
+                    Assert.NotNull(config.Get<PavilionConfig>(pavilion.UnlockCond));
+                    Assert.NotNull(config.Get<PavilionConfig>(int.Parse(config.Get<SkipConfigData>(pavilion.SkipId).Par)));
+                    continue;
+                }
+                Assert.True(pavilion.NextChallengeId == 0 || config.Get<PavilionConfig>(pavilion.NextChallengeId) != null);
+                Assert.Equal(6, config.Get<TaskListConfig>(pavilion.LinkTask).TaskType);
+            }
+        }
     }
 }
