@@ -78,12 +78,14 @@ namespace Tiny
         }
 
         /// <summary>
-        /// 开始新手引导：没走完开场引导就播放开场剧情
+        /// 开始新手引导：没走完开场引导就播放开场剧情，走完了就显示小助手
         /// </summary>
         public IEnumerator StartGuideEvent()
         {
             if (IsIntroOver())
             {
+                // 开场引导已走完：显示一键服务按钮（开场引导里由 20009 打开）
+                MonoSingleton<UIManager>.Instance.Open<HelperContext>().GetView<HelperView>().Reveal(true);
                 yield break;
             }
 

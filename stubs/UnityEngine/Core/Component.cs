@@ -6,7 +6,9 @@ namespace UnityEngine
 {
     public class Component : Object
     {
-        internal GameObject go;
+        // Private, as Unity keeps it native: the game's UI injection fills every non-private field of a
+        // view that is a Unity object, base classes' included.
+        private GameObject go;
         public GameObject gameObject { get => go; internal set => go = value; }
         public Transform transform => go?.transform;
         public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
@@ -49,6 +51,6 @@ namespace UnityEngine
                 Engine.EnabledChanged(this);
             }
         }
-        public bool isActiveAndEnabled => enabledFlag && go != null && go.activeInHierarchy;
+        public bool isActiveAndEnabled => enabledFlag && gameObject != null && gameObject.activeInHierarchy;
     }
 }

@@ -170,6 +170,9 @@ namespace Tiny.UIFrame
                 // is first activated.
                 go.SetActive(false);
                 var view = go.AddComponent<T>();
+                // The view's Awake has not run yet, so its context is set here, as the non-generic
+                // ContextBase does.
+                view.context = this as IContext;
 
                 // With a null root, the view is parented under the context itself.
                 if (root == null)
@@ -190,6 +193,7 @@ namespace Tiny.UIFrame
                 GameObject go = GameObject.Instantiate(Resources.Load<GameObject>(uiPath));
                 go.SetActive(false);
                 var view = go.AddComponent<T>();
+                view.context = this as IContext;
                 if (root == null)
                 {
                     go.transform.SetParent(transform, false);
