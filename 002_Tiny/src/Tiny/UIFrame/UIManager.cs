@@ -74,6 +74,12 @@ namespace Tiny.UIFrame
             m_Mask.SetActive(false);
 
             screenRatio = ((float)Screen.height / Screen.width) / (1280f / 720f);
+
+            // The service screen closes the map and the main city's views and opens them again
+            // when it hides; the map keeps the tenant and house HUDs, so these are only hidden.
+            dontCloseContextList.Add(typeof(Gamelogic.MapContext));
+            dontCloseContextList.Add(typeof(Gamelogic.MainCityContext));
+            dontCloseContextList.Add(typeof(Gamelogic.MainCityTopContext));
         }
 
         protected override void Update()
