@@ -272,6 +272,11 @@ namespace Tiny
 
         public void OnExitDisplayState()
         {
+            // 装修中的房屋由离开装修收起，服务界面关闭时不收
+            if (isBuilding)
+            {
+                return;
+            }
             if (curHouse != null)
             {
                 curHouse.gameObject.SetActive(false);

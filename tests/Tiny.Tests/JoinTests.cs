@@ -1,0 +1,101 @@
+using System.Collections.Generic;
+using System.Linq;
+using Tiny.Battle;
+using Tiny.Config;
+using Tiny.Gamelogic;
+using Tiny.UIFrame;
+using Tiny.Utility;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+namespace Tiny.Tests
+{
+    // Parts of the game that the first commit's code reaches through a join: the task view, the map's HUDs, the helper
+    // bar, the research view after loading, renovation entered from a task, and the reconnect; in the logged-in game.
+    [Collection("Game")]
+    public class JoinTests
+    {
+        private static readonly string[] majorTabs = { "Wall", "Kitchen", "Bath", "Bedroom", "Common", "Rare" };
+
+        private readonly GameFixture fixture;
+
+        public JoinTests(GameFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        // Opens the item's tab and sub tab on the renovation screen, then taps its card.
+        private static void TapItem(Player.Game game, RenovationView view, BuildItemConfig item)
+        {
+            int major = item.SortType1[0];
+            List<BuildItemLabelConfig> subs = ConfigManager.Instance.GetDatas<BuildItemLabelConfig>().Values.Where(l => l.SortType1 == major).ToList();
+            view.SetSubType(subs.FindIndex(l => l.SortType2 == item.SortType2[0]));
+            PointerInput.Click(view.transform.Find("ItemFrame/Type/" + majorTabs[major - 1]).gameObject);
+            game.Wait(0.2f);
+            PointerInput.Click(view.GetItemCard(item.TypeId));
+            game.Wait(0.2f);
+        }
+
+        private static Furniture Place(Player.Game game, RenovationView view, BuildItemConfig item)
+        {
+            TapItem(game, view, item);
+            Furniture furniture = MonoSingleton<BuildManager>.Instance.curFurniture;
+            PointerInput.Click(view.GetConfirmGo());
+            game.Wait(1);
+            return furniture;
+        }
+
+        // A renovation task's Go: the house stays shown while the hidden service screen closes again, and floor paint,
+        // selling and moving settle the coin and the saved room; StartRent goes to the look-house view and back.
+        [Fact]
+        public void RenovationFromATaskKeepsTheHouseShown()
+        {
+            Player.Game game = fixture.Game;
+            TaskSysManager tasks = Singleton<TaskSysManager>.Instance;
+            TaskData task = tasks.taskAllList.First(t => ConfigManager.Instance.Get<TaskListConfig>(t.typeId).TaskType == (int)TaskType.Renovation);
+            tasks.GotoTaskTarget(task.id, ConfigManager.Instance.Get<TaskListConfig>(task.typeId));
+            game.Wait(1);
+            BattleServerSignal.CloseServiceViewSignal.Dispatch();
+            BuildManager build = MonoSingleton<BuildManager>.Instance;
+            RenovationView view = Object.FindObjectOfType<RenovationView>();
+            Room room = build.curRoom;
+            Assert.True(room.gameObject.activeInHierarchy);
+            Assert.True(build.camera3D.gameObject.activeInHierarchy);
+            long coin = GameData.Instance.playerInfo.coin;
+
+            BuildItemConfig paint = ConfigManager.Instance.GetDataList<BuildItemConfig>().First(c => c.RuleType == 5);
+            TapItem(game, view, paint);
+            room.furnitureFloorList[0].OnPointerClick(null);
+            game.Wait(1);
+            Assert.Contains(MonoSingleton<BuildModel>.Instance.GetRoomData(room.roomId).paintDataList, p => p.paintIds.Contains(paint.TypeId));
+            Assert.True(GameData.Instance.playerInfo.coin < coin);
+            PointerInput.Click(view.GetPaintReturnGo());
+
+            // The task's goal, a bed, moved to a new spot; another item placed and sold.
+            BuildItemConfig bed = ConfigManager.Instance.Get<BuildItemConfig>(ConfigManager.Instance.Get<TaskBuildGoalConfig>(build.taskListConfig.BuildGoal[0]).GoalItemID[0]);
+            Furniture placed = Place(game, view, bed);
+            placed.OnPointerClick(null);
+            PointerInput.Click(view.transform.Find("SltFrame/Editor").gameObject);
+            RenovationSignal.AutoDragToSltSignal.Dispatch(room.transform.TransformPoint(new Vector3(1, 0, 1)));
+            PointerInput.Click(view.GetConfirmGo());
+            game.Wait(1);
+            Assert.Contains(MonoSingleton<BuildModel>.Instance.GetRoomData(room.roomId).furnitureDataList, f => f.eId == placed.eId && f.pos.x == 1);
+            Furniture chair = Place(game, view, ConfigManager.Instance.GetDataList<BuildItemConfig>().First(c => c.ItemType != ItemType.Bed && c.UseLimit == 0 && c.RuleType == 2 && c.Unlock == "0"));
+            coin = GameData.Instance.playerInfo.coin;
+            chair.OnPointerClick(null);
+            PointerInput.Click(view.transform.Find("SltFrame/Sell").gameObject);
+            game.Wait(1);
+            Assert.DoesNotContain(MonoSingleton<BuildModel>.Instance.GetRoomData(room.roomId).furnitureDataList, f => f.eId == chair.eId);
+            Assert.Equal(coin + chair.itemConfig.SellCost, GameData.Instance.playerInfo.coin);
+
+            PointerInput.Click(view.transform.Find("FunFrame/StartRent").gameObject);
+            game.Wait(1);
+            LookHouseView look = Object.FindObjectOfType<LookHouseView>();
+            Assert.True(look != null && look.gameObject.activeInHierarchy);
+            PointerInput.Click(look.backBtn);
+            game.Wait(2);
+            Assert.Equal(MainCityStateEnum.MainCityIdle, MonoSingleton<MainCityManager>.Instance.curMainCityState);
+        }
+    }
+}
