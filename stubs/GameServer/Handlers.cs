@@ -85,6 +85,7 @@ namespace GameServer
             RegisterExpo();
             RegisterQuests();
             RegisterRooms();
+            RegisterReconnect();
         }
 
         private void On<T>(Game id, Action<Request, T> handler)
@@ -117,7 +118,8 @@ namespace GameServer
                 return;
             }
             Request req = new Request { Session = session, Player = session.Player, SeqNo = seqNo };
-            if (req.Player == null && msgId != (int)Game.AUTH_LOGIN_CHECK && msgId != (int)Game.GT_PLAYER_HEARTBEAT)
+            if (req.Player == null && msgId != (int)Game.AUTH_LOGIN_CHECK && msgId != (int)Game.GT_PLAYER_HEARTBEAT
+                && msgId != ReconnectRequest)
             {
                 Console.WriteLine("[GameServer] message " + msgId + " before login, dropped");
                 return;

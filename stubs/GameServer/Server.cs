@@ -89,6 +89,25 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// The player of this id presenting this reconnect key (the key of its last login or
+        /// reconnect), or null.
+        /// </summary>
+        internal Player FindByReconnectKey(long playerId, string reconnectKey)
+        {
+            lock (m_players)
+            {
+                foreach (Player p in m_players.Values)
+                {
+                    if (p.PlayerId == playerId && p.ConnectKey == reconnectKey)
+                    {
+                        return p;
+                    }
+                }
+                return null;
+            }
+        }
+
         internal void Remove(Session session)
         {
             lock (m_sessions)

@@ -66,6 +66,11 @@ namespace GameServer
             return m_server.FindByConnectKey(account, connectKey);
         }
 
+        internal Player Reconnect(long playerId, string reconnectKey)
+        {
+            return m_server.FindByReconnectKey(playerId, reconnectKey);
+        }
+
         private void ReadLoop()
         {
             try

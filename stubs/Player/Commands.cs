@@ -5,6 +5,7 @@
 //   type <path> <text>                       fill the InputField
 //   call <path> <Component>.<Method> [args]  call a public method, as a prefab's button wiring would
 //   wait <seconds>                           let the game run
+//   drop                                     drop the game's connection to the server (the host's network loss)
 //   quit
 using System;
 using System.Globalization;
@@ -49,6 +50,9 @@ namespace Player
                         break;
                     case "wait":
                         Wait(float.Parse(rest, CultureInfo.InvariantCulture));
+                        break;
+                    case "drop":
+                        DropConnection();
                         break;
                     case "quit":
                         return false;
@@ -206,6 +210,18 @@ namespace Player
                 return;
             }
             throw new ArgumentException("expected <path> <Component>.<Method> [args]: " + rest);
+        }
+
+        // The host's network loss: the socket under the game's TCP connection closes.
+        private static void DropConnection()
+        {
+            object tcpSocket = FieldOfType(Tiny.Network.NetManager.Instance.Tcp, typeof(Tiny.Network.TcpSocket));
+            ((System.Net.Sockets.Socket)FieldOfType(tcpSocket, typeof(System.Net.Sockets.Socket))).Close();
+        }
+
+        private static object FieldOfType(object owner, System.Type type)
+        {
+            return owner.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).First(f => f.FieldType == type).GetValue(owner);
         }
 
         private static object ToValue(string value, System.Type type)

@@ -21,6 +21,8 @@ namespace Tiny.Gamelogic
             IsSDK.Value = MonoSingleton<SDKManager>.Instance.isSDK;
             Singleton<Tiny.Network.NetManager>.Instance.AddMsgEvent(Game.AUTH_LOGIN_CHECK, GameServerLoginCallback);
             Singleton<Tiny.Network.NetManager>.Instance.AddMsgEvent(Game.GT_PLAYER_INFO, OnPlayerInfoResponse);
+            Singleton<Tiny.Network.NetManager>.Instance.Tcp.OnReconnected = RequestReconnect;
+            Singleton<Tiny.Network.NetManager>.Instance.Tcp.OnReconnectConfirm = OnReconnectConfirm;
             
             Singleton<SignalManager>.Instance.loginSDKSuccess.AddListener(OnLoginSDKSuccess);
         }
@@ -114,6 +116,20 @@ namespace Tiny.Gamelogic
             Debug.Log("[LoginModel] 请求登录游戏服 account " + login.account + " platId " +
                       login.platId + " platToken " + login.platToken + " assetVersion " + login.clientVersion);
             Singleton<Tiny.Network.NetManager>.Instance.Send(Game.AUTH_LOGIN_CHECK, 10, login);
+        }
+
+        //断线重连：连上后用玩家和重连KEY确认会话(1103回复)
+        private void RequestReconnect()
+        {
+            C2SReconnect reconnect = new C2SReconnect();
+            reconnect.playerId = Singleton<GameData>.Instance.PlayerId;
+            reconnect.reconnectKey = Singleton<GameData>.Instance.TcpReconnectKey;
+            Singleton<Tiny.Network.NetManager>.Instance.Send(1102, 0, reconnect);
+        }
+
+        private void OnReconnectConfirm(int result, string reconnectKey)
+        {
+            Singleton<GameData>.Instance.TcpReconnectKey = reconnectKey;
         }
 
         private void GameServerLoginCallback(cocosocket4unity.ByteBuf msg)
