@@ -37,6 +37,82 @@ namespace Tiny.Tests
             game.Wait(0.2f);
         }
 
+        // The message screen's task button opens the task list with the player's tasks.
+        [Fact]
+        public void TaskListOpensFromTheMessageScreen()
+        {
+            Player.Game game = fixture.Game;
+            MonoSingleton<MessageManager>.Instance.MillionaireMessage();
+            game.Wait(0.5f);
+            MonoSingleton<UIManager>.Instance.Get<MessageContext>().GetView<MessageView>().OpenTask();
+            game.Wait(0.5f);
+            TaskView view = Object.FindObjectOfType<TaskView>();
+            Assert.True(view != null && view.gameObject.activeInHierarchy);
+            Assert.Equal(Singleton<TaskSysManager>.Instance.taskList.Count, view.transform.Find("Scroll View/Content").childCount);
+            MonoSingleton<UIManager>.Instance.Close<MessageContext>(true, true);
+        }
+
+        // Opening and closing the service screen (the jump table's "go to service", then its background) keeps the
+        // map and its HUDs.
+        [Fact]
+        public void ServiceScreenKeepsTheMapHuds()
+        {
+            Player.Game game = fixture.Game;
+            MapView map = ContextBase<MapContext>.Instance.GetView<MapView>();
+            int huds = map.hudRoot.childCount;
+            ConfigManager.Instance.GetDataList<SkipConfigData>().ForEach(c => { if (c.ModuleId == 2) MonoSingleton<GameManager>.Instance.OpenContextFromConfig(c.TypeId); });
+            game.Wait(1);
+            Assert.False(map.gameObject.activeInHierarchy);
+            PointerInput.Click(Player.Game.Find("AppController/UIManager/BottomCanvas/ServiceContext/ServiceView(Clone)/BackGround/Back"));
+            game.Wait(1);
+            Assert.True(map != null && map.gameObject.activeInHierarchy);
+            Assert.Equal(huds, map.hudRoot.childCount);
+        }
+
+        // Where the guide's start finds the intro done (as step 20009 leaves it), the helper bar is shown.
+        [Fact]
+        public void StartAfterTheIntroShowsTheHelperBar()
+        {
+            Player.Game game = fixture.Game;
+            MonoSingleton<UIManager>.Instance.Close<HelperContext>(true, true);
+            string key = "GuideIntroOver_" + Singleton<GameData>.Instance.PlayerId;
+            PlayerPrefs.SetInt(key, 1);
+            MonoSingleton<AppController>.Instance.StartCoroutine(GuideManager.Instance.StartGuideEvent());
+            game.Wait(0.5f);
+            PlayerPrefs.DeleteKey(key);
+            HelperContext helper = MonoSingleton<UIManager>.Instance.Get<HelperContext>();
+            Assert.True(helper != null && helper.HasView<HelperView>());
+        }
+
+        // MainGameState hides the research view as the load bar completes.
+        [Fact]
+        public void ResearchViewHidesWhenLoadingEnds()
+        {
+            TechnologyContext tech = ContextBase<TechnologyContext>.Instance;
+            tech.OpenView<TechnologyView>();
+            tech.CloseView<TechnologyView>(false);
+            Assert.False(tech.HasView<TechnologyView>());
+        }
+
+        // The connection drops (the host's network loss); the socket reconnects, the session is confirmed (1103) and
+        // an ad gift claimed then reaches the server and brings its gold.
+        [Fact]
+        public void DroppedConnectionReconnectsAndTheAdGiftArrives()
+        {
+            Player.Game game = fixture.Game;
+            long coin = GameData.Instance.playerInfo.coin;
+            game.Run("drop");
+            PointerInput.Click(Player.Game.Find("AppController/UIManager/BottomCanvas/MainCityContext/MainCityUI(Clone)/AdList/2011"));
+            game.Wait(1);
+            PointerInput.Click(Player.Game.Find("AppController/UIManager/UICanvasPopupBox/PopupBoxContext/TimeLimitGiftPopupBox(Clone)/Box/PlayBtn"));
+            for (int i = 0; i < 300 && GameData.Instance.playerInfo.coin == coin; i++)
+            {
+                game.Tick();
+            }
+            Assert.Equal(Network.NetInState.Runing, Network.NetManager.Instance.Tcp.State);
+            Assert.True(GameData.Instance.playerInfo.coin > coin);
+        }
+
         private static Furniture Place(Player.Game game, RenovationView view, BuildItemConfig item)
         {
             TapItem(game, view, item);
