@@ -510,6 +510,7 @@ namespace Tiny.Battle
 
             developDatas.Clear();
             developDatas.AddRange(resp.developDataList);
+            developData = developDatas.Find(x => x.id.Equals(resp.id));
             TaskSignal.ApplyTaskSignal.Dispatch();
             SignalManager.Instance.RespDevelopList.Dispatch();
             UIFrame.ContextBase<PopWindowContext>.Instance.ShowRewardView(resp.showItems, () =>
