@@ -1,16 +1,19 @@
 // Stands in for the Unity player's screen and touch input: the commands a script or a person
 // gives the running game.
 //   screen                                   print every active object's path, its Text, which objects take taps
-//   tap <path>                               click the object
+//   tap <path>                               click the object (and raise EasyTouch's tap)
 //   type <path> <text>                       fill the InputField
 //   call <path> <Component>.<Method> [args]  call a public method, as a prefab's button wiring would
 //   wait <seconds>                           let the game run
 //   quit
+// A path names objects as `screen` prints them; Name#k is the k-th active child named Name.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using HedgehogTeam.EasyTouch;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -39,7 +42,7 @@ namespace Player
                         Console.Write(Screen());
                         break;
                     case "tap":
-                        PointerInput.Click(FindOrSay(rest));
+                        Tap(FindOrSay(rest));
                         break;
                     case "type":
                         TypeText(rest);
@@ -104,14 +107,21 @@ namespace Player
                 }
             }
             screen.AppendLine();
+            Dictionary<string, int> seen = new Dictionary<string, int>();
             for (int i = 0; i < transform.childCount; i++)
             {
                 Transform child = transform.GetChild(i);
-                Describe(child, path + "/" + child.name, screen);
+                if (!child.gameObject.activeSelf)
+                {
+                    continue;
+                }
+                seen[child.name] = seen.TryGetValue(child.name, out int k) ? k + 1 : 1;
+                Describe(child, path + "/" + child.name + (seen[child.name] > 1 ? "#" + seen[child.name] : ""), screen);
             }
         }
 
-        /// <summary>The object at a path as `screen` prints it ("root/child/..."), active ones first.</summary>
+        /// <summary>The object at a path as `screen` prints it ("root/child/..."), active ones first; "Name#k" is the
+        /// k-th active child of that name, as `screen` numbers them.</summary>
         public static GameObject Find(string path)
         {
             string[] names = path.Split('/');
@@ -133,11 +143,19 @@ namespace Player
             {
                 return transform;
             }
+            string name = names[index];
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out int k) && k > 0)
+            {
+                Transform nth = transform.Cast<Transform>()
+                    .Where(c => c.gameObject.activeSelf && c.name == name.Substring(0, hash)).Skip(k - 1).FirstOrDefault();
+                return nth == null ? null : Descend(nth, names, index + 1);
+            }
             Transform inactive = null;
             for (int i = 0; i < transform.childCount; i++)
             {
                 Transform child = transform.GetChild(i);
-                if (child.name != names[index])
+                if (child.name != name)
                 {
                     continue;
                 }
@@ -149,6 +167,17 @@ namespace Player
                 inactive = inactive ?? found;
             }
             return inactive;
+        }
+
+        // A click as the EventSystem sends it, seen through the 2D map's camera for objects outside the UI, then the
+        // same touch as EasyTouch's gesture events, picking the tapped object when it has a collider.
+        private static void Tap(GameObject target)
+        {
+            GameObject mapCamera = GameObject.FindGameObjectWithTag("2DCamera");
+            Vector2 screen = PointerInput.Click(target, mapCamera != null ? mapCamera.GetComponents<Camera>().FirstOrDefault() : null);
+            // GetComponents: a placeholder's GetComponent would make up the collider
+            bool pickable = target.GetComponents<Collider>().Length > 0 || target.GetComponents<Collider2D>().Length > 0;
+            EasyTouch.RaiseTap(screen, pickable ? target : null);
         }
 
         private static GameObject FindOrSay(string path)

@@ -3,6 +3,7 @@
 // held (with the settings the scene set, the server address pointing at this machine) and, when
 // BattleScene loads, the objects that scene held; then ticks the engine 30 frames a second.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -26,7 +27,8 @@ namespace Player
         private readonly Stopwatch frameClock = new Stopwatch();
 
         /// <param name="runFolder">folder for the persistent data of this run</param>
-        public Game(string runFolder)
+        /// <param name="loginType">the boot scene's AppController login type: InnerDebug (a typed account) or LOGIN (the SDK)</param>
+        public Game(string runFolder, LoginType loginType = LoginType.InnerDebug)
         {
             string assets = Path.Combine(FindRoot(), "002_Tiny", "Assets");
             Engine.AssetsFolder = assets;
@@ -41,7 +43,7 @@ namespace Player
             PublisherSdk.JavaSide.Register();
 
             SceneManager.sceneLoaded += OnSceneLoaded;
-            CreateBootScene(server.Address);
+            CreateBootScene(server.Address, loginType);
         }
 
         /// <summary>Runs one frame and waits out the rest of its 1/30 s.</summary>
@@ -72,7 +74,7 @@ namespace Player
         }
 
         // The boot scene: its managers, inactive until their inspector settings are in place.
-        private static void CreateBootScene(string serverAddress)
+        private static void CreateBootScene(string serverAddress, LoginType loginType)
         {
             GameObject boot = new GameObject("AppController");
             boot.SetActive(false);
@@ -80,7 +82,7 @@ namespace Player
             app.serverAddressURL = serverAddress;
             app.OpenConfigServerAddress = false;
             app.OpenAddressables = false;
-            app.loginType = LoginType.InnerDebug;
+            app.loginType = loginType;
             app.goldenFinger = false;
             AddManager<GameManager>(boot);
             AddManager<UIManager>(boot);
@@ -101,8 +103,8 @@ namespace Player
             return go.AddComponent<T>();
         }
 
-        // BattleScene: the tagged 2D camera, the main camera and the AI manager with its roots (one house slot per
-        // building position) and its path finder.
+        // BattleScene: the tagged 2D camera, the main camera, the effect camera and the AI manager with its roots
+        // (one house slot per building position) and its path finder.
         private static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
         {
             if (scene.name != "BattleScene")
@@ -118,15 +120,27 @@ namespace Player
             GameObject mainCamera = new GameObject("Main Camera");
             mainCamera.tag = "MainCamera";
             mainCamera.AddComponent<Camera>().orthographic = true;
+            // The effect camera that Effect_Vitality finds by its tag, with its (inactive) vitality effect.
+            GameObject fxCamera = new GameObject("FXCamera");
+            fxCamera.tag = "FXCamera";
+            fxCamera.AddComponent<Camera>().orthographic = true;
+            GameObject vitalityFx = new GameObject("Xiao_fx_2");
+            vitalityFx.SetActive(false);
+            vitalityFx.transform.SetParent(fxCamera.transform, false);
 
             GameObject ai = new GameObject("AIManager");
             ai.SetActive(false);
             new GameObject("Tenant").transform.SetParent(ai.transform, false);
             GameObject house = new GameObject("House");
             house.transform.SetParent(ai.transform, false);
-            foreach (BuildingBaseConfig config in ConfigManager.Instance.GetDataList<BuildingBaseConfig>())
+            // Each slot in its own place, in a row across the 2D camera's view, far enough apart (4 units) that a
+            // building's 2 x 1.5 trigger box covers none of its neighbours'.
+            List<BuildingBaseConfig> buildings = ConfigManager.Instance.GetDataList<BuildingBaseConfig>();
+            for (int i = 0; i < buildings.Count; i++)
             {
-                new GameObject(config.PositionId).transform.SetParent(house.transform, false);
+                GameObject slot = new GameObject(buildings[i].PositionId);
+                slot.transform.SetParent(house.transform, false);
+                slot.transform.localPosition = new Vector3((i - (buildings.Count - 1) / 2f) * 4f, 0, 0);
             }
             QPathFinder.PathFinder pathFinder = ai.AddComponent<QPathFinder.PathFinder>();
             // Path graph: the scene's node positions are art; placeholders in a line, each joined

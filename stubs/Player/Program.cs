@@ -1,10 +1,12 @@
-// Stands in for the Unity player: the start of the game. `dotnet run --project stubs/Player [script]`
-// starts the game with its server stand-in and takes commands (see Commands.cs) from the script
-// file, or from stdin, while the frames tick.
+// Stands in for the Unity player: the start of the game. `dotnet run --project stubs/Player [script]
+// [--login=InnerDebug|LOGIN]` starts the game with its server stand-in and takes commands (see Commands.cs)
+// from the script file, or from stdin, while the frames tick. --login sets the boot scene's login type.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
 using System.Threading;
+using Tiny;
 
 namespace Player
 {
@@ -12,7 +14,11 @@ namespace Player
     {
         public static int Main(string[] args)
         {
-            TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
+            const string loginOption = "--login=";
+            string script = args.FirstOrDefault(a => !a.StartsWith(loginOption));
+            string login = args.Where(a => a.StartsWith(loginOption)).Select(a => a.Substring(loginOption.Length)).LastOrDefault();
+            LoginType loginType = login == null ? LoginType.InnerDebug : (LoginType)Enum.Parse(typeof(LoginType), login);
+            TextReader input = script != null ? File.OpenText(script) : Console.In;
             BlockingCollection<string> lines = new BlockingCollection<string>();
             Thread reader = new Thread(() =>
             {
@@ -25,7 +31,7 @@ namespace Player
             });
             reader.IsBackground = true;
 
-            using (Game game = new Game(Path.Combine(AppContext.BaseDirectory, "run")))
+            using (Game game = new Game(Path.Combine(AppContext.BaseDirectory, "run"), loginType))
             {
                 reader.Start();
                 while (!lines.IsCompleted)

@@ -43,7 +43,7 @@ namespace UnityEngine
 
         private static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name, true) { tag = src.tag, layer = src.layer, placeholder = src.placeholder };
+            var go = new GameObject(src.name, true) { tag = src.tag, layer = src.layer, placeholder = src.placeholder, described = src.described };
             go.activeSelfFlag = src.activeSelfFlag;
             map[src] = go;
             var st = src.transform;

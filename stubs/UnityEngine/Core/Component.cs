@@ -6,7 +6,9 @@ namespace UnityEngine
 {
     public class Component : Object
     {
-        internal GameObject go;
+        // private, as Unity's own fields are: a field visible to reflection on the game's subclasses would be
+        // filled by the game's injector (it fills Unity-typed fields by name)
+        private GameObject go;
         public GameObject gameObject { get => go; internal set => go = value; }
         public Transform transform => go?.transform;
         public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
@@ -49,6 +51,6 @@ namespace UnityEngine
                 Engine.EnabledChanged(this);
             }
         }
-        public bool isActiveAndEnabled => enabledFlag && go != null && go.activeInHierarchy;
+        public bool isActiveAndEnabled => enabledFlag && gameObject != null && gameObject.activeInHierarchy;
     }
 }

@@ -12,6 +12,7 @@ namespace UnityEngine
         internal bool dontDestroy;
         internal bool isAsset;
         internal bool placeholder;
+        internal bool described;
         internal int sceneHandle;
 
         public GameObject() : this("New Game Object") { }

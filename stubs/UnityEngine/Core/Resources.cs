@@ -138,6 +138,8 @@ namespace UnityEngine
             {
                 var go = new GameObject(name, true) { placeholder = true };
                 go.AddComponent<RectTransform>();
+                var layout = PrefabLayout.FindFile(name);
+                if (layout != null) PrefabLayout.Build(go, layout);
                 if (type == typeof(Object) || type == typeof(GameObject)) return go;
                 return type.IsAbstract || type.IsInterface ? null : go.GetComponent(type);
             }

@@ -19,10 +19,11 @@ namespace UnityEngine
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount => children.Count;
-        // A placeholder (missing prefab art) makes the children an index asks for, as Find does by name.
+        // A placeholder (missing prefab art) makes the children an index asks for, as Find does by name;
+        // a node whose children a prefab layout describes holds only those.
         public Transform GetChild(int index)
         {
-            while (gameObject.placeholder && index >= children.Count) Find(children.Count.ToString(), true);
+            while (gameObject.placeholder && !gameObject.described && index >= children.Count) Find(children.Count.ToString(), true);
             return children[index];
         }
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
@@ -138,7 +139,8 @@ namespace UnityEngine
         public Transform Find(string n) => Find(n, true);
         internal Transform FindNoCreate(string n) => Find(n, false);
 
-        // A missing child of a placeholder (missing prefab art) is made on the spot, as a placeholder too.
+        // A missing child of a placeholder (missing prefab art) is made on the spot, as a placeholder too,
+        // unless a prefab layout describes the placeholder's children.
         private Transform Find(string n, bool create)
         {
             var t = this;
@@ -149,7 +151,7 @@ namespace UnityEngine
                 foreach (var c in t.children) if (c.gameObject.name == part && !c.destroyed) { next = c; break; }
                 if (next == null)
                 {
-                    if (!create || !t.gameObject.placeholder) return null;
+                    if (!create || !t.gameObject.placeholder || t.gameObject.described) return null;
                     var go = new GameObject(part, t.gameObject.isAsset) { placeholder = true };
                     if (t is RectTransform) go.AddComponent<RectTransform>();
                     go.transform.SetParent(t, false);

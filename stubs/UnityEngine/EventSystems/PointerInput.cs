@@ -12,15 +12,16 @@ namespace UnityEngine.EventSystems
         private static GameObject overUI;
         private static int overUIFrame = -1;
 
-        public static void Click(GameObject target)
+        // The tap's screen point is returned; an object outside any canvas is seen through worldCamera (else Camera.main).
+        public static Vector2 Click(GameObject target, Camera worldCamera = null)
         {
             var system = EventSystem.current;
             if (target == null || (system != null && !system.isActiveAndEnabled))
             {
-                return;
+                return Vector2.zero;
             }
             var canvas = target.GetComponentInParent<Canvas>();
-            Vector2 screen = ScreenPoint(target, canvas);
+            Vector2 screen = ScreenPoint(target, canvas, worldCamera);
             var eventData = new PointerEventData(system);
             overUI = canvas != null ? target : null;
             overUIFrame = Time.frameCount + 2;
@@ -31,7 +32,7 @@ namespace UnityEngine.EventSystems
             var pressed = down ?? clickHandler;
             if (pressed == null)
             {
-                return;
+                return screen;
             }
             Send<IPointerDownHandler>(down, h => h.OnPointerDown(eventData));
             Send<IPointerUpHandler>(pressed, h => h.OnPointerUp(eventData));
@@ -39,6 +40,7 @@ namespace UnityEngine.EventSystems
             {
                 Send<IPointerClickHandler>(pressed, h => h.OnPointerClick(eventData));
             }
+            return screen;
         }
 
         internal static bool IsOverUI()
@@ -46,10 +48,10 @@ namespace UnityEngine.EventSystems
             return overUI != null && Time.frameCount <= overUIFrame;
         }
 
-        private static Vector2 ScreenPoint(GameObject target, Canvas canvas)
+        private static Vector2 ScreenPoint(GameObject target, Canvas canvas, Camera worldCamera)
         {
             Vector3 world = target.transform.position;
-            Camera camera = canvas != null ? canvas.worldCamera : Camera.main;
+            Camera camera = canvas != null ? canvas.worldCamera : worldCamera ?? Camera.main;
             if (canvas != null && canvas.renderMode == RenderMode.ScreenSpaceOverlay)
             {
                 camera = null;
