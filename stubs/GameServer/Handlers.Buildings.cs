@@ -131,8 +131,8 @@ namespace GameServer
 
         /// <summary>
         /// Unlock (action 1): BuildCost, UnlockLevel, the SkipID develop gate, and for type 3 the
-        /// home pavilion entered (3), which building it finishes. Upgrade (action 0): the current row's UnlockLevel, the next
-        /// row's SkipID gate and Cost. Returns the new level row, or null when refused.
+        /// home pavilion entered (3), which building it finishes. Upgrade (action 0): the next row's UnlockLevel,
+        /// SkipID gate and Cost, as the client's CheckBuildingLvUp. Returns the new level row, or null when refused.
         /// </summary>
         private BuildingUpgradeConfig Upgrade(Player p, int buildingId, int action, int currentLvId, List<ServiceData> newServices)
         {
@@ -168,7 +168,7 @@ namespace GameServer
                 return null;
             }
             BuildingUpgradeConfig next = m_tables.Get<BuildingUpgradeConfig>(current.LevelId);
-            if (next == null || p.Level < current.UnlockLevel || !SkipUnlocked(p, next.SkipID))
+            if (next == null || p.Level < next.UnlockLevel || !SkipUnlocked(p, next.SkipID))
             {
                 return null;
             }

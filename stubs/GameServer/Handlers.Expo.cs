@@ -168,7 +168,7 @@ namespace GameServer
             {
                 p.Pavilions[msg.id] = 5;
                 S2CShowItems show = new S2CShowItems();
-                show.showItems.AddRange(ToShowItems(Tables.Pairs(cfg.OnceReward, ',')));
+                show.showItems.AddRange(Merged(ToShowItems(Tables.Pairs(cfg.OnceReward, ','))));
                 Give(p, show.showItems);
                 req.Push(Game.PLAYER_SHOW_ITEMS, show);
                 if (cfg.NextChallengeId != 0 && p.Pavilions.ContainsKey(cfg.NextChallengeId) && p.Pavilions[cfg.NextChallengeId] == 1)

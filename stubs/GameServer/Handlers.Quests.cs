@@ -155,7 +155,7 @@ namespace GameServer
 
         /// <summary>
         /// Claims a task (a daily, develop or exhibition task once its uploaded progress reached
-        /// TaskTargetData, or an exhibition task marked -1): ItemReward "id_n|id_n", coins
+        /// TaskTargetData, an exhibition task marked -1, or a building task once built): ItemReward "id_n|id_n", coins
         /// (rental × CoinReward / 1000 + CoinValue), a quiz answer's TaskQuestConfig coins; a watched
         /// ad multiplies by its Reward. The task leaves the list; develop and exhibition tasks
         /// move their node or pavilion on, a principal task brings the next.
@@ -170,11 +170,12 @@ namespace GameServer
             if (ok)
             {
                 cfg = m_tables.Get<TaskListConfig>(quest.typeId);
-                //counted tasks (daily, develop, exhibition) need their uploaded progress; the client
-                //judges the others from the houses
+                //counted tasks (daily, develop, exhibition) need their uploaded progress, but a task to
+                //unlock a building is judged from the player's buildings, as the client does; the
+                //client judges the others from the houses
                 bool counted = cfg != null && (cfg.TaskType == TaskDaily || cfg.TaskType == TaskDevelop || cfg.TaskType == TaskExhibition);
                 ok = cfg != null && (!counted || cfg.TaskTargetData <= 0 || Progress(quest) >= cfg.TaskTargetData ||
-                                     (cfg.TaskType == TaskExhibition && Progress(quest) == -1));
+                                     (cfg.TaskType == TaskExhibition && Progress(quest) == -1) || BuildingTaskDone(p, cfg));
             }
             if (!ok)
             {
@@ -221,8 +222,19 @@ namespace GameServer
                 NextPrincipal(p);
             }
             reply.resultData = Ok();
-            reply.showItems.AddRange(items);
+            reply.showItems.AddRange(Merged(items));
             req.Reply(Game.QUEST_COMPLETE_ACTION, reply);
+        }
+
+        /// <summary>
+        /// A task to unlock a building (exhibition TaskTarget 1, develop TaskTarget 2) is done once
+        /// the player has its TaskObject among its buildings or apartments.
+        /// </summary>
+        private static bool BuildingTaskDone(Player p, TaskListConfig cfg)
+        {
+            bool unlockTask = (cfg.TaskType == TaskExhibition && cfg.TaskTarget == (int)Tiny.Gamelogic.ExhibitionTaskType.unLocakIdStore) ||
+                              (cfg.TaskType == TaskDevelop && cfg.TaskTarget == (int)Tiny.Gamelogic.DevelopTaskType.countOfIdBuilding);
+            return unlockTask && (p.Buildings.ContainsKey(cfg.TaskObject) || p.Apartments.ContainsKey(cfg.TaskObject));
         }
 
         /// <summary>

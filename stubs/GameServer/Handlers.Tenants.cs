@@ -1,6 +1,7 @@
 // Stands in for the game's server: tenants and their demands (list, recruit, operate, complete, rent).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ProtoVO;
 using Tiny.Config;
 
@@ -58,7 +59,8 @@ namespace GameServer
         /// Recruiting costs one vitality point and needs a free bed. The tenant is a RentTenantConfig
         /// the player's level allows; its demands are its FixRequire services, or one to three drawn
         /// from what the player can serve: unlocked services (in their business buildings) and the
-        /// decorations of its apartment.
+        /// decorations of its apartment; each may bring a sudden demand after it (ExtraChoice). A new
+        /// player's first tenant is the intro guide's (GuideChoice).
         /// </summary>
         private void OnRecruitTenant(Request req, C2SRecruitTenants msg)
         {
@@ -81,10 +83,24 @@ namespace GameServer
 
         private TenantDemand NewTenant(Player p)
         {
+            //what this player can serve now: (require id, building, decoration or 0); decorations
+            //are added per apartment once the apartment is drawn
+            List<int[]> services = new List<int[]>();
+            foreach (ServiceData s in p.Services.Values)
+            {
+                RentRequireConfig require = m_tables.Get<RentRequireConfig>(s.serviceId);
+                if (require != null && p.Buildings.ContainsKey(require.BelongBuilding))
+                {
+                    services.Add(new[] { require.TypeId, require.BelongBuilding, 0 });
+                }
+            }
+            int[] guide = p.NextTenantId == 1 ? GuideChoice(p, services) : null;
+
             List<RentTenantConfig> kinds = new List<RentTenantConfig>();
             foreach (RentTenantConfig cfg in m_tables.Rows<RentTenantConfig>())
             {
-                if (cfg.RentType != 3 && cfg.RentType != 4 && cfg.UnlockLevel <= p.Level)
+                if (cfg.RentType != 3 && cfg.RentType != 4 && cfg.UnlockLevel <= p.Level &&
+                    (guide == null || string.IsNullOrEmpty(cfg.FixRequire) || Tables.Ints(cfg.FixRequire).Contains(guide[0])))
                 {
                     kinds.Add(cfg);
                 }
@@ -103,16 +119,7 @@ namespace GameServer
             tenant.belongsBuilding = apartmentId;
             tenant.star = kind.FixStar > 0 ? kind.FixStar : 1;
 
-            //what this player can serve now: (require id, building, decoration or 0)
-            List<int[]> choices = new List<int[]>();
-            foreach (ServiceData s in p.Services.Values)
-            {
-                RentRequireConfig require = m_tables.Get<RentRequireConfig>(s.serviceId);
-                if (require != null && p.Buildings.ContainsKey(require.BelongBuilding))
-                {
-                    choices.Add(new[] { require.TypeId, require.BelongBuilding, 0 });
-                }
-            }
+            List<int[]> choices = new List<int[]>(services);
             foreach (BuildingDecorationConfig deco in m_tables.Rows<BuildingDecorationConfig>())
             {
                 if (deco.BuildingId == apartmentId && m_tables.Get<RentRequireConfig>(deco.RequireId) != null
@@ -123,7 +130,11 @@ namespace GameServer
             }
             List<int> fixedIds = Tables.Ints(kind.FixRequire);
             List<int[]> picked = new List<int[]>();
-            if (fixedIds.Count > 0)
+            if (guide != null)
+            {
+                picked.Add(guide);
+            }
+            else if (fixedIds.Count > 0)
             {
                 foreach (int id in fixedIds)
                 {
@@ -151,20 +162,88 @@ namespace GameServer
             foreach (int[] c in picked)
             {
                 RentRequireConfig require = m_tables.Get<RentRequireConfig>(c[0]);
-                DemandDetail d = new DemandDetail();
-                d.demandId = p.NextDemandId++;
-                d.demandConfId = require.TypeId;
-                d.demandType = c[2] != 0 ? Ids.DemandBuild : Ids.DemandPro;
-                d.buildingId = c[1];
-                d.decorationId = c[2];
-                d.state = 0;
-                d.startTime = 0;
-                d.totalCount = RequireCount(p, require);
-                d.demandCount = d.totalCount;
-                d.extraDemand = false;
-                tenant.demands.Add(d);
+                tenant.demands.Add(NewDemand(p, require, c, false));
+                if (guide != null)
+                {
+                    //the guide waits out one round of service
+                    tenant.demands[0].totalCount = Math.Max(1, Tables.Ints(require.RequireCount).DefaultIfEmpty(1).Min());
+                    tenant.demands[0].demandCount = tenant.demands[0].totalCount;
+                    continue;
+                }
+                int[] extra = ExtraChoice(p, require, services);
+                if (extra != null)
+                {
+                    tenant.demands.Add(NewDemand(p, m_tables.Get<RentRequireConfig>(extra[0]), extra, true));
+                }
             }
             return tenant;
+        }
+
+        private DemandDetail NewDemand(Player p, RentRequireConfig require, int[] choice, bool extra)
+        {
+            DemandDetail d = new DemandDetail();
+            d.demandId = p.NextDemandId++;
+            d.demandConfId = require.TypeId;
+            d.demandType = choice[2] != 0 ? Ids.DemandBuild : Ids.DemandPro;
+            d.buildingId = choice[1];
+            d.decorationId = choice[2];
+            d.state = 0;
+            d.startTime = 0;
+            d.totalCount = RequireCount(p, require);
+            d.demandCount = d.totalCount;
+            d.extraDemand = extra;
+            return d;
+        }
+
+        /// <summary>
+        /// A sudden demand after the demand of this row: ExtraRequireRandom is its chance in percent;
+        /// it is one of the services the player can serve, in ExtraBuildingId when the row names one,
+        /// other than the row's own. The client shows it once the demand before it is served
+        /// (ServiceServer.ExtraSignal, TenantTriggerNowView with this row's Extra texts).
+        /// </summary>
+        private int[] ExtraChoice(Player p, RentRequireConfig require, List<int[]> services)
+        {
+            if (require.ExtraRequireRandom <= 0 || p.Random.Next(100) >= require.ExtraRequireRandom)
+            {
+                return null;
+            }
+            List<int[]> choices = services.FindAll(x => x[0] != require.TypeId && (require.ExtraBuildingId == 0 || x[1] == require.ExtraBuildingId));
+            return choices.Count == 0 ? null : choices[p.Random.Next(choices.Count)];
+        }
+
+        /// <summary>
+        /// The intro guide's tenant (when GuideConfig holds the guide's service steps): step 20004 sends
+        /// it from its demand to that building's service screen, step 20005 serves it at the first
+        /// service there (Content/Building/0: the lowest service id the building's level row lists),
+        /// and step 20008 collects its rent. So a new player's first recruit has one demand, that
+        /// service of its first business building, when the player can serve it.
+        /// </summary>
+        private int[] GuideChoice(Player p, List<int[]> services)
+        {
+            if (m_tables.Get<GuideConfig>(Tiny.Gamelogic.GuideId.stepTwo_20004) == null ||
+                m_tables.Get<GuideConfig>(Tiny.Gamelogic.GuideId.stepTwo_20005) == null)
+            {
+                return null;
+            }
+            List<int> buildingIds = new List<int>(p.Buildings.Keys);
+            buildingIds.Sort();
+            foreach (int buildingId in buildingIds)
+            {
+                BuildingBaseConfig building = m_tables.Get<BuildingBaseConfig>(buildingId);
+                BuildingUpgradeConfig row = m_tables.Get<BuildingUpgradeConfig>(p.Buildings[buildingId].lvId);
+                if (building == null || building.Type != (int)Tiny.Gamelogic.BuildType.Business || row == null)
+                {
+                    continue;
+                }
+                List<int> listed = Tables.Ints(row.UnlockServiceId);
+                listed.AddRange(Tables.Ints(row.NextUnlockServiceId));
+                if (listed.Count == 0)
+                {
+                    continue;
+                }
+                return services.Find(x => x[0] == listed.Min() && x[1] == buildingId);
+            }
+            return null;
         }
 
         /// <summary>
@@ -205,21 +284,24 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A demand's reward for one unit: the first entry of RequireReward (SpecialReward for a
+        /// A demand's rewards for one unit: every entry of RequireReward (SpecialReward for a
         /// special tenant, RentType 3) "type_value_add", coin being value × ExpConfig(level).RewardPer
-        /// + add, with the SERVICE coin card buffs on that service.
+        /// + add with the SERVICE coin card buffs on that service.
         /// </summary>
-        private int[] DemandReward(Player p, TenantDemand tenant, int demandConfId)
+        private List<ShowItemInfo> DemandRewards(Player p, TenantDemand tenant, int demandConfId)
         {
             RentRequireConfig require = m_tables.Get<RentRequireConfig>(demandConfId);
             RentTenantConfig kind = m_tables.Get<RentTenantConfig>(tenant.tenantConfId);
             string text = require == null ? null : (kind != null && kind.RentType == 3 ? require.SpecialReward : require.RequireReward);
-            ShowItemInfo reward = LevelReward(p, text);
-            if (reward == null)
+            List<ShowItemInfo> rewards = LevelRewards(p, text);
+            foreach (ShowItemInfo reward in rewards)
             {
-                return null;
+                if (reward.itemConfigId == Ids.Coin)
+                {
+                    reward.count = WithBuff(p, reward.count, BuffTargetService, BuffCoinAddition, demandConfId);
+                }
             }
-            return new[] { reward.itemConfigId, WithBuff(p, reward.count, BuffTargetService, BuffCoinAddition, demandConfId) };
+            return rewards;
         }
 
         /// <summary>
@@ -330,10 +412,9 @@ namespace GameServer
 
         private void PayDemand(Player p, TenantDemand tenant, DemandDetail d, int units)
         {
-            int[] reward = DemandReward(p, tenant, d.demandConfId);
-            if (reward != null)
+            foreach (ShowItemInfo reward in DemandRewards(p, tenant, d.demandConfId))
             {
-                Give(p, reward[0], (long)reward[1] * units);
+                Give(p, reward.itemConfigId, (long)reward.count * units);
             }
         }
 
@@ -374,10 +455,12 @@ namespace GameServer
                 long count = 0;
                 foreach (DemandDetail d in tenant.demands)
                 {
-                    int[] reward = DemandReward(p, tenant, d.demandConfId);
-                    if (reward != null)
+                    foreach (ShowItemInfo reward in DemandRewards(p, tenant, d.demandConfId))
                     {
-                        count += (long)reward[1] * d.totalCount;
+                        if (reward.itemConfigId == Ids.Coin)
+                        {
+                            count += (long)reward.count * d.totalCount;
+                        }
                     }
                 }
                 AdConfig ad = m_tables.Get<AdConfig>(msg.adTypeId);

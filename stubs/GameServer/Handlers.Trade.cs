@@ -241,7 +241,8 @@ namespace GameServer
 
         /// <summary>
         /// Gives the point's currentOutput of Resource and, when the talk stops, the NegotiateReward
-        /// items ("progress_itemId") reached (progress then starts over), shown through PLAYER_SHOW_ITEMS.
+        /// items ("progress_itemId") reached (progress then starts over), shown through PLAYER_SHOW_ITEMS
+        /// with equal ids merged.
         /// </summary>
         private ShowItemInfo PayTrade(Request req, Player p, TradePoint tp, TradingPointConfig cfg, bool stop)
         {
@@ -266,8 +267,12 @@ namespace GameServer
             }
             if (rewardInfo.showItems.Count > 0)
             {
+                //equal ids as one entry: the reward popup keys its items by id
+                List<ShowItemInfo> merged = Merged(rewardInfo.showItems);
+                rewardInfo.showItems.Clear();
+                rewardInfo.showItems.AddRange(merged);
                 S2CShowItems show = new S2CShowItems();
-                show.showItems.AddRange(rewardInfo.showItems);
+                show.showItems.AddRange(merged);
                 req.Push(Game.PLAYER_SHOW_ITEMS, show);
             }
             tp.currentOutput = 0;
@@ -275,23 +280,33 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A watched speed-up ad moves a running point on by the ad's Reward seconds.
+        /// A watched speed-up ad adds the point's ADOutput ("itemId_count", what the client's ad box
+        /// shows) to a running talk: to its currentOutput when it is the point's Resource, else given.
         /// </summary>
         private void OnProgressSpeedUp(Request req, C2SProgressSpeedUp msg)
         {
             Player p = req.Player;
             TradePoint tp;
-            if (!p.TradePoints.TryGetValue(msg.tradePointId, out tp))
+            TradingPointConfig cfg = m_tables.Get<TradingPointConfig>(msg.tradePointId);
+            if (cfg == null || !p.TradePoints.TryGetValue(msg.tradePointId, out tp))
             {
                 return;
             }
-            int now = Now;
-            Advance(p, tp, now);
+            Advance(p, tp, Now);
             bool ok = tp.personnels.Count > 0 && tp.startTime > 0 && tp.progress < 100 && WatchedAd(p, msg.adTypeId);
             if (ok)
             {
-                tp.startTime -= AdRewardInt(msg.adTypeId, 0);
-                Advance(p, tp, now);
+                foreach (int[] output in Tables.Pairs(cfg.ADOutput, ','))
+                {
+                    if (output[0] == cfg.Resource)
+                    {
+                        tp.currentOutput += output[1];
+                    }
+                    else
+                    {
+                        Give(p, output[0], output[1]);
+                    }
+                }
             }
             req.Reply(Game.TRADE_PROGRESS_SPEEDUP, new S2CProgressSpeedUp { tradePoint = tp }, (sbyte)(ok ? 0 : -1));
         }

@@ -230,21 +230,52 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A reward written "type_value_add": coin (98000) is value × ExpConfig(level).RewardPer + add.
+        /// Every entry of a reward written "type_value_add,type_value_add": coin (98000) is
+        /// value × ExpConfig(level).RewardPer + add, anything else value. Empty for "" or "-1".
         /// </summary>
-        private ShowItemInfo LevelReward(Player p, string text)
+        private List<ShowItemInfo> LevelRewards(Player p, string text)
         {
+            List<ShowItemInfo> list = new List<ShowItemInfo>();
             if (string.IsNullOrEmpty(text) || text == "-1")
             {
-                return null;
+                return list;
             }
-            string[] a = text.Split(',')[0].Split('_');
-            int type = int.Parse(a[0]);
-            int value = int.Parse(a[1]);
-            int add = a.Length > 2 ? int.Parse(a[2]) : 0;
             ExpConfig exp = ExpRow(p.Level);
-            int count = type == Ids.Coin ? value * (exp != null ? exp.RewardPer : 1) + add : value;
-            return new ShowItemInfo { itemConfigId = type, count = count };
+            foreach (string entry in text.Split(','))
+            {
+                string[] a = entry.Trim().Split('_');
+                int type, value;
+                if (a.Length < 2 || !int.TryParse(a[0], out type) || !int.TryParse(a[1], out value))
+                {
+                    continue;
+                }
+                int add = a.Length > 2 ? int.Parse(a[2]) : 0;
+                int count = type == Ids.Coin ? value * (exp != null ? exp.RewardPer : 1) + add : value;
+                list.Add(new ShowItemInfo { itemConfigId = type, count = count });
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The items with equal ids added together, in the order they first come: replies the
+        /// client reads into a dictionary by item id.
+        /// </summary>
+        private static List<ShowItemInfo> Merged(List<ShowItemInfo> items)
+        {
+            List<ShowItemInfo> merged = new List<ShowItemInfo>();
+            foreach (ShowItemInfo item in items)
+            {
+                ShowItemInfo same = merged.Find(x => x.itemConfigId == item.itemConfigId);
+                if (same != null)
+                {
+                    same.count += item.count;
+                }
+                else
+                {
+                    merged.Add(new ShowItemInfo { itemConfigId = item.itemConfigId, count = item.count });
+                }
+            }
+            return merged;
         }
 
         #endregion

@@ -1,13 +1,16 @@
-// Stands in for the game's server: what it keeps for one account, in memory.
+// Stands in for the game's server: what it keeps for one account (kept on disk by PlayerStore).
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using ProtoVO;
 
 namespace GameServer
 {
     /// <summary>
     /// Plain per-account state. Handlers change it under lock(player); Give/Take note which
-    /// attributes and items changed so the session can push them after the handler.
+    /// attributes and items changed so the session can push them after the handler. The public
+    /// fields are what PlayerStore writes as JSON; the connection, the random source and the
+    /// changes waiting to be pushed are not kept.
     /// </summary>
     internal sealed class Player
     {
@@ -15,6 +18,7 @@ namespace GameServer
         public readonly long PlayerId;
         public string ConnectKey;
         public bool NewRole = true;
+        [JsonIgnore]
         public Session Session;
 
         public int Level = 1;
@@ -81,13 +85,20 @@ namespace GameServer
         public bool ActivitiesSent;
 
         //changes noted since the last push
+        [JsonIgnore]
         public readonly HashSet<string> ChangedAttrs = new HashSet<string>();
+        [JsonIgnore]
         public readonly HashSet<int> ChangedItems = new HashSet<int>();
+        [JsonIgnore]
         public readonly HashSet<int> ChangedCards = new HashSet<int>();
+        [JsonIgnore]
         public bool DevelopChanged;
+        [JsonIgnore]
         public bool PavilionsChanged;
+        [JsonIgnore]
         public readonly List<Action<Request>> PendingPushes = new List<Action<Request>>();
 
+        [JsonIgnore]
         public readonly Random Random;
 
         public Player(string account, long playerId)
@@ -97,6 +108,7 @@ namespace GameServer
             Random = new Random((int)playerId);
         }
 
+        [JsonIgnore]
         public string Name
         {
             get { return Account; }

@@ -13,7 +13,8 @@ namespace GameServer
     /// <summary>
     /// Starts the login endpoint and the game port on loopback ports of its choosing. The login
     /// answers the form POST the client's LoginModel sends; the game port speaks the client's
-    /// framing (see Session). Accounts live in memory for the life of the server.
+    /// framing (see Session). Accounts are kept by PlayerStore in the state folder: loaded at the
+    /// start, written when an account is made, when a connection closes and when the server stops.
     /// </summary>
     public sealed class Server : IDisposable
     {
@@ -24,13 +25,17 @@ namespace GameServer
         private TcpListener m_httpListener;
         private TcpListener m_gameListener;
         private volatile bool m_running;
-        private long m_nextPlayerId = 10001;
+        private readonly PlayerStore m_store;
+        private long m_nextPlayerId;
         private int m_gamePort;
 
-        public Server(string configFolder)
+        /// <param name="stateFolder">folder for the accounts' lasting state (null: kept in memory only)</param>
+        public Server(string configFolder, string stateFolder)
         {
             m_tables = new Tables(configFolder);
             m_handlers = new Handlers(m_tables);
+            m_store = new PlayerStore(stateFolder);
+            m_nextPlayerId = m_store.Load(m_players);
         }
 
         /// <summary>
@@ -71,6 +76,26 @@ namespace GameServer
             {
                 s.Close();
             }
+            Save();
+        }
+
+        private void Save()
+        {
+            List<Player> players;
+            long next;
+            lock (m_players)
+            {
+                players = new List<Player>(m_players.Values);
+                next = m_nextPlayerId;
+            }
+            try
+            {
+                m_store.Save(players, next);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("[GameServer] saving the accounts failed: " + ex.Message);
+            }
         }
 
         /// <summary>
@@ -94,6 +119,10 @@ namespace GameServer
             lock (m_sessions)
             {
                 m_sessions.Remove(session);
+            }
+            if (session.Player != null)
+            {
+                Save();
             }
         }
 
@@ -349,14 +378,20 @@ namespace GameServer
                 return reply.ToString(Newtonsoft.Json.Formatting.None);
             }
             Player player;
+            bool created = false;
             lock (m_players)
             {
                 if (!m_players.TryGetValue(account, out player))
                 {
                     player = m_handlers.NewPlayer(account, m_nextPlayerId++);
                     m_players.Add(account, player);
+                    created = true;
                 }
                 player.ConnectKey = Guid.NewGuid().ToString("N");
+            }
+            if (created)
+            {
+                Save();
             }
             Console.WriteLine("[GameServer] http login account " + account + " playerId " + player.PlayerId);
             reply["result"] = 0;

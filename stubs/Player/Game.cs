@@ -36,7 +36,7 @@ namespace Player
             Directory.CreateDirectory(Application.persistentDataPath);
             Directory.CreateDirectory(Application.streamingAssetsPath);
 
-            server = new GameServer.Server(Path.Combine(assets, "Config"));
+            server = new GameServer.Server(Path.Combine(assets, "Config"), Path.Combine(runFolder, "ServerData"));
             server.Start();
             PublisherSdk.JavaSide.Register();
 
