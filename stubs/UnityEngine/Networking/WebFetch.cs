@@ -49,7 +49,7 @@ namespace UnityEngine.Networking
             lock (pending)
             {
                 finished = pending.FindAll(f => f.task.IsCompleted).ToArray();
-                pending.RemoveAll(f => f.task.IsCompleted);
+                pending.RemoveAll(f => Array.IndexOf(finished, f) >= 0);
             }
             foreach (var fetch in finished)
             {
