@@ -197,8 +197,8 @@ namespace GameServer
 
         /// <summary>
         /// A sudden demand after the demand of this row: ExtraRequireRandom is its chance in percent;
-        /// it is one of the services the player can serve, in ExtraBuildingId when the row names one,
-        /// other than the row's own. The client shows it once the demand before it is served
+        /// it is one of the services the player can serve, in ExtraBuildingId when the row names one.
+        /// The client shows it once the demand before it is served
         /// (ServiceServer.ExtraSignal, TenantTriggerNowView with this row's Extra texts).
         /// </summary>
         private int[] ExtraChoice(Player p, RentRequireConfig require, List<int[]> services)
@@ -207,7 +207,7 @@ namespace GameServer
             {
                 return null;
             }
-            List<int[]> choices = services.FindAll(x => x[0] != require.TypeId && (require.ExtraBuildingId == 0 || x[1] == require.ExtraBuildingId));
+            List<int[]> choices = services.FindAll(x => require.ExtraBuildingId == 0 || x[1] == require.ExtraBuildingId);
             return choices.Count == 0 ? null : choices[p.Random.Next(choices.Count)];
         }
 
