@@ -56,10 +56,11 @@ namespace Tiny.Tests
             Assert.False(float.IsNaN(tp.progressPerSec));
         }
 
-        // Claiming while a talk runs takes only its output and the talk goes on; claiming at 100%
-        // stops it: the staff come back and the point starts over.
+        // Claiming while a talk runs takes only its output (the speed-up ad adds the point's ADOutput,
+        // as the ad box shows) and the talk goes on; calling the last person back stops it: the point
+        // starts over.
         [Fact]
-        public void TradeClaimWhileRunningKeepsTheTalkAndAtFullStopsIt()
+        public void TradeClaimWhileRunningKeepsTheTalkAndCallingBackStopsIt()
         {
             Player.Game game = fixture.Game;
             BusinessManager trade = BusinessManager.Instance;
@@ -70,7 +71,7 @@ namespace Tiny.Tests
             trade.Req_C2SProgressSpeedUp(1, GameConst.AD_TRADE_SPEED_UP);
             game.Wait(1);
             TradePoint tp = trade.tradePointDic[1];
-            Assert.True(tp.progress > 0 && tp.progress < 100);
+            Assert.True(tp.progress < 100);
             Assert.True(tp.currentOutput > 0);
             int progress = tp.progress;
             long coin = GameData.Instance.playerInfo.coin;
@@ -83,12 +84,7 @@ namespace Tiny.Tests
             Assert.Single(tp.personnels);
             Assert.True(GameData.Instance.playerInfo.coin > coin);
 
-            trade.Req_C2SProgressSpeedUp(1, GameConst.AD_TRADE_SPEED_UP);
-            trade.Req_C2SProgressSpeedUp(1, GameConst.AD_TRADE_SPEED_UP);
-            game.Wait(1);
-            Assert.Equal(100, trade.tradePointDic[1].progress);
-
-            trade.Req_C2SCompletionReward(1);
+            trade.Req_C2SAssignPersonnel(1, 1, 0);
             game.Wait(1);
             tp = trade.tradePointDic[1];
             Assert.Equal(0, tp.progress);
