@@ -59,6 +59,7 @@ namespace GameServer
             if (cfg.Type == 2)
             {
                 p.Apartments[cfg.TypeId] = new ApartmentData { buildingId = cfg.TypeId, lvId = row.TypeId };
+                StartApartmentRoom(p, cfg);
             }
             else
             {

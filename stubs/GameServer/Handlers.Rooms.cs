@@ -32,6 +32,50 @@ namespace GameServer
         }
 
         /// <summary>
+        /// A new apartment's room (the house its Prefabs names, "..._roomId") starts with the pieces
+        /// its tenants' fit-up demands bring in, as the client finds them there by eId: a new-piece
+        /// row's first PositionId, an exchange row's second. The piece is the first free-standing
+        /// item (RuleType 2) of the row's kind (Tpye = the item's SortType1), set in a row on the
+        /// floor. The service screen hides them until the apartment's layout names their position.
+        /// </summary>
+        private void StartApartmentRoom(Player p, BuildingBaseConfig building)
+        {
+            string[] parts = (building.Prefabs ?? "").Split('_');
+            int roomId;
+            if (!int.TryParse(parts[parts.Length - 1], out roomId) || p.Rooms.ContainsKey(roomId))
+            {
+                return;
+            }
+            RoomInfo room = new RoomInfo { roomId = roomId };
+            foreach (BuildingDecorationConfig deco in m_tables.Rows<BuildingDecorationConfig>())
+            {
+                int index = deco.RequireId == (int)Tiny.Gamelogic.DecorationType.New ? 0 : 1;
+                if (deco.BuildingId != building.TypeId || deco.PositionId == null || deco.PositionId.Count <= index
+                    || room.furnitures.Exists(f => f.eId == deco.PositionId[index]))
+                {
+                    continue;
+                }
+                BuildItemConfig item = m_tables.Rows<BuildItemConfig>().Find(
+                    x => x.RuleType == 2 && x.SortType1 != null && x.SortType1.Contains(deco.Tpye));
+                if (item == null)
+                {
+                    continue;
+                }
+                room.furnitures.Add(new RoomFurniture
+                {
+                    eId = deco.PositionId[index],
+                    typeId = item.TypeId,
+                    posX = 1 + 2 * room.furnitures.Count,
+                    posZ = 1
+                });
+            }
+            if (room.furnitures.Count > 0)
+            {
+                p.Rooms[roomId] = room;
+            }
+        }
+
+        /// <summary>
         /// roomId -1: every room (one per CityBuildingConfig row, plus any other room saved);
         /// else that room. unlockFurnitures: the items unlocked with coin.
         /// </summary>

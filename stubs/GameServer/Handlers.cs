@@ -442,8 +442,9 @@ namespace GameServer
             if (p.ChangedAttrs.Count > 0)
             {
                 S2CUpdatePlayerAttr attr = new S2CUpdatePlayerAttr();
-                //level first: the client reads playerInfo.level as the old level for its level-up event
-                foreach (string name in new[] { "coin", "diamond", "fairCoin", "exp", "level", "vitality" })
+                //level before exp: the client's level-up event reads playerInfo.level as the old level,
+                //and the info bar works out the exp of the level it holds when exp arrives
+                foreach (string name in new[] { "coin", "diamond", "fairCoin", "level", "exp", "vitality" })
                 {
                     if (p.ChangedAttrs.Contains(name))
                     {
