@@ -1,5 +1,6 @@
 // Stands in for the game's server: renovation rooms (furniture, paint) and furniture unlocked with coin.
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using ProtoVO;
 using Tiny.Config;
 
@@ -35,8 +36,10 @@ namespace GameServer
         /// A new apartment's room (the house its Prefabs names, "..._roomId") starts with the pieces
         /// its tenants' fit-up demands bring in, as the client finds them there by eId: a new-piece
         /// row's first PositionId, an exchange row's second. The piece is the first free-standing
-        /// item (RuleType 2) of the row's kind (Tpye = the item's SortType1), set in a row on the
-        /// floor. The service screen hides them until the apartment's layout names their position.
+        /// item (RuleType 2) of the row's kind (Tpye = the item's SortType1) that is no bed (beds
+        /// count the house's tenants), set in a row along the back of the floor (the house
+        /// resource's "wxd" cells of 2 m). The service screen hides them until the apartment's
+        /// layout names their position.
         /// </summary>
         private void StartApartmentRoom(Player p, BuildingBaseConfig building)
         {
@@ -46,6 +49,9 @@ namespace GameServer
             {
                 return;
             }
+            CityBuildingConfig house = m_tables.Get<CityBuildingConfig>(roomId);
+            Match size = Regex.Match(house != null ? house.HouseResource ?? "" : "", "_\\d+x(\\d+)_");
+            int depth = size.Success ? int.Parse(size.Groups[1].Value) : 3;
             RoomInfo room = new RoomInfo { roomId = roomId };
             foreach (BuildingDecorationConfig deco in m_tables.Rows<BuildingDecorationConfig>())
             {
@@ -56,7 +62,7 @@ namespace GameServer
                     continue;
                 }
                 BuildItemConfig item = m_tables.Rows<BuildItemConfig>().Find(
-                    x => x.RuleType == 2 && x.SortType1 != null && x.SortType1.Contains(deco.Tpye));
+                    x => x.RuleType == 2 && x.ItemType != Tiny.Gamelogic.ItemType.Bed && x.SortType1 != null && x.SortType1.Contains(deco.Tpye));
                 if (item == null)
                 {
                     continue;
@@ -66,7 +72,7 @@ namespace GameServer
                     eId = deco.PositionId[index],
                     typeId = item.TypeId,
                     posX = 1 + 2 * room.furnitures.Count,
-                    posZ = 1
+                    posZ = depth * 2 - 1
                 });
             }
             if (room.furnitures.Count > 0)

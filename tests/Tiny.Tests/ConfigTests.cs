@@ -202,6 +202,10 @@ namespace Tiny.Tests
                 Assert.True(pavilion.NextChallengeId == 0 || config.Get<PavilionConfig>(pavilion.NextChallengeId) != null);
                 Assert.Equal(6, config.Get<TaskListConfig>(pavilion.LinkTask).TaskType);
             }
+            // The first hall's task waits for its guide: not a building a new player already has.
+            TaskListConfig firstHall = config.Get<TaskListConfig>(config.Get<PavilionConfig>(1001).LinkTask);
+            Assert.False(firstHall.TaskTarget == (int)Tiny.Gamelogic.ExhibitionTaskType.unLocakIdStore
+                         && config.Get<BuildingBaseConfig>(firstHall.TaskObject).Initial == 1);
         }
     }
 }
