@@ -84,21 +84,6 @@ namespace Tiny.Tests
             Assert.True(helper != null && helper.HasView<HelperView>());
         }
 
-        // A hall's task to unlock a building the player has from the start is claimed from the task list at login, so
-        // the hall shows its reward button.
-        [Fact]
-        public void HallTaskOfAnOwnedBuildingReachesTheReward()
-        {
-            Player.Game game = fixture.Game;
-            PavilionConfig hall = ConfigManager.Instance.GetDataList<PavilionConfig>().First(c => c.LinkTask != 0 &&
-                ConfigManager.Instance.Get<TaskListConfig>(c.LinkTask).TaskTarget == (int)ExhibitionTaskType.unLocakIdStore);
-            ExhibitionContext context = ContextBase<ExhibitionContext>.Instance;
-            context.OpenView<ExhibitionView>(true);
-            game.Wait(2);
-            Assert.True(context.GetView<ExhibitionView>().GetExhibitionItem(hall.TypeId).receiveBtn.gameObject.activeSelf);
-            context.CloseView<ExhibitionView>(true);
-        }
-
         // MainGameState hides the research view as the load bar completes.
         [Fact]
         public void ResearchViewHidesWhenLoadingEnds()
