@@ -16,25 +16,11 @@ namespace Tiny.Tests
     [Collection("Game")]
     public class JoinTests
     {
-        private static readonly string[] majorTabs = { "Wall", "Kitchen", "Bath", "Bedroom", "Common", "Rare" };
-
         private readonly GameFixture fixture;
 
         public JoinTests(GameFixture fixture)
         {
             this.fixture = fixture;
-        }
-
-        // Opens the item's tab and sub tab on the renovation screen, then taps its card.
-        private static void TapItem(Player.Game game, RenovationView view, BuildItemConfig item)
-        {
-            int major = item.SortType1[0];
-            List<BuildItemLabelConfig> subs = ConfigManager.Instance.GetDatas<BuildItemLabelConfig>().Values.Where(l => l.SortType1 == major).ToList();
-            view.SetSubType(subs.FindIndex(l => l.SortType2 == item.SortType2[0]));
-            PointerInput.Click(view.transform.Find("ItemFrame/Type/" + majorTabs[major - 1]).gameObject);
-            game.Wait(0.2f);
-            PointerInput.Click(view.GetItemCard(item.TypeId));
-            game.Wait(0.2f);
         }
 
         // The message screen's task button opens the task list with the player's tasks.
@@ -113,15 +99,6 @@ namespace Tiny.Tests
             Assert.True(GameData.Instance.playerInfo.coin > coin);
         }
 
-        private static Furniture Place(Player.Game game, RenovationView view, BuildItemConfig item)
-        {
-            TapItem(game, view, item);
-            Furniture furniture = MonoSingleton<BuildManager>.Instance.curFurniture;
-            PointerInput.Click(view.GetConfirmGo());
-            game.Wait(1);
-            return furniture;
-        }
-
         // A renovation task's Go: the house stays shown while the hidden service screen closes again, and floor paint,
         // selling and moving settle the coin and the saved room; StartRent goes to the look-house view and back.
         [Fact]
@@ -141,7 +118,7 @@ namespace Tiny.Tests
             long coin = GameData.Instance.playerInfo.coin;
 
             BuildItemConfig paint = ConfigManager.Instance.GetDataList<BuildItemConfig>().First(c => c.RuleType == 5);
-            TapItem(game, view, paint);
+            RoomTests.TapItem(game, view, paint);
             room.furnitureFloorList[0].OnPointerClick(null);
             game.Wait(1);
             Assert.Contains(MonoSingleton<BuildModel>.Instance.GetRoomData(room.roomId).paintDataList, p => p.paintIds.Contains(paint.TypeId));
@@ -150,14 +127,14 @@ namespace Tiny.Tests
 
             // The task's goal, a bed, moved to a new spot; another item placed and sold.
             BuildItemConfig bed = ConfigManager.Instance.Get<BuildItemConfig>(ConfigManager.Instance.Get<TaskBuildGoalConfig>(build.taskListConfig.BuildGoal[0]).GoalItemID[0]);
-            Furniture placed = Place(game, view, bed);
+            Furniture placed = RoomTests.Place(game, view, bed);
             placed.OnPointerClick(null);
             PointerInput.Click(view.transform.Find("SltFrame/Editor").gameObject);
             RenovationSignal.AutoDragToSltSignal.Dispatch(room.transform.TransformPoint(new Vector3(1, 0, 1)));
             PointerInput.Click(view.GetConfirmGo());
             game.Wait(1);
             Assert.Contains(MonoSingleton<BuildModel>.Instance.GetRoomData(room.roomId).furnitureDataList, f => f.eId == placed.eId && f.pos.x == 1);
-            Furniture chair = Place(game, view, ConfigManager.Instance.GetDataList<BuildItemConfig>().First(c => c.ItemType != ItemType.Bed && c.UseLimit == 0 && c.RuleType == 2 && c.Unlock == "0"));
+            Furniture chair = RoomTests.Place(game, view, ConfigManager.Instance.GetDataList<BuildItemConfig>().First(c => c.ItemType != ItemType.Bed && c.UseLimit == 0 && c.RuleType == 2 && c.Unlock == "0"));
             coin = GameData.Instance.playerInfo.coin;
             chair.OnPointerClick(null);
             PointerInput.Click(view.transform.Find("SltFrame/Sell").gameObject);

@@ -43,7 +43,7 @@ namespace Tiny.Tests
         }
 
         // Opens the item's tab and sub tab, then taps its card.
-        private static void TapItem(Player.Game game, RenovationView view, BuildItemConfig item)
+        internal static void TapItem(Player.Game game, RenovationView view, BuildItemConfig item)
         {
             int major = item.SortType1[0];
             List<BuildItemLabelConfig> subs = ConfigManager.Instance.GetDatas<BuildItemLabelConfig>().Values.Where(l => l.SortType1 == major).ToList();
@@ -54,7 +54,7 @@ namespace Tiny.Tests
             game.Wait(0.2f);
         }
 
-        private static Furniture Place(Player.Game game, RenovationView view, BuildItemConfig item)
+        internal static Furniture Place(Player.Game game, RenovationView view, BuildItemConfig item)
         {
             TapItem(game, view, item);
             Furniture furniture = MonoSingleton<BuildManager>.Instance.curFurniture;
