@@ -65,8 +65,42 @@ namespace GameServer
             {
                 p.Buildings[cfg.TypeId] = new BusinessBuildingData { buildingId = cfg.TypeId, lvId = row.TypeId };
             }
+            S2CUnlockedHouse house = UnlockedHouses(new[] { cfg.TypeId });
+            if (house.ownHouses.Count > 0)
+            {
+                p.PendingPushes.Add(r => r.Push(Game.BUILD_UNLOCKED_HOUSE, house));
+            }
             UnlockServices(p, row, newServices);
             return true;
+        }
+
+        /// <summary>
+        /// The house (CityBuildingConfig row) a building's Prefabs names ("..._houseId"): 0 for none.
+        /// </summary>
+        private int HouseOf(BuildingBaseConfig building)
+        {
+            string[] parts = (building.Prefabs ?? "").Split('_');
+            int houseId;
+            return int.TryParse(parts[parts.Length - 1], out houseId) && m_tables.Get<CityBuildingConfig>(houseId) != null ? houseId : 0;
+        }
+
+        /// <summary>
+        /// The houses that come with these buildings: the player owns the house of each building or apartment it
+        /// has (all of them at login, a new one as its building is built).
+        /// </summary>
+        private S2CUnlockedHouse UnlockedHouses(IEnumerable<int> buildingIds)
+        {
+            S2CUnlockedHouse houses = new S2CUnlockedHouse();
+            foreach (int buildingId in buildingIds)
+            {
+                BuildingBaseConfig cfg = m_tables.Get<BuildingBaseConfig>(buildingId);
+                int houseId = cfg != null ? HouseOf(cfg) : 0;
+                if (houseId != 0)
+                {
+                    houses.ownHouses.Add(houseId);
+                }
+            }
+            return houses;
         }
 
         /// <summary>

@@ -43,9 +43,8 @@ namespace GameServer
         /// </summary>
         private void StartApartmentRoom(Player p, BuildingBaseConfig building)
         {
-            string[] parts = (building.Prefabs ?? "").Split('_');
-            int roomId;
-            if (!int.TryParse(parts[parts.Length - 1], out roomId) || p.Rooms.ContainsKey(roomId))
+            int roomId = HouseOf(building);
+            if (roomId == 0 || p.Rooms.ContainsKey(roomId))
             {
                 return;
             }

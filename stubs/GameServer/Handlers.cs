@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using ProtoVO;
 using Tiny.Config;
 
@@ -573,6 +574,7 @@ namespace GameServer
                 S2CPlayerInfo info = new S2CPlayerInfo();
                 info.playerInfo = PlayerInfo(p);
                 req.Push(Game.GT_PLAYER_INFO, info);
+                req.Push(Game.BUILD_UNLOCKED_HOUSE, UnlockedHouses(p.Buildings.Keys.Concat(p.Apartments.Keys)));
                 p.ChangedAttrs.Clear();
                 p.ChangedItems.Clear();
                 p.ChangedCards.Clear();

@@ -88,7 +88,8 @@ namespace Player
 
         private static void Describe(Transform transform, string path, StringBuilder screen)
         {
-            if (!transform.gameObject.activeSelf)
+            // scaled to zero is hidden too, as the game's UIUtil.SetScale hides its buttons
+            if (!transform.gameObject.activeSelf || transform.localScale == Vector3.zero)
             {
                 return;
             }

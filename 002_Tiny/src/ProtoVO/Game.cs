@@ -75,6 +75,7 @@ namespace ProtoVO
 
         BUILD_ROOM_LIST = 3001,
         BUILD_ROOM_SAVE = 3002,
-        BUILD_UNLOCK_FURNITURE = 3003
+        BUILD_UNLOCK_FURNITURE = 3003,
+        BUILD_UNLOCKED_HOUSE = 3004
     }
 }

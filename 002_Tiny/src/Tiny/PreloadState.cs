@@ -34,6 +34,7 @@ namespace Tiny
             PoolManager.Init();
             TenantDataManager2.Instance.InitData();
             TenantDataManager.Instance.InitData();
+            HouseDataManager.Instance.InitData();
             HomeExpoDataManager.Instance.InitData();
             EcsManager.Instance.Init(10);
             ChangeState<LoginState>(fsm);

@@ -9,7 +9,8 @@ namespace UnityEngine.EventSystems
 {
     public static class PointerInput
     {
-        private static GameObject overUI;
+        // the press went down over UI (the click may close that UI before the frame's Update asks)
+        private static bool overUI;
         private static int overUIFrame = -1;
 
         // The tap's screen point is returned; an object outside any canvas is seen through worldCamera (else Camera.main).
@@ -23,7 +24,7 @@ namespace UnityEngine.EventSystems
             var canvas = target.GetComponentInParent<Canvas>();
             Vector2 screen = ScreenPoint(target, canvas, worldCamera);
             var eventData = new PointerEventData(system);
-            overUI = canvas != null ? target : null;
+            overUI = canvas != null;
             overUIFrame = Time.frameCount + 2;
             Input.Tap(screen);
 
@@ -45,7 +46,7 @@ namespace UnityEngine.EventSystems
 
         internal static bool IsOverUI()
         {
-            return overUI != null && Time.frameCount <= overUIFrame;
+            return overUI && Time.frameCount <= overUIFrame;
         }
 
         private static Vector2 ScreenPoint(GameObject target, Canvas canvas, Camera worldCamera)

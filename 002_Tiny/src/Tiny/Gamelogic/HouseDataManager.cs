@@ -50,6 +50,7 @@ namespace Tiny.Gamelogic
         #region 初始化数据
         public void InitData()
         {
+            NetManager.Instance.AddMsgEvent(Game.BUILD_UNLOCKED_HOUSE, ResponsUnlockedHouseCallback);
         }
         /// <summary>
         /// 释放Data

@@ -208,7 +208,7 @@ namespace Tiny.Gamelogic
                 child.name = tenantDataList[i].Id.ToString();
 
                 PointerClickListener.Get(child).onClick = OnClickTenantHead;
-                child.transform.Find("Head").GetComponent<Image>().sprite = AssetManager.Instance.LoadAssetFromCache<Sprite>(tenantDataList[i].ConfigData.IconCRC);
+                child.transform.Find("Head").GetComponent<Image>().sprite = GameManager.Instance.LoadSprite(tenantDataList[i].ConfigData.Icon);
 
                 child.transform.Find("ExpectRentBg/ExpectRent").GetComponent<Text>().text = Tools.MoneyChange(tenantDataList[i].Rent);
             }
@@ -261,7 +261,7 @@ namespace Tiny.Gamelogic
             infoTipArrow.transform.localPosition = new Vector2(point.x, infoTipArrow.transform.localPosition.y);
             infoTipDesc.text = string.Format("租客更喜欢<color=#f58a00>{0}</color>类家具，越满意租金越高", tenantInfoType[maxIndex]);
 
-            head.sprite = AssetManager.Instance.LoadAssetFromCache<Sprite>(curTenantData.ConfigData.IconCRC);
+            head.sprite = GameManager.Instance.LoadSprite(curTenantData.ConfigData.Icon);
 
             int msgType = 7;
             if (curTenantData.RentMarkUp > 0)
