@@ -7,6 +7,7 @@ using Tiny.Gamelogic;
 using Tiny.Utility;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tiny.Tests
@@ -111,6 +112,45 @@ namespace Tiny.Tests
             game.Wait(1);
             Assert.DoesNotContain(placed, room.furnitureCtrlList);
             Assert.Equal(coin - bed.UseCost + bed.SellCost, GameData.Instance.playerInfo.coin);
+            Exit(game, view);
+        }
+
+        // StartRent in a furnished house the player owns (the apartment's, from the server's owned-house list): the
+        // look-house screen brings a tenant for each free bed, offering a rent worked out from the house's BaseRent;
+        // confirming each rents them into the free beds and returns to the main city, and StartRent is then hidden.
+        [Fact]
+        public void FurnishedHouseIsRentedOutThroughTheLookHouseScreen()
+        {
+            Player.Game game = fixture.Game;
+            RenovationView view = EnterHouse(game, 0);
+            int houseId = MonoSingleton<BuildManager>.Instance.curRoom.roomId;
+            int rented = TenantDataManager.Instance.GetTenantCount(houseId);
+            Place(game, view, Item(c => c.ItemType == ItemType.Bed && c.Unlock == "0"));
+            PointerInput.Click(view.transform.Find("FunFrame/StartRent").gameObject);
+            game.Wait(1);
+
+            LookHouseView look = UnityEngine.Object.FindObjectOfType<LookHouseView>();
+            List<TenantData> lookers = TenantDataManager.Instance.GetLookHouseTenant(houseId).Values.ToList();
+            int free = RoomDataManager.Instance.CurRoomData.GetFreeBedCount();
+            Assert.True(free > 0);
+            Assert.Equal(free, lookers.Count);
+            int baseRent = ConfigManager.Instance.Get<CityBuildingConfig>(houseId).BaseRent;
+            Assert.All(lookers, t => Assert.True(t.BaseRent > baseRent));
+            Assert.All(lookers, t => Assert.Equal(Tools.MoneyChange(t.Rent),
+                look.tenantListContent.transform.Find(t.Id + "/ExpectRentBg/ExpectRent").GetComponent<Text>().text));
+
+            PointerInput.Click(look.talkRentBtn);
+            for (int i = 0; i < free; i++)
+            {
+                PointerInput.Click(look.comfirmRentBtn);
+            }
+            game.Wait(2);
+            Assert.Equal(rented + free, TenantDataManager.Instance.GetTenantCount(houseId));
+            Assert.True(HouseDataManager.Instance.RentUnitSum > 0);
+            Assert.Equal(MainCityStateEnum.MainCityIdle, MonoSingleton<MainCityManager>.Instance.curMainCityState);
+
+            view = EnterHouse(game, 0);
+            Assert.Equal(Vector3.zero, view.transform.Find("FunFrame/StartRent").localScale);
             Exit(game, view);
         }
 
