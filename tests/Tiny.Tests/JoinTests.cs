@@ -23,18 +23,23 @@ namespace Tiny.Tests
             this.fixture = fixture;
         }
 
-        // The message screen's task button opens the task list with the player's tasks.
+        // The message screen's task button opens the task list with the player's tasks; the message button goes back.
         [Fact]
         public void TaskListOpensFromTheMessageScreen()
         {
             Player.Game game = fixture.Game;
             MonoSingleton<MessageManager>.Instance.MillionaireMessage();
             game.Wait(0.5f);
-            MonoSingleton<UIManager>.Instance.Get<MessageContext>().GetView<MessageView>().OpenTask();
+            MessageView messages = MonoSingleton<UIManager>.Instance.Get<MessageContext>().GetView<MessageView>();
+            PointerInput.Click(messages.taskBtn.gameObject);
             game.Wait(0.5f);
             TaskView view = Object.FindObjectOfType<TaskView>();
             Assert.True(view != null && view.gameObject.activeInHierarchy);
             Assert.Equal(Singleton<TaskSysManager>.Instance.taskList.Count, view.transform.Find("Scroll View/Content").childCount);
+            PointerInput.Click(messages.messageBtn.gameObject);
+            game.Wait(0.5f);
+            Assert.Null(Object.FindObjectOfType<TaskView>());
+            Assert.True(messages.mesView.obj.activeSelf);
             MonoSingleton<UIManager>.Instance.Close<MessageContext>(true, true);
         }
 

@@ -104,6 +104,7 @@ namespace Tiny.Gamelogic
         public void ShowChat(int tenantId)
         {
             SetMessageBtnActive();
+            UIManager.Instance.Close<TaskContext>(true,true);
             mesView.obj.SetActive(false);
             chatView.obj.SetActive(true);
             if (!mesView.messageDic.ContainsKey(tenantId))
@@ -134,6 +135,9 @@ namespace Tiny.Gamelogic
                     chatView.obj.SetActive(false);
                     UIManager.Instance.Close<TaskContext>(true,true);
                 }
+
+            if (go.Equals(taskBtn.gameObject))
+                OpenTask();
 
             if (go.Equals(closeBtn.gameObject))
                 ActivitySignal.ActivityConfirmWinSignal.Dispatch(1001, delegate { Destroy(base.context.gameObject); },
