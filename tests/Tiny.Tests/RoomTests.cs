@@ -114,6 +114,28 @@ namespace Tiny.Tests
             Exit(game, view);
         }
 
+        // A lamp bought for its unlock price can be placed in the same visit; the server takes both prices.
+        [Fact]
+        public void UnlockedItemIsPlacedInTheSameVisit()
+        {
+            Player.Game game = fixture.Game;
+            BuildItemConfig lamp = Item(c => c.Unlock.StartsWith("2_"));
+            lamp.unlock = false; // locked, as for a new player, though another test marks it bought
+            RenovationView view = EnterHouse(game, 0);
+            long coin = GameData.Instance.playerInfo.coin;
+            TapItem(game, view, lamp);
+            game.Wait(1);
+            Assert.Equal(coin - int.Parse(lamp.Unlock.Substring(2)), GameData.Instance.playerInfo.coin);
+            // The same card again, its tab not reopened.
+            PointerInput.Click(view.GetItemCard(lamp.TypeId));
+            game.Wait(0.2f);
+            Assert.NotNull(MonoSingleton<BuildManager>.Instance.curFurniture);
+            PointerInput.Click(view.GetConfirmGo());
+            game.Wait(1);
+            Assert.Equal(coin - int.Parse(lamp.Unlock.Substring(2)) - lamp.UseCost, GameData.Instance.playerInfo.coin);
+            Exit(game, view);
+        }
+
         // A door needs a wall; the bed limit, an item's use limit and the player's coin block an item.
         [Fact]
         public void DoorWallBedUseAndCoinLimitsBlockAnItem()

@@ -821,6 +821,7 @@ namespace Tiny.Gamelogic
             int index = itemList.FindIndex(a => a.id == id);
             if (index < 0) return;
             ItemObjData data = itemList[index];
+            data.unlock = true;
             UIUtil.SetScaleHide(data.mask);
             UIUtil.SetScale(data.costImage.transform, false);
             UIUtil.SetScale(data.costText.transform, false);
