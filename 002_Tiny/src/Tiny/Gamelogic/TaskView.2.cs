@@ -96,7 +96,7 @@ namespace Tiny.Gamelogic
             item.frameImage.sprite = TaskUIFrameType.frameTypeDic[taskTypeConfig.UIType];
             
             int wantCount = -1;
-            if (taskConfig.TaskType == 5)
+            if (taskConfig.TaskType == 5 || taskConfig.TaskType == (int)TaskType.Daily)
             {
                 wantCount = taskConfig.TaskTargetData;
             }
