@@ -336,8 +336,8 @@ namespace GameServer
         /// <summary>
         /// state 1 starts a demand: a service needs its service unlocked and a free seat, the
         /// RequireConsume items are taken and the demand's reward for the units served (count) is
-        /// paid. state 2 ends a round: while demandCount remains another unit starts (and is paid),
-        /// else the demand is done. state 3 resets it to waiting; state 4 marks it failed.
+        /// paid. state 2 ends a round: while demandCount remains the demand waits again (state 0) for
+        /// its next unit, else the demand is done. state 3 resets it to waiting; state 4 marks it failed.
         /// </summary>
         private void OnOperateDemand(Request req, C2SOperateDemand msg)
         {
@@ -364,10 +364,11 @@ namespace GameServer
                         }
                         if (ok)
                         {
+                            int served = Math.Min(units, d.demandCount);
                             d.state = 1;
                             d.startTime = Now;
-                            d.demandCount = Math.Max(0, d.totalCount - units);
-                            PayDemand(p, tenant, d, Math.Min(units, d.totalCount));
+                            d.demandCount -= served;
+                            PayDemand(p, tenant, d, served);
                         }
                         break;
                     case 2:
@@ -376,10 +377,8 @@ namespace GameServer
                         {
                             if (d.state == 1 && d.demandCount > 0)
                             {
-                                int next = Math.Min(d.demandCount, units);
-                                d.demandCount -= next;
-                                d.startTime = Now;
-                                PayDemand(p, tenant, d, next);
+                                //units left: back in the building's queue for the next unit, as the service screen lists it
+                                d.state = 0;
                             }
                             else
                             {
