@@ -335,6 +335,10 @@ namespace GameServer
             if (p.Activities[msg.activityConfId] == 0)
             {
                 p.Activities[msg.activityConfId] = Now;
+                //the client takes a known activity's start time from the activity list only
+                S2CActivitys started = new S2CActivitys();
+                started.activityInfos.Add(new ActivityInfo { activityConfId = msg.activityConfId, startTime = p.Activities[msg.activityConfId] });
+                req.Push(Game.S2c_activityIndex, started);
             }
             req.Session.Send((int)Game.S2c_enterActivityIndex, req.SeqNo, 0, new S2CEnterActivity { activityConfId = msg.activityConfId });
         }
