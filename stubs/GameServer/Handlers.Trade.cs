@@ -63,7 +63,9 @@ namespace GameServer
         /// <summary>
         /// Brings a staffed point up to now: progress runs 0-100 over TradeSeconds; while it runs each
         /// whole minute adds every person's Output × Efficiency / 100 / 60 (with the card buffs on
-        /// the point's resource) to currentOutput. startTime moves on by the time used.
+        /// the point's resource) to currentOutput. startTime moves on by the whole minutes used, and
+        /// TradeProgress keeps the progress there; the point shows the progress as of now, from which
+        /// the client runs its bar and counts the minutes it shows.
         /// </summary>
         private void Advance(Player p, TradePoint tp, int now)
         {
@@ -73,14 +75,10 @@ namespace GameServer
                 return;
             }
             int total = TradeSeconds(cfg, tp.personnels.Count);
-            int left = total * (100 - tp.progress) / 100;
+            int left = total * (100 - p.TradeProgress.GetValueOrDefault(tp.tradePointId, tp.progress)) / 100;
             int elapsed = now - tp.startTime;
             bool done = elapsed >= left;
             int used = done ? left : elapsed / 60 * 60;
-            if (used <= 0 && !done)
-            {
-                return;
-            }
             int perMinute = 0;
             foreach (int id in tp.personnels)
             {
@@ -93,7 +91,8 @@ namespace GameServer
             }
             perMinute = WithBuff(p, perMinute, BuffTargetBusinessExplore, BuffItemCountAddition, cfg.Resource);
             tp.currentOutput += used / 60 * perMinute;
-            int progress = done ? 100 : (int)(((long)(total - left + used)) * 100 / total);
+            p.TradeProgress[tp.tradePointId] = done ? 100 : (int)(((long)(total - left + used)) * 100 / total);
+            int progress = done ? 100 : (int)(((long)(total - left + elapsed)) * 100 / total);
             tp.progress = Math.Min(100, Math.Max(tp.progress, progress));
             tp.startTime += used;
         }
@@ -259,6 +258,7 @@ namespace GameServer
                     }
                 }
                 tp.progress = 0;
+                p.TradeProgress.Remove(tp.tradePointId);
             }
             if (tp.currentOutput > 0)
             {

@@ -60,6 +60,8 @@ namespace GameServer
 
         public readonly Dictionary<int, TradePoint> TradePoints = new Dictionary<int, TradePoint>();
         public readonly Dictionary<int, TradePersonnel> TradePersonnels = new Dictionary<int, TradePersonnel>();
+        //a running point's progress at its startTime (the points show it as of now)
+        public readonly Dictionary<int, int> TradeProgress = new Dictionary<int, int>();
 
         public readonly Dictionary<int, int> Pavilions = new Dictionary<int, int>();
         public int ChargeTime;
