@@ -56,6 +56,25 @@ namespace Tiny.Tests
             Assert.False(float.IsNaN(tp.progressPerSec));
         }
 
+        // The trade screen asks for the points again while a talk runs: the talk's bar goes on where the talk is, not
+        // from its last whole minute, so the minutes the stop box counts at the bar's end are the ones the stop pays.
+        [Fact]
+        public void TradeBarGoesOnWhereTheTalkIsWhenThePointsComeAgain()
+        {
+            Player.Game game = fixture.Game;
+            BusinessManager trade = BusinessManager.Instance;
+            trade.Req_C2SAssignPersonnel(1, 1, 1);
+            game.Wait(5);
+            trade.Req_C2STradePoints();
+            game.Wait(1);
+            TradePoint tp = trade.tradePointDic[1];
+            float progress = (Tools.GetSyncServerTime() - tp.startTime) * 100f / tp.totalTime;
+            Assert.InRange(tp.clientProgress, progress - 2, progress + 2);
+
+            trade.Req_C2SAssignPersonnel(1, 1, 0);
+            game.Wait(1);
+        }
+
         // Claiming while a talk runs takes only its output (the speed-up ad adds the point's ADOutput,
         // as the ad box shows) and the talk goes on; calling the last person back stops it: the point
         // starts over.

@@ -4,6 +4,7 @@ using ProtoVO;
 using Tiny.Battle;
 using Tiny.Config;
 using Tiny.Gamelogic;
+using Tiny.Utility;
 using Xunit;
 
 namespace Tiny.Tests
@@ -29,6 +30,66 @@ namespace Tiny.Tests
                 fixture.Game.Tick();
             }
             return tenants.Last();
+        }
+
+        // Ends a tenant's demands and collects its rent: its bed is free again.
+        private void Leave(TenantDemand tenant)
+        {
+            tenant.demands.ForEach(d => BattleModel.Instance.ReqTenantOperateDemand(tenant.tenantId, d.demandId, 2));
+            fixture.Game.Wait(1);
+            BattleModel.Instance.ReqCompleteTenantDemand(tenant.tenantId);
+            fixture.Game.Wait(1);
+        }
+
+        // One unit served: the start the service screen sends, then the round's end as the service timer gives it
+        // (ServiceServer.OverServiceEvent answers it).
+        private void ServeUnit(TenantDemand tenant, DemandDetail demand)
+        {
+            BattleModel.Instance.ReqTenantOperateDemand(tenant.tenantId, demand.demandId, 1, 1);
+            fixture.Game.Wait(1);
+            Assert.Equal(1, demand.state);
+            CountDown.Instance.ServiceTime(tenant.tenantId, new RunTimeData { serviceId = demand.demandId, buildingId = demand.buildingId });
+            fixture.Game.Wait(1);
+        }
+
+        // A demand of two units: the round's end with a unit left puts it back in its building's queue with that
+        // unit (as the service screen lists it), and the second round pays again and ends the demand.
+        [Fact]
+        public void DemandOfTwoUnitsIsServedToItsEnd()
+        {
+            UnityEngine.Transform walking = MonoEngine.MonoSingleton<AIManager>.Instance.tenantRoot;
+            int tenants = walking.childCount;
+            if (BattleModel.Instance.CountCurTenantsNum() >= BattleModel.Instance.CountMaxTenantsNum())
+            {
+                Leave(BattleModel.Instance.GetServerTenantDatas().Last(t => t.tenantId != 1));
+            }
+            TenantDemand tenant = Recruit();
+            DemandDetail demand;
+            for (int i = 0; (demand = tenant.demands.Find(d => d.demandCount == 2 && BattleModel.Instance.GetServerServiceData(d.demandConfId) != null
+                && !tenant.demands.Exists(x => x.extraDemand))) == null && i < 20; i++)
+            {
+                if (tenant.tenantId != 1)
+                {
+                    Leave(tenant);
+                }
+                tenant = Recruit();
+            }
+            PlayerInfo info = GameData.Instance.playerInfo;
+            long coin = info.coin;
+
+            ServeUnit(tenant, demand);
+            Assert.Equal(0, demand.state);
+            Assert.Equal(1, demand.demandCount);
+            Assert.True(info.coin > coin);
+            coin = info.coin;
+            ServeUnit(tenant, demand);
+            Assert.Equal(2, demand.state);
+            Assert.True(info.coin > coin);
+            Leave(tenant);
+            for (int i = 0; i < 900 && walking.childCount > tenants; i++)
+            {
+                fixture.Game.Tick();
+            }
         }
 
         // The intro guide sends a new player's first tenant to the first service of its first business
