@@ -497,7 +497,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Opens a box whose time is up: gives its rewardList and pushes BOX_SHOW_ITEM.
+        /// Opens a box whose time is up: gives its rewardList and pushes BOX_SHOW_ITEM after the changes (the new cards).
         /// </summary>
         private void OnBoxOpen(Request req, C2SBoxOpen msg)
         {
@@ -523,6 +523,7 @@ namespace GameServer
             S2CBoxShowItems show = new S2CBoxShowItems { boxTypeId = box.BoxTypeId };
             show.showItems.AddRange(ToShowItems(BoxRewards(cfg)));
             Give(p, show.showItems);
+            PushChanges(req);
             req.Push(Game.BOX_SHOW_ITEM, show);
             reply.resultData = Ok();
             req.Reply(Game.BOX_OPEN_ACTION, reply);

@@ -399,12 +399,16 @@ namespace GameServer
             return list;
         }
 
-        private static List<ShowItemInfo> ToShowItems(List<int[]> pairs)
+        /// <summary>
+        /// The items to show; a card's pieces name their card (objId), as the client looks it up.
+        /// </summary>
+        private List<ShowItemInfo> ToShowItems(List<int[]> pairs)
         {
             List<ShowItemInfo> list = new List<ShowItemInfo>();
             foreach (int[] pair in pairs)
             {
-                list.Add(new ShowItemInfo { itemConfigId = pair[0], count = pair[1] });
+                CardConfig card = FindCardByItem(pair[0]);
+                list.Add(new ShowItemInfo { itemConfigId = pair[0], count = pair[1], objId = card != null ? card.TypeId : 0 });
             }
             return list;
         }

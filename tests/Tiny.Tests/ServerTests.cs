@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tiny.Tests
 {
-    // The server stand-in's answers to the game's tenant requests, in the running game.
+    // The server stand-in's answers to the game's tenant and chest requests, in the running game.
     [Collection("Game")]
     public class ServerTests
     {
@@ -110,6 +110,29 @@ namespace Tiny.Tests
             Assert.Equal(firstService, demand.demandConfId);
             Assert.Equal(building.buildingId, demand.buildingId);
             Assert.Equal(DemandType.PRO, demand.demandType);
+        }
+
+        // A card chest (as the card-chest ad pays it) unlocked, sped up to its end and opened: the popup shows the
+        // card of each of its pieces.
+        [Fact]
+        public void OpenedCardChestShowsItsCards()
+        {
+            ChestManager chests = Singleton<ChestManager>.Instance;
+            ChestView view = UIFrame.UIManager.Instance.Open<ChestContext>().GetView<ChestView>();
+            view.Reveal();
+            Singleton<GlobalServer>.Instance.Req_C2SAdvertisingIncome(GameConst.AD_MAIN_TIME_LIMIT_GET_CHEST_TECHNOLOGY, 301002, 1);
+            fixture.Game.Wait(1);
+            BagBoxData box = chests.bagBoxDic.Values.Last(b => b.boxTypeId == 301002);
+            chests.Req_C2SBoxUnlockAdd(box.boxId, Enumerable.Range(1, 3).First(c => !chests.unlockBoxDic.ContainsKey(c)), GameConst.AD_UNLOCK_MORE_CHEST);
+            fixture.Game.Wait(1);
+            chests.Req_C2SBoxUnlockSpeedUp(box.boxId, GameConst.AD_SPEED_UP_CHEST);
+            chests.Req_C2SBoxUnlockSpeedUp(box.boxId, GameConst.AD_SPEED_UP_CHEST);
+            fixture.Game.Wait(1);
+
+            chests.Req_C2SBoxOpen(box.boxId, 2);
+            fixture.Game.Wait(1);
+            Assert.Equal(new[] { "1002", "1003" }, view.chestCardPopupBox.transform.Find("CardGrid").Cast<UnityEngine.Transform>().Select(t => t.name));
+            UIFrame.UIManager.Instance.Close<ChestContext>(true);
         }
 
         // Starting a demand pays every entry of its row's reward, each at least once.
