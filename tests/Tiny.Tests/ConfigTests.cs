@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Tiny.Config;
@@ -151,6 +152,17 @@ namespace Tiny.Tests
                 Assert.NotNull(box.itemConfig);
                 Assert.All(box.rewardList, reward => Assert.NotNull(config.Get<ItemConfig>(int.Parse(reward[0]))));
             }
+        }
+
+        // The chest guide's chest (301001) holds, of the card that step 30007 levels up, the piece that unlocks it
+        // and the pieces its level 1 needs: the level-up button is there right after the chest.
+        [Fact]
+        public void ChestGuidesChestLetsItsCardLevelUp()
+        {
+            ConfigManager config = Singleton<ConfigManager>.Instance;
+            CardConfig card = config.Get<CardConfig>(int.Parse(config.Get<GuideConfig>(30007).Per));
+            int pieces = config.Get<BoxConfig>(301001).rewardList.Where(r => r[0] == card.ItemId.ToString()).Sum(r => int.Parse(r[1]));
+            Assert.True(pieces >= 1 + card.cardUpgradeCfgDic[1].Nums, pieces + " pieces");
         }
 
         // The rows the game's jobs look up through other rows, in the form the reading code splits them.
