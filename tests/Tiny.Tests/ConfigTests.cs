@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -163,6 +164,21 @@ namespace Tiny.Tests
             CardConfig card = config.Get<CardConfig>(int.Parse(config.Get<GuideConfig>(30007).Per));
             int pieces = config.Get<BoxConfig>(301001).rewardList.Where(r => r[0] == card.ItemId.ToString()).Sum(r => int.Parse(r[1]));
             Assert.True(pieces >= 1 + card.cardUpgradeCfgDic[1].Nums, pieces + " pieces");
+        }
+
+        // A trading point that needs a card (UnlockCondition "type_level") can be unlocked: a research node or stage
+        // pays a card of that type, or a chest holding one.
+        [Fact]
+        public void ResearchPaysTheCardsTradingPointsNeed()
+        {
+            ConfigManager config = Singleton<ConfigManager>.Instance;
+            List<int> paid = config.GetDataList<DevelopPointConfig>().SelectMany(p => p.UnlockRewardId)
+                .Concat(config.GetDataList<DevelopStageConfig>().SelectMany(s => s.UnlockRewardId)).ToList();
+            paid.AddRange(paid.Select(id => config.Get<BoxConfig>(id)).Where(b => b != null).SelectMany(b => b.rewardList.Select(r => int.Parse(r[0]))).ToList());
+            foreach (TradingPointConfig point in config.GetDataList<TradingPointConfig>().Where(t => t.unlockCardLevel > 0))
+            {
+                Assert.Contains(config.GetDataList<CardConfig>(), c => c.Type == point.unlockCardType && paid.Contains(c.ItemId));
+            }
         }
 
         // The rows the game's jobs look up through other rows, in the form the reading code splits them.
