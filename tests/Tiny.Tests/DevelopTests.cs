@@ -2,11 +2,13 @@ using System;
 using System.IO;
 using System.Linq;
 using Tiny.Battle;
+using Tiny.Config;
 using Tiny.Gamelogic;
 using Tiny.UIFrame;
 using Tiny.Utility;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tiny.Tests
@@ -22,7 +24,7 @@ namespace Tiny.Tests
             this.fixture = fixture;
         }
 
-        // Taps a ready node of the open tree, then the detail's "Activate".
+        // Taps a ready node of the open tree, then the detail's "Activate", and closes the detail.
         private static void ActivateFromTree(Player.Game game, DevelopNode node)
         {
             PointerInput.Click(node.NodeObject.Find("imgHalfLockbg").gameObject);
@@ -31,11 +33,14 @@ namespace Tiny.Tests
                 .First(d => d.Node == node && d.transform.parent.name.StartsWith("NodeCanActive"));
             PointerInput.Click(activate.gameObject);
             game.Wait(1);
+            PointerInput.Click(Player.Game.Find("AppController/UIManager/TopCanvas/DevelopContext/DevelopBg(Clone)/NodeDetaile(Clone)/pneClose"));
+            game.Wait(0.2f);
         }
 
         // The tree opens on the active root node; activating the ready node below it in the tree makes
         // the server activate it, readies its child, and opens the module gated on it (technology:
-        // DevelopPointUnlock 102) and the module under it (cards: FID technology).
+        // DevelopPointUnlock 102) and the module under it (cards: FID technology). With its child 103
+        // active too, activating stage two retitles the player at once.
         [Fact]
         public void ActivatingANodeInTheTreeOpensTheModuleItGates()
         {
@@ -55,6 +60,12 @@ namespace Tiny.Tests
             Assert.True(develop.Nodes[103].CanActive);
             Assert.True(ModuleUnlockManager.Instance.IsModuleUnlock(ModuleType.technology, false));
             Assert.True(ModuleUnlockManager.Instance.IsModuleUnlock(ModuleType.technology_technology, false));
+
+            ActivateFromTree(game, develop.Nodes[103]);
+            battle.ReqActiveDevelopStage(2);
+            game.Wait(1);
+            Assert.Equal(ConfigManager.Instance.Get<DevelopStageConfig>(2).Name,
+                Player.Game.Find("AppController/UIManager/TopCanvas/PlayerInfoContext/PlayerInfoUI(Clone)/PlayerInfo/LevelInfo/PlayerTitle").GetComponent<Text>().text);
         }
 
         // A card with enough pieces and a coin cost (the ad income of 2022 gives three card items: the

@@ -135,7 +135,8 @@ namespace Tiny.Tests
             Furniture placed = RoomTests.Place(game, view, bed);
             placed.OnPointerClick(null);
             PointerInput.Click(view.transform.Find("SltFrame/Editor").gameObject);
-            RenovationSignal.AutoDragToSltSignal.Dispatch(room.transform.TransformPoint(new Vector3(1, 0, 1)));
+            game.Wait(0.1f);
+            RenovationSignal.AutoDragToSltSignal.Dispatch(room.transform.TransformPoint(new Vector3(1, 0, 3)));
             PointerInput.Click(view.GetConfirmGo());
             game.Wait(1);
             Assert.Contains(MonoSingleton<BuildModel>.Instance.GetRoomData(room.roomId).furnitureDataList, f => f.eId == placed.eId && f.pos.x == 1);

@@ -2,10 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Tiny.Config;
 using Tiny.Gamelogic;
+using Tiny.UIFrame;
 using Tiny.Utility;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tiny.Tests
@@ -61,6 +64,30 @@ namespace Tiny.Tests
             PointerInput.Click(UnityEngine.Object.FindObjectOfType<GuideHighlightMask>().gameObject);
             game.Wait(0.5f);
             Assert.True(finger.activeSelf);
+        }
+
+        // Trade guide: the big item's tap moves 50004 on to the confirm step 50005, which then waits for its
+        // own tap before the close step 50006 shows.
+        [Fact]
+        public void TradeGuideConfirmStepWaitsForItsOwnTap()
+        {
+            Player.Game game = fixture.Game;
+            BusinessView business = MonoSingleton<UIManager>.Instance.Open<BusinessContext>().GetView<BusinessView>();
+            business.CloseTalkView();
+            business.ShowTalkView(1);
+            TradeGuide.Instance.Guide(GuideId.stepFive_50004);
+            game.Wait(0.5f);
+            Text step = UnityEngine.Object.FindObjectOfType<GuideView>().transform.Find("BustL/ExplainFrame/Text").GetComponent<Text>();
+
+            PointerInput.Click(business.talkView.transform.Find("AnchorBottom/ItemBg").gameObject);
+            game.Wait(0.5f);
+            Assert.Equal(ConfigManager.Instance.Get<GuideConfig>(GuideId.stepFive_50005).Dec, step.text);
+            PointerInput.Click(business.talkView.guide_50005);
+            game.Wait(0.5f);
+            Assert.Equal(ConfigManager.Instance.Get<GuideConfig>(GuideId.stepFive_50006).Dec, step.text);
+            PointerInput.Click(business.talkView.guide_50006);
+            game.Wait(0.5f);
+            MonoSingleton<UIManager>.Instance.Close<BusinessContext>(true);
         }
 
         // The quiz: the host's opening line offers the answers; a reply adds the player's line and the

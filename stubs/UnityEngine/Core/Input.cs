@@ -46,8 +46,9 @@ namespace UnityEngine
 
     public static class Input
     {
-        private static readonly Queue<Vector2> taps = new Queue<Vector2>();
+        private static readonly Queue<(Vector2, System.Action, System.Action)> taps = new Queue<(Vector2, System.Action, System.Action)>();
         private static Vector2 tapPos;
+        private static System.Action release;
         private static int phase; // 0 none, 1 pressed this frame, 2 released this frame
 
         public static bool multiTouchEnabled { get; set; } = true;
@@ -70,15 +71,23 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) => key == KeyCode.Mouse0 && phase == 2;
         public static bool GetKey(KeyCode key) => key == KeyCode.Mouse0 && phase == 1;
 
-        // A tap at a screen point: pressed during the next frame, released during the one after.
-        internal static void Tap(Vector2 screenPosition) => taps.Enqueue(screenPosition);
+        // A tap at a screen point: pressed during the next free frame, released during the one after; press and
+        // release run at the start of their frames, before the Updates.
+        internal static void Tap(Vector2 screenPosition, System.Action press, System.Action release) => taps.Enqueue((screenPosition, press, release));
 
         internal static void BeginFrame()
         {
-            if (phase == 1) { phase = 2; return; }
-            if (taps.Count > 0) { tapPos = taps.Dequeue(); phase = 1; return; }
+            if (phase == 1) { phase = 2; Engine.AtNextFrame(release); return; }
+            if (taps.Count > 0)
+            {
+                System.Action press;
+                (tapPos, press, release) = taps.Dequeue();
+                phase = 1;
+                Engine.AtNextFrame(press);
+                return;
+            }
             phase = 0;
         }
-        internal static void ResetState() { taps.Clear(); phase = 0; }
+        internal static void ResetState() { taps.Clear(); phase = 0; release = null; }
     }
 }

@@ -1,15 +1,15 @@
-// Stands in for the pointer side of Unity's input module: the Player's taps. Click sends pointer
-// down, up and click as the EventSystem does for a touch: down to the nearest object at or above
-// the target with an active, enabled down handler (else the nearest click handler's object), up to
-// that object, click when that object is also the nearest click handler. It marks the coming frame's
-// Input as a tap at the target's screen point. A disabled EventSystem lets no tap through.
+// Stands in for the pointer side of Unity's input module: the Player's taps. Click is a touch as the
+// EventSystem sees it: the coming frame presses (Input's mouse-down, pointer down to the nearest object at
+// or above the target with an active, enabled down handler, else the nearest click handler's object), a
+// later frame releases (Input's mouse-up, pointer up to that object, click when that object is also the
+// nearest click handler). A disabled EventSystem lets no tap through.
 using System.Linq;
 
 namespace UnityEngine.EventSystems
 {
     public static class PointerInput
     {
-        // the press went down over UI (the click may close that UI before the frame's Update asks)
+        // the press went down over UI (the click may close that UI before the release frame's Update asks)
         private static bool overUI;
         private static int overUIFrame = -1;
 
@@ -24,23 +24,28 @@ namespace UnityEngine.EventSystems
             var canvas = target.GetComponentInParent<Canvas>();
             Vector2 screen = ScreenPoint(target, canvas, worldCamera);
             var eventData = new PointerEventData(system);
-            overUI = canvas != null;
-            overUIFrame = Time.frameCount + 2;
-            Input.Tap(screen);
-
-            var down = Handler<IPointerDownHandler>(target);
-            var clickHandler = Handler<IPointerClickHandler>(target);
-            var pressed = down ?? clickHandler;
-            if (pressed == null)
+            GameObject pressed = null;
+            GameObject clickHandler = null;
+            Input.Tap(screen, () =>
             {
-                return screen;
-            }
-            Send<IPointerDownHandler>(down, h => h.OnPointerDown(eventData));
-            Send<IPointerUpHandler>(pressed, h => h.OnPointerUp(eventData));
-            if (pressed == clickHandler)
+                if (target == null)
+                {
+                    return;
+                }
+                overUI = canvas != null;
+                overUIFrame = Time.frameCount + 1;
+                var down = Handler<IPointerDownHandler>(target);
+                clickHandler = Handler<IPointerClickHandler>(target);
+                pressed = down ?? clickHandler;
+                Send<IPointerDownHandler>(down, h => h.OnPointerDown(eventData));
+            }, () =>
             {
-                Send<IPointerClickHandler>(pressed, h => h.OnPointerClick(eventData));
-            }
+                Send<IPointerUpHandler>(pressed, h => h.OnPointerUp(eventData));
+                if (pressed != null && pressed == clickHandler)
+                {
+                    Send<IPointerClickHandler>(pressed, h => h.OnPointerClick(eventData));
+                }
+            });
             return screen;
         }
 

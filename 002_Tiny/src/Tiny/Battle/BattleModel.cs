@@ -575,6 +575,7 @@ namespace Tiny.Battle
                 developStages.Add(resp.id);
             }
             SignalManager.Instance.RespDevelopList.Dispatch();
+            SignalManager.Instance.DevelopLastActivedStage.Dispatch(DevelopDataManager.Instance.GetLastActivedStage());
             UIFrame.ContextBase<PopWindowContext>.Instance.ShowRewardView(resp.showItems, () =>
             {
                 //阶段2,在哪个阶段执行引导(第一步)
