@@ -113,7 +113,7 @@ namespace Tiny.Tests
         }
 
         // A card chest (as the card-chest ad pays it) unlocked, sped up to its end and opened: the popup shows the
-        // card of each of its pieces.
+        // card of each of its pieces, with that card's own buff.
         [Fact]
         public void OpenedCardChestShowsItsCards()
         {
@@ -131,7 +131,9 @@ namespace Tiny.Tests
 
             chests.Req_C2SBoxOpen(box.boxId, 2);
             fixture.Game.Wait(1);
-            Assert.Equal(new[] { "1002", "1003" }, view.chestCardPopupBox.transform.Find("CardGrid").Cast<UnityEngine.Transform>().Select(t => t.name));
+            UnityEngine.Transform grid = view.chestCardPopupBox.transform.Find("CardGrid");
+            Assert.Equal(new[] { "1002", "1003" }, grid.Cast<UnityEngine.Transform>().Select(t => t.name));
+            Assert.EndsWith(TechnologyContext.Instance.GetBuffValueTex(1002), grid.Find("1002/BackInfo/InfoText").GetComponent<UnityEngine.UI.Text>().text);
             UIFrame.UIManager.Instance.Close<ChestContext>(true);
         }
 

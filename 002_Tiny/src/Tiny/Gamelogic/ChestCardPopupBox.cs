@@ -104,7 +104,7 @@ public class ChestCardPopupBox : MonoBehaviour
     void UpdateCard(GameObject card, ProtoVO.ShowItemInfo itemInfo)
     {
         var cardInfo = TechnologyContext.Instance.GetNetCardInfo(itemInfo.objId);
-        var cardUpgradeConfig = Singleton<Tiny.Config.ConfigManager>.Instance.GetDataList<Tiny.Config.CardUpgradeConfig>().Find(x => x.Level.Equals(cardInfo.level));
+        var cardUpgradeConfig = Singleton<Tiny.Config.ConfigManager>.Instance.GetDataList<Tiny.Config.CardUpgradeConfig>().Find(x => x.CardId == cardInfo.cardId && x.Level.Equals(cardInfo.level));
         var buffConfig = Singleton<Tiny.Config.ConfigManager>.Instance.Get<Tiny.Config.BUFFConfig>(cardUpgradeConfig.BuffId);
         var cardConfig = Singleton<Tiny.Config.ConfigManager>.Instance.Get<Tiny.Config.CardConfig>(cardInfo.cardId);
         var buffValueTex = TechnologyContext.Instance.GetBuffValueTex(buffConfig);
