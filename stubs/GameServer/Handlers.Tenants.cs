@@ -1,4 +1,4 @@
-// Stands in for the game's server: tenants and their demands (list, recruit, operate, complete, rent).
+// Stands in for the game's server: tenants and their demands (list, recruit, operate, complete, rent); tenants rented into houses.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +15,42 @@ namespace GameServer
             On<C2SRecruitTenants>(Game.DEMAND_RECRUIT_TENANT, OnRecruitTenant);
             On<C2SOperateDemand>(Game.DEMAND_OPERATE_DEMAND, OnOperateDemand);
             On<C2SCompleteTenantDemands>(Game.DEMAND_COMPLETE_TENANT_DEMANDS, OnCompleteTenant);
+            On<C2STenantDeal>(Game.BUILD_TENANT_DEAL, OnTenantDeal);
+            On<C2STenantTerminate>(Game.BUILD_TENANT_TERMINATE, OnTenantTerminate);
+            On<C2SResetTenant>(Game.BUILD_RESET_TENANT, OnResetTenant);
+        }
+
+        /// <summary>
+        /// The rented tenants, their attributeVals in the order the client sends them (satisfaction, wealth,
+        /// sport, art, natural, entertainment, technology), which are the keys CreateMyTenants reads 7 down to 1.
+        /// </summary>
+        private static S2CTenants RentedTenants(Player p)
+        {
+            S2CTenants tenants = new S2CTenants();
+            tenants.tenantInfos.AddRange(p.RentedTenants);
+            tenants.attributeKeys.AddRange(new[] { 7, 6, 5, 4, 3, 2, 1 });
+            return tenants;
+        }
+
+        private void OnTenantDeal(Request req, C2STenantDeal msg)
+        {
+            TenantInfo info = msg.tenantInfo;
+            req.Player.RentedTenants.RemoveAll(t => t.houseId == info.houseId && t.position == info.position);
+            req.Player.RentedTenants.Add(info);
+        }
+
+        private void OnTenantTerminate(Request req, C2STenantTerminate msg)
+        {
+            req.Player.RentedTenants.RemoveAll(t => t.houseId == msg.houseId && t.position == msg.position);
+        }
+
+        /// <summary>
+        /// The client sends all the tenants of a house in their new beds.
+        /// </summary>
+        private void OnResetTenant(Request req, C2SResetTenant msg)
+        {
+            req.Player.RentedTenants.RemoveAll(t => msg.tenantInfos.Exists(x => x.houseId == t.houseId));
+            req.Player.RentedTenants.AddRange(msg.tenantInfos);
         }
 
         private void OnTenantList(Request req, C2STenantDemands msg)

@@ -575,6 +575,7 @@ namespace GameServer
                 info.playerInfo = PlayerInfo(p);
                 req.Push(Game.GT_PLAYER_INFO, info);
                 req.Push(Game.BUILD_UNLOCKED_HOUSE, UnlockedHouses(p.Buildings.Keys.Concat(p.Apartments.Keys)));
+                req.Push(Game.BUILD_TENANTS, RentedTenants(p));
                 p.ChangedAttrs.Clear();
                 p.ChangedItems.Clear();
                 p.ChangedCards.Clear();

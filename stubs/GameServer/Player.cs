@@ -46,6 +46,8 @@ namespace GameServer
         public readonly List<TenantDemand> Tenants = new List<TenantDemand>();
         public int NextTenantId = 1;
         public int NextDemandId = 1;
+        //tenants rented into the houses' beds, as the client sent them
+        public readonly List<TenantInfo> RentedTenants = new List<TenantInfo>();
 
         public readonly Dictionary<int, DevelopData> Develops = new Dictionary<int, DevelopData>();
         public readonly List<int> DevelopStages = new List<int>();

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Tiny.Config;
 using Tiny.Gamelogic;
+using Tiny.UIFrame;
 using Tiny.Utility;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -117,7 +118,8 @@ namespace Tiny.Tests
 
         // StartRent in a furnished house the player owns (the apartment's, from the server's owned-house list): the
         // look-house screen brings a tenant for each free bed, offering a rent worked out from the house's BaseRent;
-        // confirming each rents them into the free beds and returns to the main city, and StartRent is then hidden.
+        // confirming each rents them into the free beds and returns to the main city, and StartRent is then hidden;
+        // the next login brings them back from the server.
         [Fact]
         public void FurnishedHouseIsRentedOutThroughTheLookHouseScreen()
         {
@@ -151,6 +153,21 @@ namespace Tiny.Tests
 
             view = EnterHouse(game, 0);
             Assert.Equal(Vector3.zero, view.transform.Find("FunFrame/StartRent").localScale);
+            Exit(game, view);
+
+            // The next login, to a game without the tenants and houses a new start does not have: the rent frame lists
+            // them again.
+            TenantDataManager.Instance.Dispose();
+            HouseDataManager.Instance.Dispose();
+            ContextBase<LoginContext>.Instance.GetModel<LoginModel>().Login(GameData.Instance.PlayerName);
+            for (int i = 0; i < 300 && TenantDataManager.Instance.GetTenantCount(houseId) == 0; i++)
+            {
+                game.Tick();
+            }
+            Assert.Equal(rented + free, TenantDataManager.Instance.GetTenantCount(houseId));
+            view = EnterHouse(game, 0);
+            Assert.Equal(Vector3.zero, view.transform.Find("FunFrame/StartRent").localScale);
+            Assert.Equal(rented + free, view.transform.Find("RentFrame/Renters/Content").childCount);
             Exit(game, view);
         }
 

@@ -18,6 +18,8 @@ namespace Tiny
             fsm.Owner.curGameState = GameState.MainGame;
             SignalManager.Instance.UpdateMainCityViewTenantCount.Dispatch(
                 BattleModel.Instance.CountCurTenantsNum(), BattleModel.Instance.CountMaxTenantsNum());
+            RoomDataManager.Instance.InitData();
+            HouseDataManager.Instance.CalculateOfflineRent(GameData.Instance.playerInfo.offlineTime);
             //实例化HUD
             MonoSingleton<HudManager>.Instance.Init();
             GameObject initUpdate = new GameObject("InitUpdate");

@@ -80,6 +80,7 @@ namespace Tiny.Gamelogic
             ClipHash.GoodsLaunch = Animator.StringToHash("Take 001");
 
             InitAIBehaviours();
+            NetManager.Instance.AddMsgEvent(Game.BUILD_TENANTS, ResponseTenantsCallback);
         }
 
         public void Dispose()
@@ -677,6 +678,7 @@ namespace Tiny.Gamelogic
 
             var t = new C2STenantDeal();
             t.tenantInfo = info;
+            NetManager.Instance.Send(Game.BUILD_TENANT_DEAL, 0, t);
 
             AddMyTenant(data);
             RemoveLookHouseTenant(data.RoomId, data.Id);
@@ -693,6 +695,7 @@ namespace Tiny.Gamelogic
             t.tenantId = data.ConfigData.TypeId;
             t.houseId = data.HouseId;
             t.position = data.BedId;
+            NetManager.Instance.Send(Game.BUILD_TENANT_TERMINATE, 0, t);
 
             RoomDataManager.Instance.GetMyRoomData(data.HouseId).UnRentBed(data.HouseId, data.BedId);
             RemoveMyTenant(data.Id);
@@ -724,6 +727,7 @@ namespace Tiny.Gamelogic
                 c.tenantInfos.Add(info);
                 Debug.Log("TenantDataManage.RequestResetTenantBed tenantId " + info.tenantId + " houseId " + info.houseId + " bedId " + info.position + " rentMarUp " + info.rentMarkUp);
             }
+            NetManager.Instance.Send(Game.BUILD_RESET_TENANT, 0, c);
         }
     }
 }
