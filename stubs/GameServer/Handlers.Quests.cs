@@ -158,7 +158,7 @@ namespace GameServer
         /// TaskTargetData, an exhibition task marked -1, or a building task once built): ItemReward "id_n|id_n", coins
         /// (rental × CoinReward / 1000 + CoinValue), a quiz answer's TaskQuestConfig coins; a watched
         /// ad multiplies by its Reward. The task leaves the list; develop and exhibition tasks
-        /// move their node or pavilion on, a principal task brings the next.
+        /// move their node or pavilion on, a principal task brings the next. The quest list is pushed after the reply.
         /// </summary>
         private void OnQuestComplete(Request req, C2SQuestComplete msg)
         {
@@ -224,6 +224,9 @@ namespace GameServer
             reply.resultData = Ok();
             reply.showItems.AddRange(Merged(items));
             req.Reply(Game.QUEST_COMPLETE_ACTION, reply);
+            S2CQuestList list = new S2CQuestList { refreshNum = p.RefreshNum };
+            list.questList.AddRange(p.Quests.Values);
+            req.Push(Game.QUEST_LIST, list);
         }
 
         /// <summary>

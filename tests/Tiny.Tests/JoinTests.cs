@@ -43,6 +43,47 @@ namespace Tiny.Tests
             MonoSingleton<UIManager>.Instance.Close<MessageContext>(true, true);
         }
 
+        // A task claimed on the message screen's task tab: the Sure of its exp reward leaves the hidden exp bar
+        // unlocked, and the tab opened again lists the server's quests, without the claimed task and with the next
+        // principal task.
+        [Fact]
+        public void TaskClaimedOnTheTaskTabLeavesTheList()
+        {
+            Player.Game game = fixture.Game;
+            TaskSysManager tasks = Singleton<TaskSysManager>.Instance;
+            TaskData task = tasks.taskList.First(t => ConfigManager.Instance.Get<TaskListConfig>(t.typeId).TaskType == (int)TaskType.Principal);
+            string title = ConfigManager.Instance.Get<TaskListConfig>(task.typeId).TaskTitle;
+            task.progress = System.Text.Encoding.Default.GetBytes("-1"); // done, as JudgeMainTask marks it
+            MonoSingleton<MessageManager>.Instance.MillionaireMessage();
+            game.Wait(0.5f);
+            MessageView messages = MonoSingleton<UIManager>.Instance.Get<MessageContext>().GetView<MessageView>();
+            PointerInput.Click(messages.taskBtn.gameObject);
+            game.Wait(0.5f);
+            PointerInput.Click(TaskItem(title).Find("Tips/Btn/Get").gameObject);
+            game.Wait(0.5f);
+            bool locked = false;
+            System.Action<bool> onLock = l => locked |= l;
+            SignalManager.Instance.lockUpdateExp.AddListener(onLock);
+            PointerInput.Click(Object.FindObjectOfType<RewardPopupView>().sureBtn.gameObject);
+            game.Wait(1);
+            SignalManager.Instance.lockUpdateExp.RemoveListener(onLock);
+            Assert.False(locked);
+
+            PointerInput.Click(messages.messageBtn.gameObject);
+            game.Wait(0.5f);
+            PointerInput.Click(messages.taskBtn.gameObject);
+            game.Wait(0.5f);
+            Assert.Null(TaskItem(title));
+            Assert.Contains(tasks.taskList, t => t.id != task.id && ConfigManager.Instance.Get<TaskListConfig>(t.typeId).TaskType == (int)TaskType.Principal);
+            MonoSingleton<UIManager>.Instance.Close<MessageContext>(true, true);
+        }
+
+        private static Transform TaskItem(string title)
+        {
+            return Object.FindObjectOfType<TaskView>().transform.Find("Scroll View/Content").Cast<Transform>()
+                .FirstOrDefault(t => t.Find("Title/Text").GetComponent<UnityEngine.UI.Text>().text == title);
+        }
+
         // Opening and closing the service screen (the jump table's "go to service", then its background) keeps the
         // map and its HUDs.
         [Fact]

@@ -119,7 +119,8 @@ namespace Tiny.Tests
         // StartRent in a furnished house the player owns (the apartment's, from the server's owned-house list): the
         // look-house screen brings a tenant for each free bed, offering a rent worked out from the house's BaseRent;
         // confirming each rents them into the free beds and returns to the main city, and StartRent is then hidden;
-        // the next login brings them back from the server.
+        // the rent frame follows the furniture, a renter's bed can't be sold away, and the next login brings them back
+        // from the server, each in a bed of the room.
         [Fact]
         public void FurnishedHouseIsRentedOutThroughTheLookHouseScreen()
         {
@@ -153,7 +154,29 @@ namespace Tiny.Tests
 
             view = EnterHouse(game, 0);
             Assert.Equal(Vector3.zero, view.transform.Find("FunFrame/StartRent").localScale);
+            // A sofa placed and sold changes the renters' rent at once.
+            Text totalRent = view.transform.Find("RentFrame/TotalRent/Text").GetComponent<Text>();
+            string rent = totalRent.text;
+            Furniture sofa = Place(game, view, Item(c => c.ItemType != ItemType.Bed && c.Comfort > 0 && c.UseLimit == 0 && c.RuleType == 2 && c.Unlock == "0"));
+            Assert.NotEqual(rent, totalRent.text);
+            Assert.Contains("总租金 <color=#3cf822>+ ", game.Screen());
+            sofa.OnPointerClick(null);
+            PointerInput.Click(view.transform.Find("SltFrame/Sell").gameObject);
+            game.Wait(1);
+            Assert.Equal(rent, totalRent.text);
+
+            // A renter's bed sold: leaving is refused until a bed is bought again.
+            RoomGoodsData rentedBed = RoomDataManager.Instance.CurRoomData.GetAllBeds().First(b => b.RentedTenantId > 0);
+            MonoSingleton<BuildManager>.Instance.curRoom.GetFurniture(rentedBed.Id).OnPointerClick(null);
+            PointerInput.Click(view.transform.Find("SltFrame/Sell").gameObject);
+            game.Wait(1);
             Exit(game, view);
+            Assert.Equal(MainCityStateEnum.Build, MonoSingleton<MainCityManager>.Instance.curMainCityState);
+            Assert.Contains("你要让租客打地铺？", game.Screen());
+            PointerInput.Click(Player.Game.Find("AppController/UIManager/UICanvasPopupBox/TipContext/TipView(Clone)/ConfirmView(Clone)/ConfirmBtn"));
+            Place(game, view, Item(c => c.ItemType == ItemType.Bed && c.Unlock == "0"));
+            Exit(game, view);
+            Assert.Equal(MainCityStateEnum.MainCityIdle, MonoSingleton<MainCityManager>.Instance.curMainCityState);
 
             // The next login, to a game without the tenants and houses a new start does not have: the rent frame lists
             // them again.
@@ -165,6 +188,8 @@ namespace Tiny.Tests
                 game.Tick();
             }
             Assert.Equal(rented + free, TenantDataManager.Instance.GetTenantCount(houseId));
+            List<int> beds = RoomDataManager.Instance.GetMyRoomData(houseId).GetAllBeds().Select(b => b.Id).ToList();
+            Assert.All(TenantDataManager.Instance.GetTenantDatas(houseId), t => Assert.Contains(t.BedId, beds));
             view = EnterHouse(game, 0);
             Assert.Equal(Vector3.zero, view.transform.Find("FunFrame/StartRent").localScale);
             Assert.Equal(rented + free, view.transform.Find("RentFrame/Renters/Content").childCount);

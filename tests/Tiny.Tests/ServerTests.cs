@@ -112,14 +112,15 @@ namespace Tiny.Tests
             Assert.Equal(DemandType.PRO, demand.demandType);
         }
 
-        // A card chest (as the card-chest ad pays it) unlocked, sped up to its end and opened: the popup shows the
-        // card of each of its pieces, with that card's own buff.
+        // A card chest (as the card-chest ad pays it) unlocked, sped up to its end and opened: the card popup, hidden
+        // until then, shows the card of each of its pieces, with that card's own buff.
         [Fact]
         public void OpenedCardChestShowsItsCards()
         {
             ChestManager chests = Singleton<ChestManager>.Instance;
             ChestView view = UIFrame.UIManager.Instance.Open<ChestContext>().GetView<ChestView>();
             view.Reveal();
+            Assert.False(view.chestCardPopupBox.gameObject.activeSelf);
             Singleton<GlobalServer>.Instance.Req_C2SAdvertisingIncome(GameConst.AD_MAIN_TIME_LIMIT_GET_CHEST_TECHNOLOGY, 301002, 1);
             fixture.Game.Wait(1);
             BagBoxData box = chests.bagBoxDic.Values.Last(b => b.boxTypeId == 301002);
@@ -134,6 +135,9 @@ namespace Tiny.Tests
             UnityEngine.Transform grid = view.chestCardPopupBox.transform.Find("CardGrid");
             Assert.Equal(new[] { "1002", "1003" }, grid.Cast<UnityEngine.Transform>().Select(t => t.name));
             Assert.EndsWith(TechnologyContext.Instance.GetBuffValueTex(1002), grid.Find("1002/BackInfo/InfoText").GetComponent<UnityEngine.UI.Text>().text);
+            // The card's line and its next level's each carry one sign before the value.
+            Assert.EndsWith(" +" + TechnologyContext.Instance.GetBuffValueTex(1002), grid.Find("1002/Front/Info").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.StartsWith("下一级+", grid.Find("1002/BackInfo/InfoNext").GetComponent<UnityEngine.UI.Text>().text);
             UIFrame.UIManager.Instance.Close<ChestContext>(true);
         }
 

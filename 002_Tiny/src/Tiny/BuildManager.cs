@@ -3,7 +3,8 @@
  * house's build state (3D camera, renovation screen, tenants) or display state, and carries out
  * what the screen asks for the current item: place a new one, move, turn, confirm, sell, return
  * it, paint the floor or a wall, or put a door into a wall. Placing, selling and painting are
- * told to the screen through RenovationSignal, which keeps the cost, and the room is saved.
+ * told to the screen through RenovationSignal, which keeps the cost, and the room is saved; the
+ * renters' rents are refreshed from it, and on leaving they are seated in the beds it holds.
  */
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
@@ -235,6 +236,9 @@ namespace Tiny
             oriData.slted = false;
             curRoom.ChangeState(RoomState.Norml);
             curRoom.SaveFurnitureData();
+            // 租客重新分到房间现有的床上
+            RoomDataManager.Instance.UpdateRoomData(curHouse.roomData);
+            RoomDataManager.Instance.ResetTenantBed(curRoom.roomId);
             if (hasTenantView)
             {
                 hasTenantView = false;
@@ -419,12 +423,11 @@ namespace Tiny
                 }
                 RenovationSignal.AddItemSignal.Dispatch(f.eId, f.itemConfig);
                 RenovationSignal.PlayParticleSignal.Dispatch(f.transform.position);
-                RenovationSignal.RefreshRenterDataSignal.Dispatch();
             }
             curFurniture = null;
             oriData.slted = false;
             curRoom.ChangeState(RoomState.Norml);
-            curRoom.SaveFurnitureData();
+            SaveAndRefreshRenters();
             RenovationSignal.RefreshFinenessSignal.Dispatch();
         }
 
@@ -441,12 +444,22 @@ namespace Tiny
                     RenovationSignal.BusinessWallSignal.Dispatch(false, f.eId, f.itemConfig.TypeId);
                 }
                 RenovationSignal.DelItemSignal.Dispatch(f.eId, f.itemConfig);
-                RenovationSignal.RefreshRenterDataSignal.Dispatch();
+                SaveAndRefreshRenters();
             }
             Destroy(f.gameObject);
             curFurniture = null;
             oriData.slted = false;
             curRoom.ChangeState(RoomState.Norml);
+        }
+
+        /// <summary>
+        /// 保存房间并更新房间数据，再按新的家具刷新租客的租金
+        /// </summary>
+        private void SaveAndRefreshRenters()
+        {
+            curRoom.SaveFurnitureData();
+            RoomDataManager.Instance.UpdateRoomData(curHouse.roomData);
+            RenovationSignal.RefreshRenterDataSignal.Dispatch();
         }
 
         /// <summary>

@@ -97,10 +97,17 @@ namespace Tiny.Gamelogic
 
             }
 
+            //经验条未显示时不飞经验
+            GameObject expInfo = GameObject.FindGameObjectWithTag("UIExp");
+            if (expInfo == null)
+            {
+                return;
+            }
+
             //发送经验滚动事件
             Singleton<SignalManager>.Instance.lockUpdateExp.Dispatch(true);
 
-            Vector3 exp_icon = GameObject.FindGameObjectWithTag("UIExp").transform.Find("Bg2").position;
+            Vector3 exp_icon = expInfo.transform.Find("Bg2").position;
 
             BattleManager.Instance.ExpFly(startPos, exp_icon, () => {
                 Debug.Log("------------------------- 经验动画播放完成");
