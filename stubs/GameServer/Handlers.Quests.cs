@@ -110,10 +110,14 @@ namespace GameServer
                 p.ActivitiesSent = true;
                 req.Push(Game.S2c_activityIndex, Activities(p));
             }
-            S2CQuestList reply = new S2CQuestList();
-            reply.questList.AddRange(p.Quests.Values);
-            reply.refreshNum = p.RefreshNum;
-            req.Reply(Game.QUEST_LIST, reply);
+            req.Reply(Game.QUEST_LIST, QuestList(p));
+        }
+
+        private static S2CQuestList QuestList(Player p)
+        {
+            S2CQuestList list = new S2CQuestList { refreshNum = p.RefreshNum };
+            list.questList.AddRange(p.Quests.Values);
+            return list;
         }
 
         private void OnQuestUpdate(Request req, C2SQuestUpdate msg)
@@ -224,9 +228,7 @@ namespace GameServer
             reply.resultData = Ok();
             reply.showItems.AddRange(Merged(items));
             req.Reply(Game.QUEST_COMPLETE_ACTION, reply);
-            S2CQuestList list = new S2CQuestList { refreshNum = p.RefreshNum };
-            list.questList.AddRange(p.Quests.Values);
-            req.Push(Game.QUEST_LIST, list);
+            req.Push(Game.QUEST_LIST, QuestList(p));
         }
 
         /// <summary>

@@ -235,9 +235,8 @@ namespace Tiny
             curFurniture = null;
             oriData.slted = false;
             curRoom.ChangeState(RoomState.Norml);
-            curRoom.SaveFurnitureData();
+            SaveRoom();
             // 租客重新分到房间现有的床上
-            RoomDataManager.Instance.UpdateRoomData(curHouse.roomData);
             RoomDataManager.Instance.ResetTenantBed(curRoom.roomId);
             if (hasTenantView)
             {
@@ -427,7 +426,8 @@ namespace Tiny
             curFurniture = null;
             oriData.slted = false;
             curRoom.ChangeState(RoomState.Norml);
-            SaveAndRefreshRenters();
+            SaveRoom();
+            RenovationSignal.RefreshRenterDataSignal.Dispatch();
             RenovationSignal.RefreshFinenessSignal.Dispatch();
         }
 
@@ -444,7 +444,8 @@ namespace Tiny
                     RenovationSignal.BusinessWallSignal.Dispatch(false, f.eId, f.itemConfig.TypeId);
                 }
                 RenovationSignal.DelItemSignal.Dispatch(f.eId, f.itemConfig);
-                SaveAndRefreshRenters();
+                SaveRoom();
+                RenovationSignal.RefreshRenterDataSignal.Dispatch();
             }
             Destroy(f.gameObject);
             curFurniture = null;
@@ -453,13 +454,12 @@ namespace Tiny
         }
 
         /// <summary>
-        /// 保存房间并更新房间数据，再按新的家具刷新租客的租金
+        /// 保存房间，租客用的房间数据随之更新
         /// </summary>
-        private void SaveAndRefreshRenters()
+        private void SaveRoom()
         {
             curRoom.SaveFurnitureData();
             RoomDataManager.Instance.UpdateRoomData(curHouse.roomData);
-            RenovationSignal.RefreshRenterDataSignal.Dispatch();
         }
 
         /// <summary>
