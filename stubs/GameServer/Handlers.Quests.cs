@@ -21,7 +21,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Tasks given from the start: the first principal task, and one of each other task row
+        /// Tasks given from the start: the first principal task, the daily tasks, and one of each other task row
         /// except develop, exhibition and quiz tasks (those come with their node, pavilion, quiz).
         /// </summary>
         private void InitQuests(Player p)
@@ -29,14 +29,44 @@ namespace GameServer
             foreach (TaskListConfig cfg in m_tables.Rows<TaskListConfig>())
             {
                 if (cfg.TaskType != TaskDevelop && cfg.TaskType != TaskExhibition &&
-                    cfg.TaskType != TaskQuestions && cfg.TaskType != TaskPrincipal)
+                    cfg.TaskType != TaskQuestions && cfg.TaskType != TaskPrincipal && cfg.TaskType != TaskDaily)
                 {
                     AddQuest(p, cfg.TypeId);
                 }
             }
+            DealDaily(p);
             NextPrincipal(p);
             p.RefreshDay = StallDay(Now);
             UpdateActivities(p);
+        }
+
+        /// <summary>
+        /// The player holds all daily rows but one, the lowest TypeIds not done, so that a refresh has a daily task to swap in.
+        /// </summary>
+        private void DealDaily(Player p)
+        {
+            List<TaskListConfig> daily = m_tables.Rows<TaskListConfig>().FindAll(c => c.TaskType == TaskDaily);
+            int held = daily.FindAll(c => Holds(p, c.TypeId)).Count;
+            foreach (TaskListConfig cfg in daily)
+            {
+                if (held < daily.Count - 1 && !Holds(p, cfg.TypeId) && !p.DoneTasks.Contains(cfg.TypeId))
+                {
+                    AddQuest(p, cfg.TypeId);
+                    held++;
+                }
+            }
+        }
+
+        private static bool Holds(Player p, int taskConfigId)
+        {
+            foreach (QuestData q in p.Quests.Values)
+            {
+                if (q.typeId == taskConfigId)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private QuestData AddQuest(Player p, int taskConfigId)
@@ -81,7 +111,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// On a new day the refresh count starts over and done daily tasks come back.
+        /// On a new day the refresh count starts over and done daily tasks are dealt again.
         /// </summary>
         private void NewDay(Player p)
         {
@@ -94,11 +124,12 @@ namespace GameServer
             p.RefreshNum = 0;
             foreach (TaskListConfig cfg in m_tables.Rows<TaskListConfig>())
             {
-                if (cfg.TaskType == TaskDaily && p.DoneTasks.Remove(cfg.TypeId))
+                if (cfg.TaskType == TaskDaily)
                 {
-                    AddQuest(p, cfg.TypeId);
+                    p.DoneTasks.Remove(cfg.TypeId);
                 }
             }
+            DealDaily(p);
         }
 
         private void OnQuestList(Request req, C2SQuestList msg)
@@ -263,12 +294,7 @@ namespace GameServer
                 List<TaskListConfig> choices = new List<TaskListConfig>();
                 foreach (TaskListConfig c in m_tables.Rows<TaskListConfig>())
                 {
-                    bool held = false;
-                    foreach (QuestData q in p.Quests.Values)
-                    {
-                        held |= q.typeId == c.TypeId;
-                    }
-                    if (c.TaskType == cfg.TaskType && !held && !p.DoneTasks.Contains(c.TypeId))
+                    if (c.TaskType == cfg.TaskType && !Holds(p, c.TypeId) && !p.DoneTasks.Contains(c.TypeId))
                     {
                         choices.Add(c);
                     }

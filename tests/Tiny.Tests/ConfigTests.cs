@@ -198,6 +198,8 @@ namespace Tiny.Tests
             Assert.All(config.GetDataList<DevelopPointConfig>(), p => Assert.Contains(97000, p.UnlockRewardId));
             // A research node's detail names what it unlocks (the third '#' part).
             Assert.All(config.GetDataList<DevelopUnlockConfig>(), u => Assert.False(string.IsNullOrWhiteSpace(u.Desc2) || string.IsNullOrWhiteSpace(u.Desc4)));
+            // The renovation's task button opens the list of a goal's first item, or of its item type where that is -1.
+            Assert.All(config.GetDataList<TaskBuildGoalConfig>(), g => Assert.NotEmpty(g.GoalItemID));
             // Fit-ups name two furniture positions of the house their apartment shows.
             foreach (BuildingDecorationConfig decoration in config.GetDataList<BuildingDecorationConfig>())
             {

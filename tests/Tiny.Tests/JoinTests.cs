@@ -45,7 +45,7 @@ namespace Tiny.Tests
 
         // A task claimed on the message screen's task tab: the Sure of its exp reward leaves the hidden exp bar
         // unlocked, and the tab opened again lists the server's quests, without the claimed task and with the next
-        // principal task.
+        // principal task, a bed to place, which a bed placed (the renovation left) marks done in the same session.
         [Fact]
         public void TaskClaimedOnTheTaskTabLeavesTheList()
         {
@@ -74,7 +74,72 @@ namespace Tiny.Tests
             PointerInput.Click(messages.taskBtn.gameObject);
             game.Wait(0.5f);
             Assert.Null(TaskItem(title));
-            Assert.Contains(tasks.taskList, t => t.id != task.id && ConfigManager.Instance.Get<TaskListConfig>(t.typeId).TaskType == (int)TaskType.Principal);
+            TaskData next = tasks.taskList.First(t => t.id != task.id && ConfigManager.Instance.Get<TaskListConfig>(t.typeId).TaskType == (int)TaskType.Principal);
+            MonoSingleton<UIManager>.Instance.Close<MessageContext>(true, true);
+
+            next.over = false; // as a player without a bed has it
+            RenovationView view = RoomTests.EnterHouse(game, 0);
+            Furniture bed = MonoSingleton<BuildManager>.Instance.curRoom.furnitureCtrlList.Find(f => f.itemConfig.ItemType == ItemType.Bed);
+            Furniture placed = bed == null ? RoomTests.Place(game, view, ConfigManager.Instance.GetDataList<BuildItemConfig>().First(c => c.ItemType == ItemType.Bed && c.Unlock == "0")) : null;
+            RoomTests.Exit(game, view);
+            Assert.True(next.over);
+            if (placed != null)
+            {
+                // sold again, for the other renovation tests' bed limit
+                view = RoomTests.EnterHouse(game, 0);
+                MonoSingleton<BuildManager>.Instance.curRoom.GetFurniture(placed.eId).OnPointerClick(null);
+                PointerInput.Click(view.transform.Find("SltFrame/Sell").gameObject);
+                game.Wait(1);
+                RoomTests.Exit(game, view);
+            }
+        }
+
+        // A daily task refreshed is replaced by a daily task not held, from 0, three times a day; the fourth is refused.
+        [Fact]
+        public void DailyTaskIsRefreshedThreeTimesADay()
+        {
+            Player.Game game = fixture.Game;
+            TaskSysManager tasks = Singleton<TaskSysManager>.Instance;
+            System.Func<List<int>> daily = () => tasks.taskList.Where(t => ConfigManager.Instance.Get<TaskListConfig>(t.typeId).TaskType == (int)TaskType.Daily).Select(t => t.typeId).ToList();
+            for (int i = 0; i < InitConfig.player_taskRefreshLimit; i++)
+            {
+                List<int> held = daily();
+                TaskData task = tasks.taskList.First(t => t.typeId == held[0]);
+                TaskSignal.RefreshTaskSignal.Dispatch(task.id);
+                game.Wait(1);
+                Assert.DoesNotContain(tasks.taskList, t => t.id == task.id);
+                TaskData fresh = tasks.taskList.Single(t => daily().Except(held).Contains(t.typeId));
+                Assert.Empty(fresh.progress);
+            }
+            TaskData last = tasks.taskList.First(t => t.typeId == daily()[0]);
+            TaskSignal.RefreshTaskSignal.Dispatch(last.id);
+            game.Wait(1);
+            Assert.Contains(last, tasks.taskList);
+        }
+
+        // The quiz started from the map's quiz HUD: its task, not answered yet, is not done and shows Go, which opens
+        // the quiz.
+        [Fact]
+        public void UnansweredQuizTaskGoesToTheQuiz()
+        {
+            Player.Game game = fixture.Game;
+            BattleServerSignal.EnterActivitySignal.Dispatch((int)ActivityType.QuestActivity);
+            game.Wait(1);
+            PointerInput.Click(Player.Game.Find("AppController/UIManager/MiddleCanvas/ActivityContext/ActivityView(Clone)/StartBtn"));
+            game.Wait(1);
+            TaskSignal.ApplyTaskSignal.Dispatch();
+            game.Wait(1);
+            TaskData quiz = Singleton<TaskSysManager>.Instance.taskList.Single(t => ConfigManager.Instance.Get<TaskListConfig>(t.typeId).TaskType == (int)TaskType.Questions);
+            Assert.False(quiz.over);
+            MessageView messages = MonoSingleton<UIManager>.Instance.Get<MessageContext>().GetView<MessageView>();
+            PointerInput.Click(messages.taskBtn.gameObject);
+            game.Wait(0.5f);
+            Transform item = TaskItem(ConfigManager.Instance.Get<TaskListConfig>(quiz.typeId).TaskTitle);
+            Assert.False(item.Find("Tips/Btn/Get").gameObject.activeSelf);
+            PointerInput.Click(item.Find("Tips/Btn/Goto").gameObject);
+            game.Wait(1);
+            Assert.Null(Object.FindObjectOfType<TaskView>());
+            Assert.Contains("Quiz host", game.Screen());
             MonoSingleton<UIManager>.Instance.Close<MessageContext>(true, true);
         }
 

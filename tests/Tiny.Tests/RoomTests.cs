@@ -28,7 +28,7 @@ namespace Tiny.Tests
         }
 
         // The main city's house box: the house of the n-th own-house row is picked (roof opened), then "Build".
-        private static RenovationView EnterHouse(Player.Game game, int house)
+        internal static RenovationView EnterHouse(Player.Game game, int house)
         {
             TaskListConfig task = ConfigManager.Instance.GetDataList<TaskListConfig>().Where(t => t.TaskType == 1 && t.LinkHouse != 0).ElementAt(house);
             MonoSingleton<MainCityManager>.Instance.OpenHouseRoof(task.LinkHouse);
@@ -67,7 +67,7 @@ namespace Tiny.Tests
             return furniture;
         }
 
-        private static void Exit(Player.Game game, RenovationView view)
+        internal static void Exit(Player.Game game, RenovationView view)
         {
             for (int i = 0; i < 2 && MonoSingleton<MainCityManager>.Instance.curMainCityState == MainCityStateEnum.Build; i++)
             {
@@ -119,8 +119,8 @@ namespace Tiny.Tests
         // StartRent in a furnished house the player owns (the apartment's, from the server's owned-house list): the
         // look-house screen brings a tenant for each free bed, offering a rent worked out from the house's BaseRent;
         // confirming each rents them into the free beds and returns to the main city, and StartRent is then hidden;
-        // the rent frame follows the furniture, a renter's bed can't be sold away, and the next login brings them back
-        // from the server, each in a bed of the room.
+        // the rent frame follows the furniture, a renter's bed can't be sold away (a login meanwhile finds the bed gone,
+        // the task button opens the beds), and the next login brings them back from the server, each in a bed of the room.
         [Fact]
         public void FurnishedHouseIsRentedOutThroughTheLookHouseScreen()
         {
@@ -170,11 +170,18 @@ namespace Tiny.Tests
             MonoSingleton<BuildManager>.Instance.curRoom.GetFurniture(rentedBed.Id).OnPointerClick(null);
             PointerInput.Click(view.transform.Find("SltFrame/Sell").gameObject);
             game.Wait(1);
+            RoomDataManager.Instance.MyDatas.Clear(); // as a new start's login finds the room, the renter still on the sold bed
+            RoomDataManager.Instance.InitData();
             Exit(game, view);
             Assert.Equal(MainCityStateEnum.Build, MonoSingleton<MainCityManager>.Instance.curMainCityState);
             Assert.Contains("你要让租客打地铺？", game.Screen());
             PointerInput.Click(Player.Game.Find("AppController/UIManager/UICanvasPopupBox/TipContext/TipView(Clone)/ConfirmView(Clone)/ConfirmBtn"));
-            Place(game, view, Item(c => c.ItemType == ItemType.Bed && c.Unlock == "0"));
+            PointerInput.Click(view.transform.Find("FunFrame/Task").gameObject);
+            game.Wait(0.2f);
+            PointerInput.Click(view.GetItemCard(Item(c => c.ItemType == ItemType.Bed && c.Unlock == "0").TypeId));
+            game.Wait(0.2f);
+            PointerInput.Click(view.GetConfirmGo());
+            game.Wait(1);
             Exit(game, view);
             Assert.Equal(MainCityStateEnum.MainCityIdle, MonoSingleton<MainCityManager>.Instance.curMainCityState);
 

@@ -113,7 +113,8 @@ namespace Tiny.Tests
         }
 
         // A card chest (as the card-chest ad pays it) unlocked, sped up to its end and opened: the card popup, hidden
-        // until then, shows the card of each of its pieces, with that card's own buff.
+        // until then, shows the card of each of its pieces, with that card's own buff; with the chest guide ended, its
+        // confirm brings no guide step.
         [Fact]
         public void OpenedCardChestShowsItsCards()
         {
@@ -121,6 +122,15 @@ namespace Tiny.Tests
             ChestView view = UIFrame.UIManager.Instance.Open<ChestContext>().GetView<ChestView>();
             view.Reveal();
             Assert.False(view.chestCardPopupBox.gameObject.activeSelf);
+            // The guide's wooden chest leaves the card popup hidden: 30005 goes on to 30006; then its last step, ended.
+            Singleton<ChestGuide>.Instance.Guide(30005);
+            fixture.Game.Wait(1);
+            TechnologyContext.Instance.OpenView<TechnologyView>();
+            Singleton<ChestGuide>.Instance.Guide(30009);
+            fixture.Game.Wait(0.5f);
+            UnityEngine.EventSystems.PointerInput.Click(Player.Game.Find("AppController/UIManager/UICanvasPopupBox/GuideContext/GuideClickArea(Clone)"));
+            fixture.Game.Wait(0.5f);
+            TechnologyContext.Instance.CloseView<TechnologyView>(false);
             Singleton<GlobalServer>.Instance.Req_C2SAdvertisingIncome(GameConst.AD_MAIN_TIME_LIMIT_GET_CHEST_TECHNOLOGY, 301002, 1);
             fixture.Game.Wait(1);
             BagBoxData box = chests.bagBoxDic.Values.Last(b => b.boxTypeId == 301002);
@@ -138,6 +148,9 @@ namespace Tiny.Tests
             // The card's line and its next level's each carry one sign before the value.
             Assert.EndsWith(" +" + TechnologyContext.Instance.GetBuffValueTex(1002), grid.Find("1002/Front/Info").GetComponent<UnityEngine.UI.Text>().text);
             Assert.StartsWith("下一级+", grid.Find("1002/BackInfo/InfoNext").GetComponent<UnityEngine.UI.Text>().text);
+            UnityEngine.EventSystems.PointerInput.Click(view.chestCardPopupBox.confirmBtn);
+            fixture.Game.Wait(0.5f);
+            Assert.DoesNotContain("Guide step 3000", fixture.Game.Screen());
             UIFrame.UIManager.Instance.Close<ChestContext>(true);
         }
 

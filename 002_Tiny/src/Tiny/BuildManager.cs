@@ -238,6 +238,7 @@ namespace Tiny
             SaveRoom();
             // 租客重新分到房间现有的床上
             RoomDataManager.Instance.ResetTenantBed(curRoom.roomId);
+            Singleton<TaskSysManager>.Instance.JudgeMainTask();
             if (hasTenantView)
             {
                 hasTenantView = false;

@@ -394,6 +394,7 @@ namespace Tiny.Gamelogic
                 view.scroll.enabled = true;
                 Singleton<GuideManager>.Instance.SwitchGuide(false);
                 Singleton<GuideManager>.Instance.SwitchGuideView(false);
+                Destroy();
             }
         }
     }

@@ -27,7 +27,9 @@ namespace Tiny.Gamelogic
                     if (roomData.Id == td.RoomId)
                     {
                         var goodsData = roomData.GetGoods(td.BedId);
-                        goodsData.RentedTenantId = td.ConfigData.TypeId;
+                        //床已卖掉的租客在离开装修时重新分床
+                        if (goodsData != null)
+                            goodsData.RentedTenantId = td.ConfigData.TypeId;
                     }
                 }
             }

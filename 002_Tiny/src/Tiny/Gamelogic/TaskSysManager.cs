@@ -555,9 +555,10 @@ namespace Tiny.Gamelogic
         void RefreshTaskCallback(cocosocket4unity.ByteBuf msg)
         {
             S2CQuestRefresh resp = ProtoUtil.Decode<S2CQuestRefresh>(msg);
+            int oriId = refreshIdList[0];
+            refreshIdList.RemoveAt(0);
             if (resp.resultData.result == 0)
             {
-                int oriId = refreshIdList[0];
                 int index = taskList.FindIndex((TaskData a) => { return a.id == oriId; });
                 if (index < 0)
                 {

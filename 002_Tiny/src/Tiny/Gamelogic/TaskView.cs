@@ -94,7 +94,7 @@ namespace Tiny.Gamelogic
         public int id;
         public int typeId;
         public int progressVal;
-        public byte[] progress { get { return System.Text.Encoding.Default.GetBytes(progressVal.ToString()); } set { int.TryParse(System.Text.Encoding.Default.GetString(value), out progressVal); } }
+        public byte[] progress { get { return progressVal == 0 ? new byte[0] : System.Text.Encoding.Default.GetBytes(progressVal.ToString()); } set { int.TryParse(System.Text.Encoding.Default.GetString(value), out progressVal); } }
         public bool over;
         public int time;
     }
