@@ -139,6 +139,7 @@ namespace HotFix_Project
 			data.progress = Encoding.Default.GetBytes("0");
 			Tiny.Singleton<TaskSysManager>.Instance.questTask = data;
 			Tiny.Singleton<TaskSysManager>.Instance.taskAllList.Add(data);
+			Tiny.Singleton<TaskSysManager>.Instance.taskList.Add(data);
 		}
 
 		public void EnterMainCityEvent()

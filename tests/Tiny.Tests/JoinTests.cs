@@ -117,8 +117,8 @@ namespace Tiny.Tests
             Assert.Contains(last, tasks.taskList);
         }
 
-        // The quiz started from the map's quiz HUD: its task, not answered yet, is not done and shows Go, which opens
-        // the quiz.
+        // The quiz started from the map's quiz HUD: its task, not answered yet, is listed once in the same session (and
+        // once in the next quest list), is not done and shows Go, which opens the quiz.
         [Fact]
         public void UnansweredQuizTaskGoesToTheQuiz()
         {
@@ -127,9 +127,8 @@ namespace Tiny.Tests
             game.Wait(1);
             PointerInput.Click(Player.Game.Find("AppController/UIManager/MiddleCanvas/ActivityContext/ActivityView(Clone)/StartBtn"));
             game.Wait(1);
-            TaskSignal.ApplyTaskSignal.Dispatch();
-            game.Wait(1);
-            TaskData quiz = Singleton<TaskSysManager>.Instance.taskList.Single(t => ConfigManager.Instance.Get<TaskListConfig>(t.typeId).TaskType == (int)TaskType.Questions);
+            System.Func<TaskData> listed = () => Singleton<TaskSysManager>.Instance.taskList.Single(t => ConfigManager.Instance.Get<TaskListConfig>(t.typeId).TaskType == (int)TaskType.Questions);
+            TaskData quiz = listed();
             Assert.False(quiz.over);
             MessageView messages = MonoSingleton<UIManager>.Instance.Get<MessageContext>().GetView<MessageView>();
             PointerInput.Click(messages.taskBtn.gameObject);
@@ -140,6 +139,9 @@ namespace Tiny.Tests
             game.Wait(1);
             Assert.Null(Object.FindObjectOfType<TaskView>());
             Assert.Contains("Quiz host", game.Screen());
+            TaskSignal.ApplyTaskSignal.Dispatch();
+            game.Wait(1);
+            Assert.Equal(quiz.id, listed().id);
             MonoSingleton<UIManager>.Instance.Close<MessageContext>(true, true);
         }
 
