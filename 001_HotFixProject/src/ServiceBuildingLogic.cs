@@ -328,6 +328,8 @@ namespace HotFix_Project
         private void SortOpen()
         {
             model.typesetting = -60;
+            noOrder = false;
+            noOrderTran.gameObject.SetActive(false);
 
             foreach( var data in model.buildingServiceDic.Values )
             {
