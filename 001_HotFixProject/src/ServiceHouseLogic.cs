@@ -190,7 +190,8 @@ namespace HotFix_Project
             int nPositionId = 0;
             if (model.reformingDic.ContainsKey(tenantId) && model.reformingDic[tenantId])
             {
-                nPositionId = ServiceServer.fitUpFurnDic[tenantId].nId;
+                if (ServiceServer.fitUpFurnDic.ContainsKey(tenantId))
+                    nPositionId = ServiceServer.fitUpFurnDic[tenantId].nId;
                 Debug.Log("改造房屋异常 model.reformingDic 已有租客id " + tenantId);
                 return;
             }
@@ -403,7 +404,7 @@ namespace HotFix_Project
                 }
                 else
                 {
-                    float addToPos = view.GetLvUpTitlePos() + model.showArea;
+                    float addToPos = -model.showArea - view.GetLvUpTitlePos();
                     view.SetLvUpTitlePos(0f, view.GetLvUpTitlePos() + addToPos);
                     foreach (LevelUpFrameData upFrame in model.lvUpframeList)
                         upFrame.tran.anchoredPosition =
