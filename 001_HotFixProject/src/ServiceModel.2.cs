@@ -944,7 +944,7 @@ namespace HotFix_Project
             if (upgradeConfig.LevelId != 0)
             {
                 BuildingUpgradeConfig nextLvConfig = buildingUpConfigDic[upgradeConfig.LevelId];
-				var unlock = GameData.Instance.playerInfo.level >= upgradeConfig.UnlockLevel;
+				var unlock = GameData.Instance.playerInfo.level >= nextLvConfig.UnlockLevel;
 				var unlockDevelop = UnlockDevelopTip(frame, nextLvConfig);
 				unlock &= unlockDevelop;
                 // 检查是否满足升级条件
@@ -956,7 +956,7 @@ namespace HotFix_Project
                 if (unlock)
                 {
                     frame.sltCost.text = Tools.MoneyChange(costVal);
-                    if (GameData.Instance.playerInfo.coin < costVal)
+                    if (!GameData.Instance.CheckMoney(costType, costVal))
 					{
 						frame.sltCost.color = new Color(0.8f, 0.2f, 0.2f, 1);
 					}
@@ -966,7 +966,7 @@ namespace HotFix_Project
 					}
 				}	
                 else
-                    frame.norLv.text = "等级 " + upgradeConfig.UnlockLevel;
+                    frame.norLv.text = "等级 " + nextLvConfig.UnlockLevel;
 
                 frame.lvUpBtn.onClick = (a, b) =>
                 {
