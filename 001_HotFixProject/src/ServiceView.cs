@@ -1027,7 +1027,7 @@ namespace HotFix_Project
                         var buildingData = model.serverBuildingDataList.Find(a => a.buildingId == service.buildingId);
                         if (buildingData == null) break;
                         var dr = model.buildingUpConfigDic[buildingData.lvId];
-                        if (!dr.UnlockServiceId.Contains(service.demandConfId.ToString())) break;
+                        if (System.Array.IndexOf(dr.UnlockServiceId.Split(','), service.demandConfId.ToString()) < 0) break;
                         if (model.redPotDic.ContainsKey(service.buildingId))
                         {
                             model.redPotDic[service.buildingId].hasService = true;
@@ -1103,7 +1103,7 @@ namespace HotFix_Project
                             else if (service.state == 0)
                             {
                                 var buildDr = model.buildingUpConfigDic[buildingData.lvId];
-                                if (!buildDr.UnlockServiceId.Contains(service.demandConfId.ToString())) break;
+                                if (System.Array.IndexOf(buildDr.UnlockServiceId.Split(','), service.demandConfId.ToString()) < 0) break;
                                 if (service.buildingId == buildingData.buildingId) model.redPotDic[buildingData.buildingId].hasService = true;
                                 break;
                             }
