@@ -120,18 +120,26 @@ namespace BelriLix
 
             // The first missing path stops the loop and returns false with earlier files already
             // written; for a, b, c with b missing, the archive holds only a.
-            for (int i = 0; i < filesToZip.Length; i++)
+            try
             {
-                string fileToZip = filesToZip[i];
-                if (!File.Exists(fileToZip))
+                for (int i = 0; i < filesToZip.Length; i++)
                 {
-                    zipStream.Finish();
+                    string fileToZip = filesToZip[i];
+                    if (!File.Exists(fileToZip))
+                    {
+                        zipStream.Finish();
 
-                    zipStream.Close();
-                    return false;
+                        zipStream.Close();
+                        return false;
+                    }
+                    else
+                        ZipFile(zipStream, crc32, fileToZip);
                 }
-                else
-                    ZipFile(zipStream, crc32, fileToZip);
+            }
+            catch
+            {
+                zipStream.Close();
+                throw;
             }
 
             zipStream.Finish();
