@@ -15,6 +15,11 @@ public class CubeSelect : MonoBehaviour
         EasyTouch.On_SimpleTap += On_SimpleTap;
     }
 
+    void OnDisable()
+    {
+        EasyTouch.On_SimpleTap -= On_SimpleTap;
+    }
+
     void OnDestroy()
     {
         EasyTouch.On_SimpleTap -= On_SimpleTap;
