@@ -3,7 +3,8 @@
 // name registered with AndroidJavaClass.Register(name, type) is served by that C# type: the
 // constructor builds an instance, Call/Get/Set reach its public instance methods, fields and
 // properties by name, CallStatic/GetStatic its static ones. Plain C# objects the
-// stand-in returns come back wrapped in an AndroidJavaObject.
+// stand-in returns come back wrapped in an AndroidJavaObject. There is no JNI reference to
+// release, so Dispose does nothing.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +12,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         static readonly Dictionary<string, Type> standIns = new Dictionary<string, Type>();
 
@@ -30,6 +31,10 @@ namespace UnityEngine
         {
             this.target = target;
             standInType = target.GetType();
+        }
+
+        public void Dispose()
+        {
         }
 
         internal static void RegisterStandIn(string className, Type standIn)

@@ -124,10 +124,10 @@ namespace FenvaDex.Union
         /// </summary>
         public override void OnEventV3(string label, string paramJson)
         {
-            var appLogManagerClass = new AndroidJavaClass("com.ss.union.game.sdk.core.applog.AppLogManager");
-            var appLogManager =
-                appLogManagerClass.CallStatic<AndroidJavaObject>("getInstance");
-            appLogManager.Call("onEventV3", label, paramJson);
+            using (var appLogManagerClass = new AndroidJavaClass("com.ss.union.game.sdk.core.applog.AppLogManager"))
+            using (var appLogManager =
+                appLogManagerClass.CallStatic<AndroidJavaObject>("getInstance"))
+                appLogManager.Call("onEventV3", label, paramJson);
         }
 
         public override string GetDid()
