@@ -184,6 +184,10 @@ namespace FenvaDex.Union
             {
                 if (lgAndroidBannerAd != null) 
                 {
+                    if (lgAndroidBannerAd.androidBannerAd != null)
+                    {
+                        lgAndroidBannerAd.androidBannerAd.Call("destroy");
+                    }
                     lgAndroidBannerAd.androidBannerAd = ad;
                     if (lgAndroidBannerAd.OnBannerAdLoaded != null)
                     {
