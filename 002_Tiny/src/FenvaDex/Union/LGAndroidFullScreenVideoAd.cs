@@ -119,6 +119,7 @@ namespace FenvaDex.Union
             {
                  // 全屏广告 素材加载完成的回调。
                 if (fullScreenVideoAd == null) return;
+                if (fullScreenVideoAd.androidFullScreenAd != null) fullScreenVideoAd.androidFullScreenAd.Call("destroy");
                 fullScreenVideoAd.androidFullScreenAd = ad;
                 if (fullScreenVideoAd != null && fullScreenVideoAd.OnFullScreenVideoAdLoaded != null)
                 {
