@@ -29,7 +29,13 @@ namespace FenvaDex.Union {
                     adLoadListener = new RewardVideoAdLoadCallback(this);
                     var activity = LGAndroidCoreObjectFactory.GetActivity();
                     LGAndroidAdObjectFactory.GetMediationAdService().Call("loadRewardVideoAd", activity, CSharpParamsToAndroidJavaObjectHelper.MediationRewardVideoAdDTO(rewardVideoAdRequestParams), adLoadListener);
-                } catch (Exception) {
+                } catch (Exception e) {
+                    Log.E("loadRewardVideoAd failed: " + e);
+                    if (OnLoadError != null) {
+                        UnityDispatcher.PostTask(() => {
+                            OnLoadError(-1, e.Message);
+                        });
+                    }
                 }
             });
             LGAndroidCoreObjectFactory.GetActivity().Call("runOnUiThread", runnable);
@@ -43,7 +49,14 @@ namespace FenvaDex.Union {
                         androidRewardVideoAd.Call("setInteractionCallback", adInteractionListener);
                         var activity = LGAndroidCoreObjectFactory.GetActivity();
                         androidRewardVideoAd.Call("showRewardVideoAd", activity);
-                    } catch (Exception)   {}
+                    } catch (Exception e)   {
+                        Log.E("showRewardVideoAd failed: " + e);
+                        if (OnVideoError_Interaction != null) {
+                            UnityDispatcher.PostTask(() => {
+                                OnVideoError_Interaction();
+                            });
+                        }
+                    }
                 });
                 LGAndroidCoreObjectFactory.GetActivity().Call("runOnUiThread", runnable);
             } else {
