@@ -119,6 +119,14 @@ namespace FenvaDex.Union {
 						CSharpParamsToAndroidJavaObjectHelper.MediationSplashAdDTO(requestParams), adLoadListener);
 				} catch (Exception e) {
 					Log.E(TAG_BANNER + "_LoadSplashAd exception " +e);
+					if (OnLoadError != null) {
+						string message = e.Message;
+						UnityDispatcher.PostTask(() => {
+							if (OnLoadError != null) {
+								OnLoadError(-1, message);
+							}
+						});
+					}
 				}
 			});
 			LGAndroidCoreObjectFactory.GetActivity().Call("runOnUiThread", runnable);
