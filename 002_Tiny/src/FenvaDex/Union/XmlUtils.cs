@@ -31,6 +31,7 @@ namespace FenvaDex.Union {
 			settings.IgnoreWhitespace = true;
 			settings.IgnoreComments = true;
 			XmlReader reader = XmlReader.Create(filePath, settings);
+			try {
 			xmlDocument.Load(reader);
 			XmlNode root = xmlDocument.SelectSingleNode(rootNode);
 			if (root != null) {
@@ -68,7 +69,9 @@ namespace FenvaDex.Union {
 				}
 			}
 
-			reader.Close();
+			} finally {
+				reader.Close();
+			}
 			XmlWriteToFile(xmlDocument, filePath);
 		}
 
