@@ -130,7 +130,7 @@ public class MonsterData : IEntityData,IRuningData
     }
     public bool IsDeath()
     {
-        return Hp == 0;
+        return Hp <= 0;
     }
 
     /// <summary>
