@@ -14,6 +14,11 @@ public class MutliFingersScreenTouch : MonoBehaviour
         EasyTouch.On_TouchStart += On_TouchStart;
     }
 
+    void OnDisable()
+    {
+        EasyTouch.On_TouchStart -= On_TouchStart;
+    }
+
     void OnDestroy()
     {
         EasyTouch.On_TouchStart -= On_TouchStart;
