@@ -796,7 +796,7 @@ namespace Tiny.AB
 
         public static long GetCRC32(string str)
         {
-            str = str.ToLower();
+            str = str.ToLowerInvariant();
             Crc32 crc32 = new Crc32();
             byte[] crcByte = Encoding.Default.GetBytes(str);
             crc32.Update(crcByte);
