@@ -257,6 +257,10 @@ namespace Tiny.AB
         public AssetBundle LoadBundleFromCache(long id)
         {
             BundleConfigData data = GetBundleConfigData(id);
+            if (data == null)
+            {
+                return null;
+            }
 
             data.ReadData();
             return data.Bundle;
@@ -264,6 +268,10 @@ namespace Tiny.AB
         public T LoadAssetFromCache<T>(long id) where T : UnityEngine.Object
         {
             AssetConfigData asset = GetAssetConfigData(id);
+            if (asset == null)
+            {
+                return null;
+            }
             asset.ReadData<T>();
             return (T)asset.Asset;
         }
