@@ -186,9 +186,9 @@ namespace Tiny.AI
             if (Routing.Instance.IsRouting(startObj, endObj, mapArray))
             {
                 returnList.AddRange(Routing.Instance.GetRoute());
-                // The same list instance is both returned and handed to the coroutine, which
-                // clears it after stepping through it, about 0.05 s per tile later.
-                MoveBall(returnList);
+                // The coroutine gets its own copy of the route, which it clears after stepping
+                // through it, about 0.05 s per tile later.
+                MoveBall(new List<RoutingObject>(returnList));
             }
             else
             {
