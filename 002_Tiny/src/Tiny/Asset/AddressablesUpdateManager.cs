@@ -57,6 +57,7 @@ namespace Tiny.Asset
                     }
 
                     Debug.Log("download catalog finish " + updateHandle.Status.ToString());
+                    Addressables.Release(updateHandle);
                     AddressablesUpdateSignal.WordsSignal.Dispatch($"校对文件更新完毕");
                 }
                 else
@@ -107,7 +108,10 @@ namespace Tiny.Asset
                 yield return null;
             }
 
-            AddressablesUpdateSignal.WordsSignal.Dispatch($"资源更新完毕");
+            if (download.Status == AsyncOperationStatus.Succeeded)
+                AddressablesUpdateSignal.WordsSignal.Dispatch($"资源更新完毕");
+            else
+                Debug.LogError("download dependencies failed " + download.OperationException);
             Addressables.Release(download);
             completeAction?.Invoke();
         }
