@@ -254,6 +254,7 @@ Debug.LogWarning("触发特殊需求，tenantId="+tenantId+" extraDemand="+next.
 				var h = GetHouse2D (aList[i].TypeId);
 				if (h == null) {
 					Debug.LogError ("找不到建筑,typeId="+aList [i].TypeId + " BattleMananger is Init="+isInit);
+					continue;
 				}
 				if (!h.unLock&&GameData.Instance.playerInfo.level>=aList[i].UnlockLevel) {
 					h.transform.gameObject.SetActive (true);
