@@ -52,6 +52,11 @@ namespace Tiny.Config
                 config.Id = jsonObject["Id"].AsInt;
             }
 
+            if (jsonObject.ContainsKey("PlayerLevel"))
+            {
+                config.PlayerLevel = jsonObject["PlayerLevel"].AsInt;
+            }
+
             config.LevelExpCost = new SortedDictionary<int, int>();
             if (jsonObject.ContainsKey("LevelExpCost"))
             {
