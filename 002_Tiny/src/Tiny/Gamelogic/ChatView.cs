@@ -101,6 +101,7 @@ namespace Tiny.Gamelogic
             curMessage = messageUi;
 
             name.text = messageUi.tenantConfig.Name;
+            messageInfo?.UpdateSignal.RemoveListener(OnChatDataChange);
             messageInfo = messageUi.messageInfo;
             messageInfo.hasRead = true;
             messageUi.red.SetActive(false);
@@ -430,6 +431,8 @@ namespace Tiny.Gamelogic
             AddChat(new SingleMessageInfo(option.messageConfig.TypeId, false));
             messageInfo.AddMessage(false, option.messageConfig);
             AddTenantReply(option.messageConfig);
+
+            TaskSignal.UpdateDailyTaskSignal.Dispatch(DailyTaskType.Chat);
         }
     }
 }
