@@ -216,8 +216,10 @@ namespace Tiny.Gamelogic
             Debug.LogFormat("[ChestManager] 返回添加解锁宝箱操作 result = {0}, errorCode = {1}", data.resultData.result, data.resultData.errorCode);
             //添加后刷新宝箱列表，获取最新的解锁时间
             Req_C2SUnlockBoxList();
-            Singleton<SignalManager>.Instance.UnlockChestSuccess.Dispatch();
-            AudioManager.Instance.PlayEffect("technology_unlockbox");
+            if (msg.Failed == 0) {
+                Singleton<SignalManager>.Instance.UnlockChestSuccess.Dispatch();
+                AudioManager.Instance.PlayEffect("technology_unlockbox");
+            }
         }
 
         private void Resp_S2CBoxUnlockSpeedUp(ByteBuf msg)
