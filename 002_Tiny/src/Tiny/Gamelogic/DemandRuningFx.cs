@@ -67,6 +67,15 @@ namespace Tiny.Gamelogic
             m_cd.SetVector("_Area", m_area);
         }
 
+        void OnDestroy()
+        {
+            if (null != m_cd)
+            {
+                Destroy(m_cd);
+                m_cd = null;
+            }
+        }
+
         void Update()
         {
             if (m_cdEnd)
