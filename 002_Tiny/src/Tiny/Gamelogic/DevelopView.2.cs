@@ -442,6 +442,7 @@ namespace Tiny.Gamelogic
             if (m_fxNode != null)
             {
                 m_fxNode.gameObject.SetActive(false);
+                m_fxNode = null;
             }
         }
 
