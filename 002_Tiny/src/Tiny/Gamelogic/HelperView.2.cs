@@ -158,6 +158,7 @@ namespace Tiny.Gamelogic
             Tiny.Battle.BattleServerSignal.onBuildUnLock.RemoveListener(BuildingEvent);
             HelperSignal.RentOvreSignal.RemoveListener(RentEvent);
             Tiny.Battle.BattleServerSignal.onCompleteWithRemoveTenant.RemoveListener(OverServiceEvent);
+            HelperSignal.CloseTenantViewSignal.RemoveListener(CloseFingerEvent);
         }
 
         /// <summary>
