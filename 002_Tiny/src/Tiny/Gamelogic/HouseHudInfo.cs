@@ -23,7 +23,7 @@ namespace Tiny.Gamelogic
             this.key = keyInfo;
             this.obj = go;
             this.runTimeData = data;
-            this.matCD = new Material(obj.transform.Find("CD").GetComponent<MeshRenderer>().material);
+            this.matCD = obj.transform.Find("CD").GetComponent<MeshRenderer>().material;
             obj.transform.Find("CD").GetComponent<MeshRenderer>().material = matCD;
             matCD.SetVector("_Area", new Vector4(-9999999, -9999999, 9999999, 9999999));
             this.icon = obj.transform.Find("Icon").GetComponent<Image>();
