@@ -172,6 +172,7 @@ namespace Tiny.Gamelogic
             }
             else
             {
+                isRefreshing = true;
                 TenantDataManager.Instance.ReflashLookHouseTenants(MainCityManager.Instance.curHouse.containRoom, fragData);
             }
         }
