@@ -97,6 +97,7 @@ namespace Tiny.Gamelogic
                 if (delayUpdateGoldTime <= 0f)
                 {
                     isLockUpdateGold = false;
+                    PlayGoldAnim();
                 }
             }
 
@@ -245,8 +246,7 @@ namespace Tiny.Gamelogic
                 playerLevel.text = Singleton<GameData>.Instance.playerInfo.level.ToString();
                 if (curMainCityExpModel != null)
                 {
-                    playerLevelBar.fillAmount = (float)curMainCityExpModel.curLevelExp / (float)curMainCityExpModel.curLevelFullExp;
-                    playerExp.text = curMainCityExpModel.curLevelExp + "/" + curMainCityExpModel.curLevelFullExp;
+                    UpdateExp(curMainCityExpModel);
                 }
             }
             else
