@@ -111,6 +111,10 @@ namespace Tiny.Gamelogic
                         {
                             unLockActionQueue.Dequeue()?.Invoke();
                         }
+                        else
+                        {
+                            levelUpAction?.Invoke();
+                        }
                     };
                 });
             }
@@ -168,7 +172,15 @@ namespace Tiny.Gamelogic
         private S2CShowItems resp;
         private void ShowRemardView(ByteBuf msg)
         {
-            resp = Tiny.Network.ProtoUtil.Decode<S2CShowItems>(msg);
+            var newResp = Tiny.Network.ProtoUtil.Decode<S2CShowItems>(msg);
+            if (resp != null && resp.showItems != null && newResp.showItems != null)
+            {
+                resp.showItems.AddRange(newResp.showItems);
+            }
+            else
+            {
+                resp = newResp;
+            }
             if (openTrade)
             {
                 return;
