@@ -441,7 +441,7 @@ namespace Tiny.Gamelogic
                         break;
                     //涂漆任务
                     case (int)TaskBuildTargetType.ChangePaint:
-                        if (!buyItem)
+                        if (!buyItem && target.config.GoalItemType.Equals(ItemType.BrushWall))
                         {
                             foreach (var paintId in paintData.paintIds)
                             {
@@ -497,7 +497,10 @@ namespace Tiny.Gamelogic
                 frame.sizeDelta = new Vector2(frame.sizeDelta.x, 153 + totalTaskCount * highSize);
             }
             arrowAniTran.gameObject.SetActive(!MonoSingleton<BuildManager>.Instance.allOver);
-            arrowAniTran.anchoredPosition = new Vector2(taskList[0].text.preferredWidth + 85 - xHalfSize, -highSize);
+            if (taskList.Count > 0)
+            {
+                arrowAniTran.anchoredPosition = new Vector2(taskList[0].text.preferredWidth + 85 - xHalfSize, -highSize);
+            }
         }
 
         //任务目标判断
@@ -596,6 +599,7 @@ namespace Tiny.Gamelogic
             if (!paintDataDic.ContainsKey(wallId))
             {
                 Debug.Log("删除墙体记录异常");
+                return;
             }
             TaskPaintData removeData = paintDataDic[wallId];
             TaskPaintData newData = new TaskPaintData();
