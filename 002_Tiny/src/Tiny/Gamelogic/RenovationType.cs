@@ -99,6 +99,7 @@ namespace Tiny.Gamelogic
         private int totalBase;
         private int totalAddition;
         private int cacheAddition;
+        private bool cacheAdditionSet;
         private Transform renterTran;
         private Transform renterContentTran;
         private ResourceLoader loader;
@@ -197,8 +198,9 @@ namespace Tiny.Gamelogic
                 totalAddition += list[step].SatisfactionRent;
                 step++;
             }
-            if (cacheAddition == 0)
+            if (!cacheAdditionSet)
             {
+                cacheAdditionSet = true;
                 cacheAddition = totalAddition;
             }
             else
