@@ -134,7 +134,7 @@ namespace Tiny.Gamelogic
                 obj.transform.Find("Icon").GetComponent<Image>().sprite = itemCfg.iconSprite;
                 obj.transform.Find("Num").GetComponent<Text>().text = Tools.MoneyChange(itemInfo.count);
                 itemList.Add(obj);
-                itemDic.Add(itemInfo.itemConfigId ,obj);
+                itemDic[itemInfo.itemConfigId] = obj;
             }
         }
 
