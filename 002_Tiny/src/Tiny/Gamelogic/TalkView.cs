@@ -663,7 +663,7 @@ namespace Tiny.Gamelogic
                     }
                 }
 
-                Transform personTran = content.transform.Find(tradePerson.personnelId.ToString());
+                Transform personTran = tradePerson != null ? content.transform.Find(tradePerson.personnelId.ToString()) : null;
                 if (personTran != null)
                 {
                     AudioManager.Instance.PlayEffect("cg_runerrands_unlock");
