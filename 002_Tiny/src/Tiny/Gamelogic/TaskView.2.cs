@@ -409,6 +409,7 @@ namespace Tiny.Gamelogic
         private void GetRewardCallback(int id)
         {
             RecoveryPrefab(id);
+            emptyTip.SetScale(taskList.Count==0);
             TypeSettingHigh();
         }
 
