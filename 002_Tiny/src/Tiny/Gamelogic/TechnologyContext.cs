@@ -160,6 +160,7 @@ namespace Tiny.Gamelogic
         /// </summary>
         private void OnLoginEnd()
         {
+            cardInfoRecordDic.Clear();
             if (File.Exists(savePath + "/" + Singleton<GameData>.Instance.playerInfo.name + "/CardInfoRecord.txt"))
             {
                 string s = File.ReadAllText(savePath + "/" + Singleton<GameData>.Instance.playerInfo.name + "/CardInfoRecord.txt");
