@@ -114,6 +114,7 @@ namespace Tiny.Gamelogic
             {
                 m_tdsView[j].Dispose();
             }
+            m_tdsView.Clear();
             LoadView();
         }
 
