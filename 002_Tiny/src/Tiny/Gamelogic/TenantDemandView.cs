@@ -164,6 +164,7 @@ namespace Tiny.Gamelogic
                 m_moveOk = true;
                 LoadTenantList2();
                 m_showIndex = rightIndex;
+                m_goDemandButton = righttnv.GetGoDemandButton();
                 if (m_allTenantViews.Count > 2)
                 {
                     SetRightItem();
@@ -189,6 +190,7 @@ namespace Tiny.Gamelogic
                 m_moveOk = true;
                 LoadTenantList2();
                 m_showIndex = leftIndex;
+                m_goDemandButton = lefttnv.GetGoDemandButton();
                 if (m_allTenantViews.Count > 2)
                 {
                     SetLeftItem();
