@@ -33,7 +33,7 @@ namespace Tiny.Gamelogic
                     data.ShowUI = true;
                     Singleton<SignalManager>.Instance.TenantHeadGoodsUI.Dispatch(td, uiPostion, td.CurGoods, true);
                 }
-                else if (!data.ShowUI)
+                else if (!data.ShowUI && (td.E.Has<CTenantWalk>() || td.E.Has<CTenantFoodWalk>() || td.E.Has<CTenantLooking>()))
                 {
                     data.ShowUI = true;
                     Singleton<SignalManager>.Instance.TenantHeadGoodsUI.Dispatch(td, uiPostion, td.CurGoods, true);
@@ -46,6 +46,7 @@ namespace Tiny.Gamelogic
             }
             if (td.CurGoods == null || (!(td.E.Has<CTenantWalk>() || td.E.Has<CTenantFoodWalk>() || td.E.Has<CTenantLooking>())))
             {
+                data.ShowUI = false;
                 Singleton<SignalManager>.Instance.TenantHeadUIDelete.Dispatch(td);
             }
         }
