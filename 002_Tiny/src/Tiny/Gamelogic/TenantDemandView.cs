@@ -32,6 +32,15 @@ namespace Tiny.Gamelogic
             Singleton<SignalManager>.Instance.SetPlayerInfoTop.Dispatch();
         }
 
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+            for (int i = 0; i < m_allTenantViews.Count; i++)
+            {
+                m_allTenantViews[i].Release();
+            }
+        }
+
         protected override void OnInitialize()
         {
             base.OnInitialize();

@@ -283,7 +283,7 @@ namespace Tiny.Gamelogic
 
             ///观看广告的倍数
             var adConfig = Singleton<ConfigManager>.Instance.Get<AdConfig>(11401);
-            var awar = (int) (count * float.Parse(adConfig.Reward)) ;
+            var awar = (int) (count * float.Parse(adConfig.Reward, System.Globalization.CultureInfo.InvariantCulture)) ;
 
             var adMoney = awar + Money;
             AdMoney = adMoney;
@@ -949,6 +949,11 @@ namespace Tiny.Gamelogic
                 var curr = m_lookAdButton.Find("Image (1)");
                 Singleton<EffectManager>.Instance.GoldFly(curr.position);
             }
+        }
+
+        public void Release()
+        {
+            Utility.MonoSingleton<AdManager>.Instance.adCloseCallback -= OnAdClose;
         }
 
         void Closed()
