@@ -103,14 +103,18 @@ namespace Tiny.Gamelogic
                 frame.tran.gameObject.SetActive(false);
                 frame.backBtn.onClick = null;
             };
-            // Back-area clicks count as confirm only when allowed; otherwise backBtn keeps its
-            // current onClick, which the closing handler sets to null.
+            // Back-area clicks count as confirm only when allowed; otherwise backBtn's onClick
+            // is cleared.
             if (data.backClickable)
             {
                 frame.backBtn.onClick = (GameObject obj) =>
                 {
                     data.confirmAction();
                 };
+            }
+            else
+            {
+                frame.backBtn.onClick = null;
             }
             frame.titleText.text = data.title;
             frame.contentText.text = data.content;
