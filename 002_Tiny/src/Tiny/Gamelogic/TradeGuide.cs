@@ -82,6 +82,7 @@ namespace Tiny.Gamelogic
             }
             else
             {
+                SignalManager.Instance.TradeStageBtnClick.RemoveListener(OnTradeStageBtnClick);
                 Debug.Log("数据不存在，跳到下一步" + GuideId.stepFive_50003);
                 Guide(GuideId.stepFive_50003);
             }
@@ -122,6 +123,7 @@ namespace Tiny.Gamelogic
             }
             else
             {
+                SignalManager.Instance.TradeAddPersonClick.RemoveListener(OnTradeAddPersonClick);
                 Debug.Log("数据不存在，跳到下一步" + GuideId.stepFive_50004);
                 Guide(GuideId.stepFive_50004);
             }
@@ -185,6 +187,7 @@ namespace Tiny.Gamelogic
             }
             else
             {
+                UIManager.Instance.clickEvent.RemoveListener(OnTradeGuide50005Click2);
                 Debug.Log("数据不存在，跳到下一步" + GuideId.stepFive_50006);
                 Guide(GuideId.stepFive_50006);
             }
@@ -217,6 +220,7 @@ namespace Tiny.Gamelogic
             }
             else
             {
+                UIManager.Instance.clickEvent.RemoveListener(OnTradeGuide50006Click2);
                 GuideManager.Instance.SwitchGuide(false);
                 GuideManager.Instance.SwitchGuideView(false);
             }
