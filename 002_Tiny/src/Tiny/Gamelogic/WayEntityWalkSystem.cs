@@ -43,7 +43,8 @@ namespace Tiny.Gamelogic
             }
 
             data.PointIndex = minIndex;
-            data.TargetSqlDist = (float)Math.Sqrt(wd.ConfigData.MoveSpeed / 30f);
+            float frameStep = wd.ConfigData.MoveSpeed / 30f;
+            data.TargetSqlDist = Mathf.Max((float)Math.Sqrt(frameStep), frameStep * frameStep);
 
             CWayEntityClip wayEntityClip = data.Entity.Get<CWayEntityClip>();
             wayEntityClip.NextClip = ClipHash.Walk;
