@@ -74,6 +74,7 @@ namespace Tiny
 
             if (Singleton<GameData>.Instance.playerInfo == null) {
                 Debug.Log("[GlobalServer] 注意!!! playerInfo为空!!!");
+                return;
             }
 
             for (int i = 0; i < msg2c.resData.Count; i++) {
