@@ -85,7 +85,7 @@ namespace Tiny.MVCS
             T contextView = Open<T>(contextName);
             contextView.gameObject.transform.SetParent(parent, false);
             contextView.gameObject.transform.localPosition = localPos;
-            contextView.gameObject.transform.rotation = localRot;
+            contextView.gameObject.transform.localRotation = localRot;
             return contextView;
         }
 
