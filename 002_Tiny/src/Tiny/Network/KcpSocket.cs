@@ -93,8 +93,14 @@ namespace Tiny.Network
             {
                 Runing = false;
                 DisConnect();
-                m_revList.Clear();
-                m_revHeartList.Clear();
+                lock (m_revlock)
+                {
+                    m_revList.Clear();
+                }
+                lock (m_revHeartlock)
+                {
+                    m_revHeartList.Clear();
+                }
             }
         }
 
