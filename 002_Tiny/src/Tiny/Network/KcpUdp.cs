@@ -184,7 +184,7 @@ namespace Tiny.Network
                 }
             }
 
-            now = (int)DateTime.Now.Ticks;
+            now = Environment.TickCount;
 
             if(m_needUpdate || now >= m_kcp.GetNextUpdate())
             {
