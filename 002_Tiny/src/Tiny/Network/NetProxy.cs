@@ -262,6 +262,8 @@ namespace Tiny.Network
             int bufType = msg.BufType;
             int clientBufNo = msg.ClientBufNo;    //需要回推的流水号
             //处理接收服务器
+            lock (m_sndBuffs)
+            {
             if (bufNo > 0)
             {
                 if (m_rcvServerAllBuffNos.ContainsKey(bufNo))
@@ -281,6 +283,7 @@ namespace Tiny.Network
             if (clientBufNo > 0)
             {
                 m_rcvAckBuffNos.Add(clientBufNo);//记录回推的流水号
+            }
             }
 
             //触发消息回调
@@ -313,15 +316,21 @@ namespace Tiny.Network
 
         protected void DeadLink()
         {
-            if (!m_theadEvents.Contains(0))
+            lock (m_theadEvents)
             {
-                m_theadEvents.Add(0);           //处理DeadLink事件
+                if (!m_theadEvents.Contains(0))
+                {
+                    m_theadEvents.Add(0);           //处理DeadLink事件
+                }
             }
             State = NetInState.None;//改变为未连接状态,以免出现幽灵消息
-            m_sndBuffs.Clear();     //清空发送消息列表
-            m_rcvAckBuffNos.Clear();//清空需要服务器回复的发送消息流水号
-            //清空接收服务器流水号缓存列表
-            m_rcvServerAllBuffNos.Clear();
+            lock (m_sndBuffs)
+            {
+                m_sndBuffs.Clear();     //清空发送消息列表
+                m_rcvAckBuffNos.Clear();//清空需要服务器回复的发送消息流水号
+                //清空接收服务器流水号缓存列表
+                m_rcvServerAllBuffNos.Clear();
+            }
 
             int removeValue;
             while (RcvServerPartBuffNos.TryDequeue(out removeValue))
@@ -412,13 +421,16 @@ namespace Tiny.Network
                 ExitConnect();
             }
 
-            if (m_theadEvents.Contains(0))
+            lock (m_theadEvents)
             {
-                if (OnDeadLink != null)
+                if (m_theadEvents.Contains(0))
                 {
-                    OnDeadLink();               //发生断线事件
+                    if (OnDeadLink != null)
+                    {
+                        OnDeadLink();               //发生断线事件
+                    }
+                    m_theadEvents.Remove(0);
                 }
-                m_theadEvents.Remove(0);
             }
         }
 
@@ -429,6 +441,8 @@ namespace Tiny.Network
 
         protected void UpdateSendBuff(float frameDelta, Action<ByteBuf> send)
         {
+            lock (m_sndBuffs)
+            {
             //删除已收到确认的消息
             if (m_rcvAckBuffNos.Count > 0)
             {
@@ -496,9 +510,12 @@ namespace Tiny.Network
                 }
 
             }
+            }
         }
         public void RemoveSendBuff(int msgType)
         {
+            lock (m_sndBuffs)
+            {
             for (int i = m_sndBuffs.Count - 1; i >= 0; i--)
             {
                 SendBuff tmp = m_sndBuffs[i];
@@ -507,6 +524,7 @@ namespace Tiny.Network
                     m_sndBuffs.RemoveAt(i);
                     Debug.Log("NetProxy.RemoveSendBuff " + DateTime.Now.ToString("HH:mm:ss") + " 删除已收到回推的消息 流水号 " + tmp.BuffNo + " 消息类型 " + tmp.Data.BufType + " count " + m_sndBuffs.Count);
                 }
+            }
             }
         }
 
@@ -522,7 +540,10 @@ namespace Tiny.Network
                 sb.TimeOut = timeOut;
                 sb.TimeOutCounter = 0;
                 sb.Data = bb;
-                m_sndBuffs.Add(sb);//一个消息的存储
+                lock (m_sndBuffs)
+                {
+                    m_sndBuffs.Add(sb);//一个消息的存储
+                }
                 Debug.Log("NetProxy.AddSendBuff " + DateTime.Now.ToString("HH:mm:ss") + "  buffNo " + sb.BuffNo + " buffType " + sb.Data.BufType + " timeOut " + timeOut + " count " + m_sndBuffs.Count);
 
             }
@@ -545,6 +566,8 @@ namespace Tiny.Network
 
         public void ReSendBuff(Action<ByteBuf> send)
         {
+            lock (m_sndBuffs)
+            {
             int bufCount = m_sndBuffs.Count;
             if (bufCount > 0)
             {
@@ -557,6 +580,7 @@ namespace Tiny.Network
                         Debug.Log("NetProxy.ReSendBuff " + DateTime.Now.ToString("HH:mm:ss") + " 断线重连后重发未收到回推的消息 流水号 " + sendBuf.BuffNo + " 消息类型 " + sendBuf.Data.BufType);
                     }
                 }
+            }
             }
         }
     }
