@@ -152,7 +152,7 @@ namespace Tiny.Network
 
                 IPEndPoint ipEndpoint = new IPEndPoint(ipAddress, m_port);
 
-                m_socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                m_socket = new Socket(ipAddress.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
                 m_socket.BeginConnect(ipEndpoint, new AsyncCallback(ConnectCallback), m_socket);
 
                 if (m_timeOutObject.WaitOne(5000, false) == true)
@@ -174,6 +174,8 @@ namespace Tiny.Network
             catch (Exception ex)
             {
                 UnityEngine.Debug.Log("--------SocketClient [DoConnect] TCP连接异常: " + ex.Message);
+                DoClosed();
+                EventType = NetEventType.ConnectTimeOut;
             }
         }
 
@@ -228,16 +230,25 @@ namespace Tiny.Network
         {
             try
             {
-                m_sendMessageList.Clear();
-                if (m_socket != null && m_socket.Connected)
+                lock (m_sendQueueLocker)
                 {
-                    m_socket.Shutdown(SocketShutdown.Both);
+                    m_sendMessageList.Clear();
+                }
+                if (m_socket != null)
+                {
+                    if (m_socket.Connected)
+                    {
+                        m_socket.Shutdown(SocketShutdown.Both);
+                    }
                     m_socket.Close();
                 }
 
                 m_socket = null;
                 State = NetState.Disconnect;
-                m_recvMessageList.Clear();
+                lock (m_recvQueueLocker)
+                {
+                    m_recvMessageList.Clear();
+                }
             }
             catch (Exception ex)
             {
@@ -292,6 +303,10 @@ namespace Tiny.Network
 
                         SplitPackets();
                     }
+                    else
+                    {
+                        DoClosed();
+                    }
                 }
             }
             catch (Exception ex)
@@ -340,7 +355,10 @@ namespace Tiny.Network
                             ByteBuf buffer = new ByteBuf(packet);
                             buffer.BufType = buffer.ReadInt();
                             buffer.BufNo = buffer.ReadShort();
-                            m_recvMessageList.Enqueue(buffer);
+                            lock (m_recvQueueLocker)
+                            {
+                                m_recvMessageList.Enqueue(buffer);
+                            }
 
                             m_readBufferSize = m_readBufferSize - len - 4;
                             startIndex = startIndex + len;
@@ -386,7 +404,7 @@ namespace Tiny.Network
                         return true;
                     }
 
-                    int maxBufferSize = m_writeBufLength;
+                    int maxBufferSize = m_writeBuffer.Length;
                     ByteBuf buffer;
 
                     while (m_writeBufferSize < maxBufferSize && m_sendMessageList.Count > 0)
@@ -394,7 +412,12 @@ namespace Tiny.Network
                         buffer = m_sendMessageList.Peek();
 
                         int bufferLen = buffer.ReadableBytes();
-                        if ((m_writeBufferSize + bufferLen) >= maxBufferSize)
+                        if (m_writeBufferSize == 0 && m_msgHeadLength + bufferLen > m_writeBuffer.Length)
+                        {
+                            m_writeBuffer = new byte[m_msgHeadLength + bufferLen];
+                            maxBufferSize = m_writeBuffer.Length;
+                        }
+                        if ((m_writeBufferSize + m_msgHeadLength + bufferLen) > maxBufferSize)
                         {
                             break;
                         }
