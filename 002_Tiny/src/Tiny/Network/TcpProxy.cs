@@ -183,6 +183,7 @@ namespace Tiny.Network
             if (heartMsg != null)
             {
                 ProtoVO.S2CHeartbeat heartTimeReturn = ProtoUtil.Decode<ProtoVO.S2CHeartbeat>(heartMsg);
+                ServerTime = heartTimeReturn.serverTime;
                 OnReceiveHeartTime();
                 if (OnHeartTick != null)
                 {
