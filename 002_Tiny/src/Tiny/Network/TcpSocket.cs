@@ -247,7 +247,12 @@ namespace Tiny.Network
                 if (m_socket != null)
                 {
                     DoClearData();
-                    m_socket.Shutdown(SocketShutdown.Both);
+                    try {
+                        m_socket.Shutdown(SocketShutdown.Both);
+                    }
+                    catch (Exception shutdownEx) {
+                        Debug.Log("--------TcpSocket [DoClosed] TCP Shutdown 异常 " + shutdownEx.Message);
+                    }
                     m_socket.Close();
                     m_socket = null;
                 }
@@ -297,6 +302,9 @@ namespace Tiny.Network
                             m_readBufferSize = m_readBufferLength;
                         }
                         SplitPackets();
+                    }
+                    else {
+                        DoClosed();
                     }
                 }
             }
@@ -379,7 +387,12 @@ namespace Tiny.Network
                         byte[] headBuffer = BitConverter.GetBytes(length);
                         int headSize = headBuffer.Length;
                         if (m_writeBufferSize + length + headSize > m_writeBufLength) {
-                            break;
+                            if (m_writeBufferSize > 0) {
+                                break;
+                            }
+                            if (m_writeBuffer.Length < length + headSize) {
+                                m_writeBuffer = new byte[length + headSize];
+                            }
                         }
                         
                         //包头
