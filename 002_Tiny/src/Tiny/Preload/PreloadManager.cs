@@ -163,6 +163,7 @@ namespace Tiny.Preload
             Preloading = true;
             m_stop = false;
             m_preloadProcess = 0;
+            m_preloadProcessLast = 0;
             m_preloadSumCount = m_preloadAssets.Count + m_preloadTasks.Count + m_preloadCount;
 
             m_task = new Coroutine.Task("PreloadManager.StartPreload", Preloade(gameObjectCallback), true);
@@ -273,6 +274,7 @@ namespace Tiny.Preload
             {
                 if (m_preloadProcessLast < m_preloadProcess)
                 {
+                    m_preloadProcessLast = m_preloadProcess;
                     PreloadingHandler();
                 }
                 yield return 0;
