@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Tiny;
 using Tiny.Asset;
 using Tiny.Battle;
@@ -59,19 +60,19 @@ namespace Tiny
             {
                 if (data.Key.Equals("Build_Init_SceneCameraAngle"))
                 {
-                    MonoSingleton<BuildModel>.Instance.buildInitData.sceneRot = float.Parse(data.Data);
+                    MonoSingleton<BuildModel>.Instance.buildInitData.sceneRot = float.Parse(data.Data, CultureInfo.InvariantCulture);
                 }
                 else if (data.Key.Equals("Build_Init_ItemSpinAngle"))
                 {
-                    MonoSingleton<BuildModel>.Instance.buildInitData.itemRot = float.Parse(data.Data);
+                    MonoSingleton<BuildModel>.Instance.buildInitData.itemRot = float.Parse(data.Data, CultureInfo.InvariantCulture);
                 }
                 else if (data.Key.Equals("Build_Init_ItemWallFitDistance"))
                 {
-                    MonoSingleton<BuildModel>.Instance.buildInitData.wallAdsDis = float.Parse(data.Data);
+                    MonoSingleton<BuildModel>.Instance.buildInitData.wallAdsDis = float.Parse(data.Data, CultureInfo.InvariantCulture);
                 }
                 else if (data.Key.Equals("Build_Init_ItemMatchDistance1"))
                 {
-                    MonoSingleton<BuildModel>.Instance.buildInitData.matchingAdsDis = float.Parse(data.Data);
+                    MonoSingleton<BuildModel>.Instance.buildInitData.matchingAdsDis = float.Parse(data.Data, CultureInfo.InvariantCulture);
                 }
                 else if (data.Key.Equals("Build_Init_ItemSequence"))
                 {
