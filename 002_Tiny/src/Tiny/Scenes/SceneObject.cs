@@ -75,12 +75,12 @@ namespace Tiny.Scenes
             {
                 a = 1 - (time - Time.time) * scale;
 
-                m_image.color = new Color(0, 0, 0, a);
+                m_image.color = new Color(_color.r, _color.g, _color.b, a);
 
                 yield return new WaitForEndOfFrame();
             }
 
-            m_image.color = Color.black;
+            m_image.color = new Color(_color.r, _color.g, _color.b, 1);
 
             FadeOutComplete();
         }
@@ -127,7 +127,7 @@ namespace Tiny.Scenes
             while (transTime > Time.time)
             {
                 a = (transTime - Time.time) * scale;
-                m_image.color = new Color(0, 0, 0, a);
+                m_image.color = new Color(_color.r, _color.g, _color.b, a);
 
                 yield return new WaitForEndOfFrame();
             }
