@@ -33,8 +33,9 @@ namespace Tiny.SimpleECS
 
         public override ComponentBase Clone()
         {
-            m_holder = new ComponentHolder();
-            return base.MemberwiseClone() as ComponentBase;
+            var clone = (ComponentData<C>)base.MemberwiseClone();
+            clone.m_holder = new ComponentHolder();
+            return clone;
         }
 
         public override void Init(Entity entity,IRuningData data)
