@@ -348,7 +348,7 @@ namespace Tiny
         /// </summary>
         public static Vector2 WorldToScreenPoint(Vector3 pos)
         {
-            return MonoSingleton<UIManager>.Instance.popCamera.WorldToViewportPoint(pos);
+            return MonoSingleton<UIManager>.Instance.popCamera.WorldToScreenPoint(pos);
         }
 
 
