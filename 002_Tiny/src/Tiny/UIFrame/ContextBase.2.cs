@@ -85,6 +85,10 @@ namespace Tiny.UIFrame
                 {
                     go.transform.SetParent(transform, false);
                 }
+                else
+                {
+                    go.transform.SetParent(root, false);
+                }
 
                 viewDic.Add(typeof(T), go);
                 return go.GetComponent<T>();
@@ -92,11 +96,16 @@ namespace Tiny.UIFrame
             else
             {
                 GameObject go = GameObject.Instantiate(Resources.Load<GameObject>(uiPath));
-                go.AddComponent<T>();
+                IView view = go.AddComponent<T>();
+                view.context = this;
                 go.SetActive(false);
                 if (root == null)
                 {
                     go.transform.SetParent(transform, false);
+                }
+                else
+                {
+                    go.transform.SetParent(root, false);
                 }
 
                 viewDic.Add(typeof(T), go);
@@ -113,6 +122,10 @@ namespace Tiny.UIFrame
             if (root == null)
             {
                 go.transform.SetParent(transform, false);
+            }
+            else
+            {
+                go.transform.SetParent(root, false);
             }
 
             viewDic.Add(typeof(T), go);
@@ -166,7 +179,8 @@ namespace Tiny.UIFrame
                 GameObject go =
                     GameObject.Instantiate(Resources.Load<GameObject>(resourceskey)) as
                         GameObject;
-                go.AddComponent(viewType);
+                IView view = go.AddComponent(viewType) as IView;
+                view.context = this;
                 go.transform.SetParent(transform, false);
                 viewDic.Add(viewType, go);
             }
