@@ -39,11 +39,11 @@ namespace Tiny.UIFrame{
         }
 
         public void AutoInjectUi(MonoBehaviour view){
-            for (var i = 0; i < monoViewList.Count; i++){
+            for (var i = monoViewList.Count - 1; i >= 0; i--){
                 // Unity's == reports a destroyed view as null, so this drops views that no longer
                 // exist.
                 if (monoViewList[i] == null){
-                    monoViewList.Remove(monoViewList[i]);
+                    monoViewList.RemoveAt(i);
                 }
             }
 
