@@ -26,10 +26,10 @@ namespace Tiny
         public static void SetWPosWithPivot(RectTransform targetRT, Vector2 targetPivot, Vector2 wpos,
             bool useParentPivot = false)
         {
-            // Both terms come from GetAnchorOffset, so targetPivot here is read against the
-            // parent's size and the element's anchorMax, not against the element's own rect.
+            // v comes from GetAnchorOffset; targetPivot is then read against the element's own
+            // rect and pivot.
             var v = InverseTransformAnchoredPoint(targetRT, wpos, useParentPivot);
-            targetRT.anchoredPosition = v - GetAnchorOffset(targetRT, targetPivot);
+            targetRT.anchoredPosition = v - GetPivotOffset(targetRT, targetPivot);
         }
 
         // 设置targetRT的位置，使得 basePivot 的点正好在 targetRT 上的 targetPivot 的位置加上偏移 offset 的位置上
@@ -280,15 +280,15 @@ namespace Tiny
 
         public static Vector3 RandomRingPos(Vector2 center, float inRadius, float outRadius)
         {
-            // The same random range is drawn separately for x and y, each pulling the point in
+            // One random amount is drawn and applied along the radius, pulling the point in
             // from the outer radius by up to outRadius minus inRadius.
             var angle = UnityEngine.Random.Range(0f, 360f);
             var range = outRadius - inRadius;
-            var x = center.x + outRadius * Mathf.Cos(angle) + UnityEngine.Random.Range(-range, 0f);
+            var radius = outRadius + UnityEngine.Random.Range(-range, 0f);
+            var x = center.x + radius * Mathf.Cos(angle);
 
 
-            var y = center.y + outRadius * Mathf.Sin(angle);
-            y = y + UnityEngine.Random.Range(-range, 0f);
+            var y = center.y + radius * Mathf.Sin(angle);
             return new Vector3(x, y, 0);
         }
 
@@ -389,11 +389,10 @@ namespace Tiny
 
         public static bool IfBoundIn(Bounds bound1, Bounds bound2)
         {
-            // Only the min and max corners are tested, so an overlap where only bound2's other two
-            // corners fall inside returns false.
-            var isMinIn = IfPointInBound(bound1, bound2.min);
-            var isMaxIn = IfPointInBound(bound1, bound2.max);
-            return isMinIn || isMaxIn;
+            // The boxes share a point when both their x and y ranges overlap; edges count as
+            // inside and z is ignored.
+            return bound2.min.x <= bound1.max.x && bound2.max.x >= bound1.min.x &&
+                   bound2.min.y <= bound1.max.y && bound2.max.y >= bound1.min.y;
         }
 
         // 获取bound2的中点是否在bound1中
@@ -503,7 +502,7 @@ namespace Tiny
             Vector2 bottomViewPivot = default, Vector2 bottomTfPivot = default)
         {
             // hv stays zero and false is returned when the target is fully visible, or when
-            // neither its min nor max corner is inside the viewport.
+            // it does not overlap the viewport.
             bool result = false;
             hv = Vector2.zero;
             var viewportBounds = GetBounds(scrollRect.viewport);
@@ -537,6 +536,13 @@ namespace Tiny
         {
             // Viewport coordinates run from 0 to 1 across the camera view; depth is dropped by the
             // Vector2 conversion.
+            if (camera == null)
+            {
+                // Without a camera (overlay canvas) the world position is already in screen pixels.
+                var screenPos = RectTransformUtility.WorldToScreenPoint(null, rt.position);
+                return new Vector2(screenPos.x / Screen.width, screenPos.y / Screen.height);
+            }
+
             return camera.WorldToViewportPoint(rt.position);
         }
 
