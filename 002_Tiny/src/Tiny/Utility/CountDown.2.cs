@@ -79,7 +79,7 @@ namespace Tiny.Utility
             }
             else
             {
-                int k = serviceTimeDic[index].clampMaxTime - time.clampMaxTime;//叠加时间
+                int k = time.clampMaxTime;//叠加时间
                 if (k > 0)
                 {
                     serviceTimeDic[index].clampMaxTime += k;
