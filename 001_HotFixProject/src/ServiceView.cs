@@ -789,7 +789,7 @@ namespace HotFix_Project
                         if (lvConfig.LevelId != 0)
                         {
                             var nextLvConfig = model.buildingUpConfigDic[lvConfig.LevelId];
-                            bool canUpBuilding = Tiny.Singleton<GameData>.Instance.playerInfo.level >= lvConfig.UnlockLevel;
+                            bool canUpBuilding = Tiny.Singleton<GameData>.Instance.playerInfo.level >= nextLvConfig.UnlockLevel;
                             bool unlockDevelop = model.UnlockDevelopTip(data, nextLvConfig);
                             canUpBuilding &= unlockDevelop;
                             data.norBtnTran.gameObject.SetActive(!canUpBuilding);
@@ -801,7 +801,7 @@ namespace HotFix_Project
                             {
                                 data.sltCost.text = Tools.MoneyChange(costVal);
                                 //玩家当前不能升级
-                                if (Tiny.Singleton<GameData>.Instance.playerInfo.coin < costVal)
+                                if (!Tiny.Singleton<GameData>.Instance.CheckMoney(costType, costVal))
                                 {
                                     data.sltCost.color = new Color(0.8f, 0.2f, 0.2f, 1);
                                 }
@@ -810,7 +810,7 @@ namespace HotFix_Project
                                     data.sltCost.color = Color.white;
                                 }
                             }
-                            else data.norLv.text = "等级 " + lvConfig.UnlockLevel;
+                            else data.norLv.text = "等级 " + nextLvConfig.UnlockLevel;
                             data.lvUpBtn.onClick = (GameObject a, PointerEventData b) =>
                             {
                                 if (!model.CheckBuildingLvUp(nextLvConfig, unlockDevelop, costType, costVal)) return;
@@ -835,7 +835,7 @@ namespace HotFix_Project
                     if (lvConfig.LevelId != 0)
                     {
                         var nextLvConfig = model.buildingUpConfigDic[lvConfig.LevelId];
-                        bool canUpBuilding = Tiny.Singleton<GameData>.Instance.playerInfo.level >= lvConfig.UnlockLevel;
+                        bool canUpBuilding = Tiny.Singleton<GameData>.Instance.playerInfo.level >= nextLvConfig.UnlockLevel;
                         bool unlockDevelop = model.UnlockDevelopTip(data, nextLvConfig);
                         canUpBuilding &= unlockDevelop;
                         //显示升级按钮更新
@@ -848,7 +848,7 @@ namespace HotFix_Project
                         {
                             data.sltCost.text = Tools.MoneyChange(costVal);
                             //玩家当前不能升级
-                            if (Tiny.Singleton<GameData>.Instance.playerInfo.coin < costVal)
+                            if (!Tiny.Singleton<GameData>.Instance.CheckMoney(costType, costVal))
                             {
                                 data.sltCost.color = new Color(0.8f, 0.2f, 0.2f, 1);
                             }
@@ -857,7 +857,7 @@ namespace HotFix_Project
                                 data.sltCost.color = Color.white;
                             }
                         }
-                        else data.norLv.text = "等级 " + lvConfig.UnlockLevel;
+                        else data.norLv.text = "等级 " + nextLvConfig.UnlockLevel;
                         data.lvUpBtn.onClick = (GameObject a, PointerEventData b) =>
                         {
                             if (!model.CheckBuildingLvUp(nextLvConfig, unlockDevelop, costType, costVal)) return;
