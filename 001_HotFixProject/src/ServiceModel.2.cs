@@ -761,6 +761,7 @@ namespace HotFix_Project
         
 		public void ResetHouseFurn(int tenantId)
 		{
+			if (!ServiceServer.fitUpFurnDic.ContainsKey(tenantId)) return;
 			FitUpFurnData furnData = ServiceServer.fitUpFurnDic[tenantId];
 			BuildingBaseConfig buildingConfig = buildingConfigDic[furnData.buildingId];
 
