@@ -95,7 +95,17 @@ namespace BelriLix
             ZipOutputStream zipStream = GetZipStreamWriter(zipedFile, level, password);
             Crc32 crc32 = new Crc32();
 
-            if (ZipFile(zipStream, crc32, fileToZip))
+            bool zipped;
+            try
+            {
+                zipped = ZipFile(zipStream, crc32, fileToZip);
+            }
+            catch
+            {
+                zipStream.Close();
+                throw;
+            }
+            if (zipped)
             {
                 zipStream.Finish();
 
