@@ -46,7 +46,7 @@ namespace Tiny.AB
         /// <returns></returns>
         public long GetCrc32(string name)
         {
-            name = name.ToLower();
+            name = name.ToLowerInvariant();
             byte[] bytes = Encoding.Default.GetBytes(name);
             Crc32 checksum = new Crc32();
             checksum.Update(bytes);
