@@ -156,7 +156,7 @@ namespace Tiny.Gamelogic
             if (ActivePavilionCount()==0)
                 return false;
 
-            float showPer = float.Parse(ConfigManager.Instance.Get<InitConfig>(18).Value);
+            float showPer = float.Parse(ConfigManager.Instance.Get<InitConfig>(18).Value, System.Globalization.CultureInfo.InvariantCulture);
             int maxTime = int.Parse(ConfigManager.Instance.Get<InitConfig>(19).Value);
             if (Singleton<GameData>.Instance.LocalTime - lastChargeTime > (maxTime*60 * showPer))
             {
@@ -175,7 +175,7 @@ namespace Tiny.Gamelogic
             if (CompletePavilionCount() == 0)
                 return false;
 
-            float showPer = float.Parse(ConfigManager.Instance.Get<InitConfig>(18).Value);
+            float showPer = float.Parse(ConfigManager.Instance.Get<InitConfig>(18).Value, System.Globalization.CultureInfo.InvariantCulture);
             int maxTime = int.Parse(ConfigManager.Instance.Get<InitConfig>(19).Value)*60;
             int triggerTime = Mathf.FloorToInt(maxTime * showPer);
 

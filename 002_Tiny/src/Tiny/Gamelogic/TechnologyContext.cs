@@ -371,7 +371,7 @@ namespace Tiny.Gamelogic
         /// </summary>
         public string GetBuffValueTex(BUFFConfig buffCfg)
         {
-            float value = float.Parse(buffCfg.Effect.Split('_')[2]);
+            float value = float.Parse(buffCfg.Effect.Split('_')[2], System.Globalization.CultureInfo.InvariantCulture);
             switch (buffCfg.DisplayMode)
             {
                 //整数

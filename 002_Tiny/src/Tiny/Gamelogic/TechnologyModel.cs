@@ -203,7 +203,7 @@ namespace Tiny.Gamelogic
         {
             long diff = Singleton<GameData>.Instance.LocalTime - hangupStartTime;
             InitConfig initconfig = Singleton<ConfigManager>.Instance.Get<InitConfig>(15);
-            float baseVal = float.Parse(Singleton<ConfigManager>.Instance.Get<InitConfig>(18).Value);
+            float baseVal = float.Parse(Singleton<ConfigManager>.Instance.Get<InitConfig>(18).Value, System.Globalization.CultureInfo.InvariantCulture);
             float maxTime = int.Parse(initconfig.Value) * 60 * baseVal;
             if (diff >= maxTime)
             {
