@@ -50,6 +50,13 @@ namespace FenvaDex.Union
                 catch (Exception e)
                 {
                     Log.E(TAG_BANNER + "_LoadBannerAd exception " + e);
+                    if (OnLoadError != null)
+                    {
+                        UnityDispatcher.PostTask(() =>
+                        {
+                            OnLoadError(-1, e.Message);
+                        });
+                    }
                 }
             };
             LGAndroidCoreObjectFactory.GetActivity().Call("runOnUiThread", runnable);
