@@ -235,7 +235,9 @@ namespace Tiny.Gamelogic
         {
             var data = Network.ProtoUtil.Decode<S2CBoxADGet>(msg);
             Debug.LogFormat("[ChestManager] 返回看广告获取新宝箱 result = {0}, errorCode = {1}", data.resultData.result, data.resultData.errorCode);
-            AudioManager.Instance.PlayEffect("technology_getbox");
+            if (msg.Failed == 0) {
+                AudioManager.Instance.PlayEffect("technology_getbox");
+            }
             
         }
 
