@@ -70,6 +70,15 @@ public class SlotCDFx : MonoBehaviour
     }
 
     // Update is called once per frame
+    void OnDestroy()
+    {
+        if (null != m_cd)
+        {
+            Destroy(m_cd);
+            m_cd = null;
+        }
+    }
+
     void Update()
     {
         if (m_cdEnd)
