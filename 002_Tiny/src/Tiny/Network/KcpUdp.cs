@@ -82,7 +82,7 @@ namespace Tiny.Network
                     m_kcp.WndSize(m_sndwnd, m_rcvwnd);
                     m_kcp.SetMtu(m_mtu);
                     m_kcp.SetMinRto(m_rto);
-                    m_client = new UdpClient();
+                    m_client = new UdpClient(m_serverAddr.AddressFamily);
                     m_client.Connect(m_serverAddr);
                     m_client.BeginReceive(Received, m_client);
 
