@@ -106,7 +106,7 @@ namespace Tiny.Gamelogic
                 delayUpdateExpTime -= Time.deltaTime;
                 if (delayUpdateExpTime <= 0f)
                 {
-                    isLockUpdateExp = false;
+                    OnLockUpdateExp(false);
                 }
             }
         }
