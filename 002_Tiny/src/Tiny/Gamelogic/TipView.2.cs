@@ -153,6 +153,10 @@ namespace Tiny.Gamelogic
                     data.cancelAction();
                 };
             }
+            else
+            {
+                frame.backBtn.onClick = null;
+            }
             frame.titleText.text = data.title;
             frame.contentText.text = data.content;
             frame.confirmText.text = data.confirmStr;
