@@ -155,6 +155,7 @@ namespace Tiny.Gamelogic
             }
             else
             {
+                SignalManager.Instance.TradeBigItemClick.RemoveListener(OnTradeBigItemClick);
                 Debug.Log("数据不存在，跳到下一步" + GuideId.stepFive_50005);
                 Guide(GuideId.stepFive_50005);
             }
