@@ -38,10 +38,17 @@ namespace Tiny.Tests
             Assert.NotNull(context);
             Transform view = context.transform.Find("ServiceView(Clone)");
 
+            // A level-1 player sees the level the Cafe's next level asks for (2), not an upgrade it can't make.
+            int level = GameData.Instance.playerInfo.level;
+            GameData.Instance.playerInfo.level = 1;
             BattleServerSignal.OpenBuildingSignal.Dispatch(151001);
             game.Wait(0.5f);
+            GameData.Instance.playerInfo.level = level;
             Assert.True(view.gameObject.activeSelf);
             Assert.Equal("Cafe", view.Find("Top/BuildName").GetComponent<Text>().text);
+            Transform upgrade = view.Find("ScrollView/Mask/Content/Building/ServiceLevel(Clone)/LevelUpBtn/Nor");
+            Assert.True(upgrade.gameObject.activeSelf);
+            Assert.Equal("等级 2", upgrade.Find("Lv").GetComponent<Text>().text);
         }
     }
 }

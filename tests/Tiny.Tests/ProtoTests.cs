@@ -1,4 +1,7 @@
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using cocosocket4unity;
 using ProtoVO;
 using Tiny.Network;
@@ -37,6 +40,34 @@ namespace Tiny.Tests
             Assert.Equal(1101, beat.ReadInt());
             Assert.Equal(0, beat.ReadShort());
             Assert.Equal(new[] { 3 }, ProtoUtil.Decode<C2SHeartbeat>(beat).serverSequenceNO);
+        }
+
+        // The game's socket sends a message longer than its write buffer whole, and a server closing the
+        // connection is reported as the connection lost.
+        [Fact]
+        public void SocketSendsALongMessageAndSeesTheServerClose()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            TcpSocket socket = new TcpSocket();
+            ManualResetEventSlim lost = new ManualResetEventSlim();
+            socket.OnConnectDisable = lost.Set;
+            socket.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, true);
+            using (TcpClient server = listener.AcceptTcpClient())
+            {
+                socket.Send(new ByteBuf(new byte[13000]));
+                server.ReceiveTimeout = 3000;
+                byte[] frame = new byte[4 + 13000];
+                int read = 0;
+                while (read < frame.Length)
+                {
+                    read += server.GetStream().Read(frame, read, frame.Length - read);
+                }
+                Assert.Equal(13000, IPAddress.NetworkToHostOrder(System.BitConverter.ToInt32(frame, 0)));
+            }
+            Assert.True(lost.Wait(3000));
+            socket.Dispose();
+            listener.Stop();
         }
 
         // Replies nest lists of messages, longs, strings and bytes; all survive the round trip.
