@@ -228,8 +228,8 @@ namespace Tiny.Gamelogic
             }
             if (m_verticalCount > 0)
             {
-                RectTransform rtaaa = m_iconParent.GetComponent<RectTransform>();
-                rtaaa.sizeDelta = new Vector2(rtaaa.sizeDelta.x, rtaaa.sizeDelta.y + m_verticalCount * y_offset);
+                RectTransform iconParentRect = m_iconParent.GetComponent<RectTransform>();
+                iconParentRect.sizeDelta = new Vector2(iconParentRect.sizeDelta.x, iconParentRect.sizeDelta.y + m_verticalCount * y_offset);
             }
         }
 
