@@ -231,14 +231,14 @@ namespace Tiny.Gamelogic
                 PointerClickListener.Get(go).onClick = OnClickBagChest;
 
                 //红点
-                GameObject go01 = go.transform.Find("RedTip").gameObject;
+                GameObject redTip = go.transform.Find("RedTip").gameObject;
                 if (Singleton<ChestManager>.Instance.CheckNewChest(bagBoxData.boxId))
                 {
-                    go01.SetActive(true);
+                    redTip.SetActive(true);
                 }
                 else
                 {
-                    go01.SetActive(false);
+                    redTip.SetActive(false);
                 }
             }
         }

@@ -47,8 +47,8 @@ namespace Tiny.Gamelogic
                 }
                 Vector3 v3 = data.Points[data.Index];
                 v3.y = td.SpawnOffsetY;
-                Vector3 dis13 = v3 - td.Position;
-                if (dis13.sqrMagnitude <= SqlStopDist)
+                Vector3 toPoint = v3 - td.Position;
+                if (toPoint.sqrMagnitude <= SqlStopDist)
                 {
                     data.Index++;
                     if (data.Index >= data.Points.Count)
@@ -64,8 +64,8 @@ namespace Tiny.Gamelogic
                 }
                 else
                 {
-                    td.Rotation = Quaternion.LookRotation(dis13);
-                    td.Position += dis13.normalized * Singleton<GameData>.Instance.TenantMoveSpeed * deltaTime;
+                    td.Rotation = Quaternion.LookRotation(toPoint);
+                    td.Position += toPoint.normalized * Singleton<GameData>.Instance.TenantMoveSpeed * deltaTime;
                 }
             }
             else
