@@ -41,10 +41,6 @@ namespace Tiny
         private AdData curShowAdData;
 
         private const int getVitalityAdId = 6001;
-        private const int offlineEarningsAdId = 7001;
-        private const int moneyDeficitAdId = 2001;
-        private const int homeExpoMoneyDeficitAdId = 2002;
-        private const int getChestAdId = 3001;
 
         public void Init()
         {
@@ -122,7 +118,7 @@ namespace Tiny
                 Singleton<GlobalServer>.Instance.Req_C2SAdvertisingIncome(data.typeId, data.rewardTypeId, data.rewardCount);
             }
 
-            if (data.typeId == getChestAdId)
+            if (data.typeId == GameConst.AD_GET_CHEST)
             {
                 Singleton<ChestManager>.Instance.Req_C2SBoxADGet(data.typeId);
             }
@@ -158,7 +154,7 @@ namespace Tiny
         public void ShowMoneyDeficitPopupBox()
         {
             isMoneyDeficit = true;
-            ShowTimeLimitGift(moneyDeficitAdId);
+            ShowTimeLimitGift(GameConst.AD_MAIN_GET_RESOURCE);
         }
 
         /// <summary>
@@ -167,7 +163,7 @@ namespace Tiny
         public void ShowHomeExpoMoneyDeficitPopupBox()
         {
             isMoneyDeficit = true;
-            ShowTimeLimitGift(homeExpoMoneyDeficitAdId);
+            ShowTimeLimitGift(GameConst.AD_HOME_EXPO_ADD_RESOURCE);
         }
 
         private void ShowTimeLimitGift(int typeId)
@@ -192,7 +188,7 @@ namespace Tiny
         /// </summary>
         public void ShowOfflineEarningsPopupBox(int rentSum)
         {
-            AdPopupBoxView view = ShowAdPopupBox(offlineEarningsAdId);
+            AdPopupBoxView view = ShowAdPopupBox(GameConst.AD_OFFLINE_EARNINGS);
             curPopupBoxAdData.rewardTypeId = (int)BuildItemType.Coin;
             curPopupBoxAdData.rewardCount = rentSum * (int.Parse(curPopupBoxAdData.config.Reward) - 1);
             view.UpdateItem(curPopupBoxAdData.rewardTypeId, curPopupBoxAdData.rewardCount);

@@ -36,8 +36,8 @@ namespace Tiny
 
         public ResourceLoader resourceLoader = new ResourceLoader();
 
-        private const int introFirstStep = 20001;
-        private const int introLastStep = 20009;
+        private const int introFirstStep = GuideId.stepTwo_20001;
+        private const int introLastStep = GuideId.stepTwo_20009;
 
         private IFsm<GuideManager> fsm;
         private Dictionary<Type, FsmState<GuideManager>> stateDic = new Dictionary<Type, FsmState<GuideManager>>();
@@ -241,7 +241,7 @@ namespace Tiny
         /// </summary>
         public void OpenTenantDemand(Tenant2D tenant)
         {
-            int next = curGuideId == 20003 ? 20004 : 20008;
+            int next = curGuideId == GuideId.stepTwo_20003 ? GuideId.stepTwo_20004 : GuideId.stepTwo_20008;
             MonoSingleton<AppController>.Instance.StartCoroutine(WaitTenantDemandView(next));
         }
 
@@ -260,7 +260,7 @@ namespace Tiny
         /// </summary>
         public void SwitchServiceView()
         {
-            if (guiding && curGuideId == 20004)
+            if (guiding && curGuideId == GuideId.stepTwo_20004)
             {
                 MonoSingleton<AppController>.Instance.StartCoroutine(WaitServiceView());
             }
@@ -274,7 +274,7 @@ namespace Tiny
             }
 
             yield return null;
-            GuideSignal.guideStepSignal.Dispatch(20005);
+            GuideSignal.guideStepSignal.Dispatch(GuideId.stepTwo_20005);
         }
 
         /// <summary>
@@ -282,7 +282,7 @@ namespace Tiny
         /// </summary>
         public void OverService()
         {
-            if (guiding && curGuideId == 20008)
+            if (guiding && curGuideId == GuideId.stepTwo_20008)
             {
                 GuideSignal.guideStepSignal.Dispatch(introLastStep);
             }
