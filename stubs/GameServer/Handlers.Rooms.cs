@@ -8,8 +8,8 @@ namespace GameServer
 {
     internal sealed partial class Handlers
     {
-        private const int DealAdd = 1;
-        private const int DealDelete = 2;
+        private const int DealAdd = (int)Tiny.Gamelogic.DealType.DEAL_TYPE_ADD;
+        private const int DealDelete = (int)Tiny.Gamelogic.DealType.DEAL_TYPE_DELETE;
         private const string UnlockByCoin = "2";
 
         private void RegisterRooms()

@@ -10,14 +10,14 @@ namespace GameServer
 {
     internal static class Ids
     {
-        public const int Exp = 97000;
-        public const int Coin = 98000;
-        public const int Diamond = 99000;
-        public const int FairCoin = 96000;
+        public const int Exp = Tiny.Gamelogic.GameConst.ITEM_TYPE_ID_EXP;
+        public const int Coin = Tiny.Gamelogic.GameConst.ITEM_TYPE_ID_GOLD;
+        public const int Diamond = Tiny.Gamelogic.GameConst.ITEM_TYPE_ID_DIAMOND;
+        public const int FairCoin = Tiny.Gamelogic.GameConst.ITEM_TYPE_ID_HOMEEXPO;
         public const int Vitality = 95000;
 
-        public const int DemandBuild = 1000;
-        public const int DemandPro = 2000;
+        public const int DemandBuild = Tiny.Gamelogic.DemandType.BUILD;
+        public const int DemandPro = Tiny.Gamelogic.DemandType.PRO;
     }
 
     /// <summary>
@@ -50,7 +50,7 @@ namespace GameServer
     /// </summary>
     internal sealed partial class Handlers
     {
-        private const int QuizActivityId = 1001;
+        private const int QuizActivityId = (int)Tiny.Gamelogic.ActivityType.QuestActivity;
         private const int TaskPrincipal = (int)Tiny.Gamelogic.TaskType.Principal;
         private const int TaskDaily = (int)Tiny.Gamelogic.TaskType.Daily;
         private const int TaskQuestions = (int)Tiny.Gamelogic.TaskType.Questions;

@@ -18,7 +18,7 @@ namespace UnityEngine
             get
             {
                 if (mats.Length == 0 || mats[0] == null) mats = new[] { new Material((Shader)null) };
-                else if (!instanced) mats[0] = (Material)Object.Instantiate(mats[0]);
+                else if (!instanced) mats[0] = Object.Instantiate(mats[0]);
                 instanced = true;
                 return mats[0];
             }
