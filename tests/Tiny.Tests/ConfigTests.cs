@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Tiny.Config;
+using Tiny.Gamelogic;
 using UnityEngine;
 using Xunit;
 
@@ -136,7 +137,7 @@ namespace Tiny.Tests
             {
                 Assert.NotNull(config.Get<ModuleUnlockConfig>((int)module));
             }
-            foreach (int guide in new[] { 30001, 40001, 50001 })
+            foreach (int guide in new[] { GuideId.stepThree_30001, GuideId.stepFour_40001, GuideId.stepFive_50001 })
             {
                 string[] per = config.Get<GuideConfig>(guide).Per.Split('_');
                 if (per[0] == "1")
@@ -195,7 +196,7 @@ namespace Tiny.Tests
             }
             Assert.Contains(config.GetDataList<RentRequireConfig>(), r => r.ExtraRequireRandom > 0 && config.Get<BuildingBaseConfig>(r.ExtraBuildingId) != null);
             Assert.All(config.GetDataList<TaskListConfig>(), t => Assert.StartsWith("97000_", t.ItemReward));
-            Assert.All(config.GetDataList<DevelopPointConfig>(), p => Assert.Contains(97000, p.UnlockRewardId));
+            Assert.All(config.GetDataList<DevelopPointConfig>(), p => Assert.Contains(GameConst.ITEM_TYPE_ID_EXP, p.UnlockRewardId));
             // A research node's detail names what it unlocks (the third '#' part).
             Assert.All(config.GetDataList<DevelopUnlockConfig>(), u => Assert.False(string.IsNullOrWhiteSpace(u.Desc2) || string.IsNullOrWhiteSpace(u.Desc4)));
             // The renovation's task button opens the list of a goal's first item, or of its item type where that is -1.

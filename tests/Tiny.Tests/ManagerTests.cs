@@ -34,17 +34,17 @@ namespace Tiny.Tests
             List<int> closed = new List<int>();
             Action<AdData> onClose = data => closed.Add(data.typeId);
             ads.adCloseCallback += onClose;
-            AdData chestAd = ads.CreateAdData(3001);
+            AdData chestAd = ads.CreateAdData(GameConst.AD_GET_CHEST);
             int watched = chestAd.curShowCount;
             int chests = Singleton<ChestManager>.Instance.bagBoxDic.Count;
 
-            ads.ShowAd(3001);
+            ads.ShowAd(GameConst.AD_GET_CHEST);
             Assert.Empty(closed);
             Assert.Equal(watched, chestAd.curShowCount);
             Assert.Equal(chests, Singleton<ChestManager>.Instance.bagBoxDic.Count);
 
             game.Wait(1);
-            Assert.Equal(new[] { 3001 }, closed);
+            Assert.Equal(new[] { GameConst.AD_GET_CHEST }, closed);
             Assert.Equal(watched + 1, chestAd.curShowCount);
             Assert.Equal(chests + 1, Singleton<ChestManager>.Instance.bagBoxDic.Count);
             ads.adCloseCallback -= onClose;
@@ -55,7 +55,7 @@ namespace Tiny.Tests
         public void GuideStepAdvancesOnItsSignal()
         {
             Player.Game game = fixture.Game;
-            GuideSignal.guideStepSignal.Dispatch(20001);
+            GuideSignal.guideStepSignal.Dispatch(GuideId.stepTwo_20001);
             game.Wait(0.5f);
             Assert.True(Singleton<GuideManager>.Instance.guiding);
             GameObject finger = UnityEngine.Object.FindObjectOfType<GuideView>().transform.Find("Finger").gameObject;
