@@ -69,7 +69,6 @@ public class SlotCDFx : MonoBehaviour
         m_cd.SetVector("_Area", m_area);
     }
 
-    // Update is called once per frame
     void OnDestroy()
     {
         if (null != m_cd)
@@ -79,6 +78,7 @@ public class SlotCDFx : MonoBehaviour
         }
     }
 
+    // Update is called once per frame
     void Update()
     {
         if (m_cdEnd)
