@@ -33,15 +33,17 @@ namespace MonoEngine.FileTool
             if (!string.IsNullOrEmpty(www.error))
             {
                 Debug.LogError(www.error);
+                yield break;
             }
             if (www.isDone)
             {
                 var _data = www.bytes;
                 // 存到沙盒文件夹
                 bool isWrite = WriteFile(_data, _targetPath);
-                while (!isWrite)
+                if (!isWrite)
                 {
-                    yield return new WaitForSeconds(.25f);
+                    Debug.LogError("文件复制失败,目标路径：" + _targetPath);
+                    yield break;
                 }
                 www.Dispose();
             }
@@ -135,26 +137,29 @@ namespace MonoEngine.FileTool
                 {
                     backProgress(0f / pReadByte.Length);
                     bool isWrite = WriteFile(pReadByte, 0, pReadByte.Length, pFileStream);
-                    while (!isWrite)
+                    if (!isWrite)
                     {
-                        yield return 1;
+                        pFileStream.Close();
+                        yield break;
                     }
                 }
                 else if (i == count)
                 {
                     bool isWrite = WriteFile(pReadByte, i * writeLength, (int)(pReadByte.Length % writeLength), pFileStream);
-                while (!isWrite)
+                    if (!isWrite)
                     {
-                        yield return 1;
+                        pFileStream.Close();
+                        yield break;
                     }
                     backProgress((float)i * writeLength / pReadByte.Length);
                 }
                 else
                 {
                     bool isWrite = WriteFile(pReadByte, i * writeLength, writeLength, pFileStream);
-                    while (!isWrite)
+                    if (!isWrite)
                     {
-                        yield return 1;
+                        pFileStream.Close();
+                        yield break;
                     }
                     backProgress((float)i * writeLength / pReadByte.Length);
                 }
@@ -478,6 +483,8 @@ namespace MonoEngine.FileTool
                         xe.SetAttribute("Md5", md5);
                         xe.SetAttribute("FileSize", fileSize);
                         Debug.LogWarning("更新资源文件信息");
+                        xmlDoc.Save(path);
+                        return true;
                     }
                 }
 
@@ -602,8 +609,8 @@ namespace MonoEngine.FileTool
         {
             if (GzipFileName == string.Empty)
             {
-                GzipFileName = dirPath.Substring(dirPath.LastIndexOf("//") + 1);
-                GzipFileName = dirPath.Substring(0, dirPath.LastIndexOf("//")) + "//" + GzipFileName + ".zip";
+                GzipFileName = Path.GetFileName(dirPath);
+                GzipFileName = Path.Combine(Path.GetDirectoryName(dirPath), GzipFileName + ".zip");
             }
             using (ZipOutputStream ZipOutStream = new ZipOutputStream(File.Create(GzipFileName)))
             {
@@ -684,9 +691,9 @@ namespace MonoEngine.FileTool
                 Directory.CreateDirectory(targetPath);
             }
             bool isDeCom=GZipDecompress(sourcePath,targetPath);
-            while (!isDeCom)
+            if (!isDeCom)
             {
-                yield return new WaitForSeconds(.25f);
+                yield break;
             }
             Debug.Log("压缩包解压完成,目标路径" + targetPath);
         }
@@ -735,6 +742,10 @@ namespace MonoEngine.FileTool
                     if (!Directory.Exists(directoryPath))
                     {
                         Directory.CreateDirectory(directoryPath);
+                    }
+                    if (fileName == "")
+                    {
+                        continue;
                     }
 
                     using (FileStream streamWriter = File.Create(directoryPath + fileName))
@@ -803,6 +814,10 @@ namespace MonoEngine.FileTool
                     if (!Directory.Exists(directoryPath))
                     {
                         Directory.CreateDirectory(directoryPath);
+                    }
+                    if (fileName == "")
+                    {
+                        continue;
                     }
 
                     using (FileStream streamWriter = File.Create(directoryPath + fileName))
