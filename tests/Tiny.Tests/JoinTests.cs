@@ -117,6 +117,38 @@ namespace Tiny.Tests
             Assert.Contains(last, tasks.taskList);
         }
 
+        // Refused requests leave the later replies to their own tasks: a daily task claimed with the ad before it is
+        // done, then done and claimed without it, is claimed as itself; the upload sent with that claim, refused as
+        // the task is gone, leaves the next upload to its own task.
+        [Fact]
+        public void RefusedClaimAndUploadLeaveLaterRepliesToTheirOwnTasks()
+        {
+            Player.Game game = fixture.Game;
+            TaskSysManager tasks = Singleton<TaskSysManager>.Instance;
+            List<TaskData> daily = tasks.taskList.Where(t => ConfigManager.Instance.Get<TaskListConfig>(t.typeId).TaskType == (int)TaskType.Daily).ToList();
+            TaskData task = daily[0];
+            string done = ConfigManager.Instance.Get<TaskListConfig>(task.typeId).TaskTargetData.ToString();
+            int claimed = 0;
+            System.Action<int> onClaimed = id => claimed = id;
+            TaskSignal.GetRewardCallbackSignal.AddListener(onClaimed);
+            TaskSignal.UpdateProgressSignal.Dispatch(task.id, "0"); // not done, whatever the tests before did
+            game.Wait(1);
+            TaskSignal.GetRewardSignal.Dispatch(task.id, 0, true);
+            game.Wait(1);
+            TaskSignal.UpdateProgressSignal.Dispatch(task.id, done);
+            game.Wait(1);
+            TaskSignal.GetRewardSignal.Dispatch(task.id, 0, false);
+            TaskSignal.UpdateProgressSignal.Dispatch(task.id, done);
+            game.Wait(1);
+            TaskSignal.GetRewardCallbackSignal.RemoveListener(onClaimed);
+            Assert.Equal(task.id, claimed);
+
+            TaskData other = tasks.taskList.First(t => t.id == daily[1].id);
+            TaskSignal.UpdateProgressSignal.Dispatch(other.id, "1");
+            game.Wait(1);
+            Assert.Equal("1", System.Text.Encoding.Default.GetString(other.progress));
+        }
+
         // The quiz started from the map's quiz HUD: its task, not answered yet, is listed once in the same session (and
         // once in the next quest list), is not done and shows Go, which opens the quiz.
         [Fact]

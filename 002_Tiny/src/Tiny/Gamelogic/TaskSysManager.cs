@@ -417,6 +417,7 @@ namespace Tiny.Gamelogic
             }
             else
             {
+                updateList.RemoveAt(0);
                 PopupBoxManager.ShowFlutterPopupBox("进度上传失败 错误码 " + resp.resultData.errorCode);
             }
         }
@@ -489,6 +490,7 @@ namespace Tiny.Gamelogic
             }
             else
             {
+                indexIdList.RemoveAt(0);
                 PopupBoxManager.ShowFlutterPopupBox("领取失败 错误码 " + resp.resultData.errorCode);
             }
         }
@@ -994,10 +996,13 @@ namespace Tiny.Gamelogic
                         break;
                     case DevelopTaskType.proficientByIdService:
                         ServiceData sData = MonoEngine.MonoSingleton<BattleModel>.Instance.GetServerServiceData(config.TaskObject);
-                        BuildingServiceLevelUpConfig proConfig = serviceLvDic[sData.lvId];
-                        if (proConfig.Level >= config.TaskTargetData)
+                        if (sData != null)
                         {
-                            data.over = true;
+                            BuildingServiceLevelUpConfig proConfig = serviceLvDic[sData.lvId];
+                            if (proConfig.Level >= config.TaskTargetData)
+                            {
+                                data.over = true;
+                            }
                         }
                         break;
                     case DevelopTaskType.UnLockIdService:
