@@ -113,6 +113,7 @@ namespace Tiny.MVCS
             foreach (ContextViewRoot context in m_viewFlagCloses)
             {
                 context.Destroy();
+                m_contextViews.Remove(context.GetType());
             }
             m_viewFlagCloses.Clear();
         }
