@@ -481,7 +481,8 @@ namespace Tiny.Gamelogic
             while (index < frameCount)
             {
                 yield return m_waitFrame;
-                --m_goodsMoney;
+                m_goodsMoney -= Mathf.CeilToInt((float)discountPrice / frameCount);
+                ++index;
         
        
                 if (m_goodsMoney <= endvalue)
