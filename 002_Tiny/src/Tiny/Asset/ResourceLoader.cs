@@ -90,6 +90,7 @@ namespace Tiny.Asset
         {
             Addressables.LoadAssetAsync<T>(key).Completed += (t) =>
             {
+                objects.Add(t.Result);
                 assetCallBack.Invoke(t.Result);
             };
         }
