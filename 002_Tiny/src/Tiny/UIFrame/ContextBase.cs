@@ -60,7 +60,10 @@ namespace Tiny.UIFrame
         {
             if (destroy)
             {
-                Destroy(GetView<T>().obj);
+                if (viewDic.ContainsKey(typeof(T)))
+                {
+                    Destroy(GetView<T>().obj);
+                }
                 viewDic.Remove(typeof(T));
             }
             else
