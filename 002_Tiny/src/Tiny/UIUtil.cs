@@ -300,7 +300,7 @@ namespace Tiny
             // Keeps the point p fixed (the position plus pivot's offset from rt's own pivot at the
             // current scale): the position's distance from p is multiplied by the ratio of new to
             // old x scale. Example: old scale 1, new 2, position (10,0), offset (-5,0) gives p
-            // (5,0) and (15,0); around rt's own pivot the position stays. The current x scale must be nonzero.
+            // (5,0) and the new position (15,0); around rt's own pivot the position stays. The current x scale must be nonzero.
             var diff = localPos - (Vector2) p;
             var scale2 = scale.x / rt.localScale.x;
             var r = p + diff * scale2;
